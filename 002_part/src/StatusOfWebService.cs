@@ -1,0 +1,5 @@
+public enum StatusOfWebService
+{
+    Failed,
+    NetworkIssue
+}
