@@ -8,7 +8,7 @@ public class CardAnimation : MonoBehaviour {
     public float animationTime = 0.5f;
 
     // Use this for initialization
-    void AWake () {
+    void Awake () {
         uGuiElement = transform.GetComponent<RectTransform>();
 
          

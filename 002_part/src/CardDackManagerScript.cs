@@ -29,9 +29,9 @@ public class CardDackManagerScript : MonoBehaviour
 
     void ArrangeParentCards()
     {
-        for (int i = 0; i < cardMainDackObj.transform.childCount; i++)
+        for (int i = 0; cardMainDackObj.transform.childCount > 0; i++)
         {
-            cardMainDackObj.transform.GetChild(i).transform.parent = cardDackList[dackcount].transform;
+            cardMainDackObj.transform.GetChild(0).transform.parent = cardDackList[dackcount].transform;
 
             if (i>5)
             {

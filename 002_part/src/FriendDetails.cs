@@ -25,7 +25,7 @@ public class FriendDetails : MonoBehaviour {
 			FriendsDetailManager.instance.OpenCloseFriendsPanel (false);
 			FriendsDetailManager.instance.OpenCloseTransfarPanel (true);
 		}
-		if (GLOBALS.gameNoSelected == 1) {
+		else if (GLOBALS.gameNoSelected == 1) {
 			string URL = "http://casino.example/casino-game/ws/notification-request.php?sender_id=" + LoginScreenScript.userDetails.id + "&receiver_id=" + friendPlayerId + "&table_no=" + TeenPattiGame.instance.createdRoomName;
 			StartCoroutine(WebServiceController.instance.WaitToSendNotification(URL));
 

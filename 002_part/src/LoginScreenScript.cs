@@ -517,7 +517,7 @@ public class LoginScreenScript : MonoBehaviour
     public void PlayTeenPattiFree()
     {
         SoundManager.instance.PlaySingle(buttonClickSound);
-        ShowPopUp.instance.ShowTwoButtonDialogue("Which type of room you want to play?", "Free", "Paid (Video Calling)", Is3PattiRoomFree, Is3PattiPaid);
+        Is3PattiPublic();
     }
 
     private void IsRoomPrivate()
@@ -558,7 +558,7 @@ public class LoginScreenScript : MonoBehaviour
     public void PlayRummyFree()
     {
         SoundManager.instance.PlaySingle(buttonClickSound);
-        ShowPopUp.instance.ShowTwoButtonDialogue("Which type of room you want to play?", "Free", "Paid (Video Calling)", IsRummyFree, IsRummyPaid);
+        IsRummyPublic();
     }
 
     private void IsRummyPrivate()
@@ -597,7 +597,7 @@ public class LoginScreenScript : MonoBehaviour
     public void PlayPokerFree()
     {
         SoundManager.instance.PlaySingle(buttonClickSound);
-        ShowPopUp.instance.ShowTwoButtonDialogue("Which type of room you want to play?", "Free", "Paid (Video Calling)", IsPokerFree, IsPokerPaid);
+        IsPokerPublic();
     }
 
     private void IsPokerPrivate()

@@ -1969,6 +1969,7 @@ public class PokerGame : MonoBehaviour
 
         betUiGO.SetActive(false);
         LoginScreenScript.maxBetLimitInt = 0;
+        LoginScreenScript.roomNameToBeJoined = null;
         Invoke("LoadSceneAfterAWhile", 2.0f);
 
     }

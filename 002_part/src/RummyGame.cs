@@ -933,6 +933,7 @@ public class RummyGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("RemovePlayerIndex", PhotonTargets.All, seatForThisPlayer);
         betUiGO.SetActive(false);
         LoginScreenScript.maxBetLimitInt = 0;
+        LoginScreenScript.roomNameToBeJoined = null;
         Invoke("LoadSceneAfterAWhile", 2);
     }
 

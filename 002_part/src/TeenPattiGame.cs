@@ -1128,6 +1128,7 @@ public class TeenPattiGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("RemovePlayerIndex", PhotonTargets.All, seatForThisPlayer);
         betUiGO.SetActive(false);
         LoginScreenScript.maxBetLimitInt = 0;
+        LoginScreenScript.roomNameToBeJoined = null;
         Invoke("LoadSceneAfterAWhile", 2f);
     }
 
