@@ -149,10 +149,10 @@ public class AndarBaharLogicScript : MonoBehaviour
 
         if (betType==0)
         {
-            if (firstOpenedCardValue>secondOpenedCardValue)
+            if (ReturnValueOfCard(firstOpenedCardValue)>ReturnValueOfCard(secondOpenedCardValue))
             {
                 Debug.Log("First greater than second");
-                if (thirdOpenedCardValue>secondOpenedCardValue && thirdOpenedCardValue<firstOpenedCardValue)
+                if (ReturnValueOfCard(thirdOpenedCardValue)>ReturnValueOfCard(secondOpenedCardValue) && ReturnValueOfCard(thirdOpenedCardValue)<ReturnValueOfCard(firstOpenedCardValue))
                 {
                     Debug.Log("Third greater than second and less than first");
                     Debug.Log("Won the game");
@@ -162,7 +162,7 @@ public class AndarBaharLogicScript : MonoBehaviour
             else
             {
                 Debug.Log("Second greater than First");
-                if (thirdOpenedCardValue<secondOpenedCardValue && thirdOpenedCardValue>firstOpenedCardValue)
+                if (ReturnValueOfCard(thirdOpenedCardValue)<ReturnValueOfCard(secondOpenedCardValue) && ReturnValueOfCard(thirdOpenedCardValue)>ReturnValueOfCard(firstOpenedCardValue))
                 {
                     Debug.Log("Third greater than first and less than second");
                     Debug.Log("Won the game");
@@ -181,10 +181,10 @@ public class AndarBaharLogicScript : MonoBehaviour
 
         else  if (betType==2)
         {
-            if (firstOpenedCardValue>secondOpenedCardValue)
+            if (ReturnValueOfCard(firstOpenedCardValue)>ReturnValueOfCard(secondOpenedCardValue))
             {
                 Debug.Log("First greater than second");
-                if (thirdOpenedCardValue>firstOpenedCardValue || thirdOpenedCardValue<secondOpenedCardValue)
+                if (ReturnValueOfCard(thirdOpenedCardValue)>ReturnValueOfCard(firstOpenedCardValue) || ReturnValueOfCard(thirdOpenedCardValue)<ReturnValueOfCard(secondOpenedCardValue))
                 {
                     Debug.Log("Third greater than second and less than first");
                     Debug.Log("Won the game");
@@ -194,7 +194,7 @@ public class AndarBaharLogicScript : MonoBehaviour
             else
             {
                 Debug.Log("Second greater than First");
-                if (thirdOpenedCardValue>secondOpenedCardValue || thirdOpenedCardValue<firstOpenedCardValue)
+                if (ReturnValueOfCard(thirdOpenedCardValue)>ReturnValueOfCard(secondOpenedCardValue) || ReturnValueOfCard(thirdOpenedCardValue)<ReturnValueOfCard(firstOpenedCardValue))
                 {
                     Debug.Log("Third greater than first and less than second");
                     Debug.Log("Won the game");
