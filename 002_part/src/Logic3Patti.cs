@@ -295,6 +295,10 @@ public class Logic3Patti : MonoBehaviour
                     isPureSequenceAchieved.Add(playerNo);
 
                 }
+                else
+                {
+                    isSequenceAchieved.Add(playerNo);
+                }
 
             }
             else
@@ -654,8 +658,8 @@ public class Logic3Patti : MonoBehaviour
             }
             else if (player1Max == player2Max)
             {
-                int firstCardsPlayerType = ReturnTypeOfCard(player1Max);
-                int secondCardsPlayerType = ReturnTypeOfCard(player2Max);
+                int firstCardsPlayerType = ReturnTypeOfCard(player[player1].cardsForPlayer.Min());
+                int secondCardsPlayerType = ReturnTypeOfCard(player[player2].cardsForPlayer.Min());
                 if (firstCardsPlayerType < secondCardsPlayerType)
                 {
                     actualWinner = player1;
@@ -817,8 +821,8 @@ public class Logic3Patti : MonoBehaviour
             }
             else if (firstPlayerMaximumCard == secondPlayerMaximumCard)
             {
-                typeOfCard1 = ReturnTypeOfCard(firstPlayerMaximumCard);
-                typeOfCard2 = ReturnTypeOfCard(secondPlayerMaximumCard);
+                typeOfCard1 = ReturnTypeOfCard(player[player1].cardsForPlayer.Min());
+                typeOfCard2 = ReturnTypeOfCard(player[player2].cardsForPlayer.Min());
                 if (typeOfCard1 < typeOfCard2)
                 {
                     actualWinner = player1;
@@ -943,8 +947,8 @@ public class Logic3Patti : MonoBehaviour
         }
         else if (firstPlayerToCompare == secondPlayerToCompare)
         {
-            int firstStepTypeOfCard = ReturnTypeOfCard(player[player1].cardsForPlayer[firstPlayerToCompare]);
-            int secondStepTypeOfCard = ReturnTypeOfCard(player[player2].cardsForPlayer[secondPlayerToCompare]);
+            int firstStepTypeOfCard = ReturnTypeOfCard(player[player1].cardsForPlayer.Where(c => ReturnValueOfCard(c) == firstPlayerToCompare).Min());
+            int secondStepTypeOfCard = ReturnTypeOfCard(player[player2].cardsForPlayer.Where(c => ReturnValueOfCard(c) == secondPlayerToCompare).Min());
             if (firstStepTypeOfCard < secondStepTypeOfCard)
             {
                 return 1;

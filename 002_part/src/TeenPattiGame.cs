@@ -428,6 +428,7 @@ public class TeenPattiGame : MonoBehaviour
         }
         isMaxLimitGotFromOthers = true;
         betAmountTxt.text = betAmount.ToString();
+        lastBetValue = betAmount;
     }
 
     public void SeatNoAssigned()
@@ -508,7 +509,7 @@ public class TeenPattiGame : MonoBehaviour
             print("playerId " + playerId);
             requestPopUp.SetActive(true);
 
-            requestPopUp.gameObject.transform.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = LoginScreenScript.requestedPlayerName + " Send you a Friend Request ?";
+            requestPopUp.gameObject.transform.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = namesOfPlayersJoined[Array.IndexOf(idOfPlayersJoined, playerIDWhoSentReq)] + " Send you a Friend Request ?";
             playerWhoSentReq = int.Parse(playerIDWhoSentReq);
         }
     }
@@ -1159,6 +1160,8 @@ public class TeenPattiGame : MonoBehaviour
 
         string Url = "http://game-server.example/casino-game/ws/update-final-balance.php?player_id=" + LoginScreenScript.userDetails.id + "&get_set="+1 + "&result=" + 0 + "&balance=" +  betAmount ;
         StartCoroutine(WebServiceController.instance.WaitToUpdateBalance(Url));
+        totalPotValue = totalPotValue + betAmount;
+        GetComponent<PhotonView>().RPC("UpdatePotAmountAndBetAmount", PhotonTargets.All, betAmount, totalPotValue, lastBetValue, cardsSeen[seatForThisPlayer]);
 
         balanceOfPlayer.text = LoginScreenScript.userDetails.final_balance.ToString();
 
@@ -1596,14 +1599,13 @@ public class TeenPattiGame : MonoBehaviour
             seatToBeSideShownWith = seatForThisPlayer - 1;
         }
 		Debug.Log("seatToBeSideShownWith: " + seatToBeSideShownWith);
-        while (seatsForPlayer.Contains(seatToBeSideShownWith))
+        while (seatToBeSideShownWith != seatForThisPlayer)
         {
-            if (!isPacked[seatToBeSideShownWith])
+            if (seatsForPlayer.Contains(seatToBeSideShownWith) && !isPacked[seatToBeSideShownWith])
             {
                 betUiGO.SetActive(false);
                 startTimer = false;
                 GetComponent<PhotonView>().RPC("SideShowApproveDecline", PhotonTargets.All, seatForThisPlayer, seatToBeSideShownWith);
-                isAskedForSideShow = true;
                 break;
             }
             seatToBeSideShownWith--;
@@ -1623,6 +1625,9 @@ public class TeenPattiGame : MonoBehaviour
 
         if (playerWhoIsAskedToShow == seatForThisPlayer)
         {
+            seatToBeSideShownWith = playerWhoAskedForSideShow;
+            isAskedForSideShow = true;
+            sideShowTimer = 0;
             EitherAcceptOrDecline();
         }
     }
@@ -1775,14 +1780,14 @@ public class TeenPattiGame : MonoBehaviour
 
         betUiGO.SetActive(false);
         totalPotValue = totalPotValue + betAmount;
-        lastBetValue = betAmount * 2;
-        betAmount = lastBetValue;
         potAmountTxt.text = totalPotValue.ToString();
 
         LoginScreenScript.userDetails.final_balance -= (int)betAmount;
 
         string Url = "http://game-server.example/casino-game/ws/update-final-balance.php?player_id=" + LoginScreenScript.userDetails.id + "&get_set=" + 1 + "&result=" + 0 + "&balance=" + betAmount;
         StartCoroutine(WebServiceController.instance.WaitToUpdateBalance(Url));
+        lastBetValue = betAmount * 2;
+        betAmount = lastBetValue;
 
         balanceOfPlayer.text = LoginScreenScript.userDetails.final_balance.ToString();
 
@@ -1818,9 +1823,16 @@ public class TeenPattiGame : MonoBehaviour
         Invoke("CheckIfOnlyOnePlayerLeft", 1f);
     }
 
+    bool isWinnerAlreadyFound;
+
     [PunRPC]
     public void WinnerForThisGameIs(int winnerID)
     {
+        if (isWinnerAlreadyFound)
+        {
+            return;
+        }
+        isWinnerAlreadyFound = true;
 		Debug.Log("Winner Fo this gameIs called");
         GetComponent<PhotonView>().RPC("IsThisFuncCalled", PhotonTargets.All);
 
@@ -1903,6 +1915,7 @@ public class TeenPattiGame : MonoBehaviour
             betUiGO.SetActive(false);
             description.text = "The winner is " + LoginScreenScript.userDetails.user_name;
             Invoke("ClosePotAmountTxt", 0.7f);
+            Invoke("DelayRestart", 2f);
         }
         else
         {
@@ -1916,8 +1929,6 @@ public class TeenPattiGame : MonoBehaviour
             timerImage.SetActive(false);
         }
         OffWinAnimation();
-
-        Invoke("DelayRestart", 2f);
     }
 
     void ClosePotAmountTxt()
@@ -1960,6 +1971,7 @@ public class TeenPattiGame : MonoBehaviour
         if (seatsForPlayer.Contains(playerTurnInGame) && !isPacked[playerTurnInGame])
         {
 			Debug.Log("player turn in game and is turn false");
+            isInfinateCount = 0;
             GetComponent<PhotonView>().RPC("TellUsersNextPlayer", PhotonTargets.All, playerTurnInGame);
         }
         else
@@ -2074,7 +2086,7 @@ public class TeenPattiGame : MonoBehaviour
 			Debug.Log("Time Over");
             startTimer = false;
             timeOver = true;
-            if (turnOfPlayerToStart == seatForThisPlayer)
+            if (playerTurnInGame == seatForThisPlayer)
             {
                 Pack();
             }
@@ -2121,6 +2133,7 @@ public class TeenPattiGame : MonoBehaviour
     {
 		Debug.Log("Restart Game");
         isGameRunning = false;
+        isWinnerAlreadyFound = false;
         for (int i = 0; i < 5; i++)
         {
             Logic3Patti.instance.player[i].cardsForPlayer.Clear();

@@ -1,0 +1,91 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Hand ranking of Logic3Patti, through CheckTwoPlayers (the call the table makes on Show and side
+// show). Hands are written as three cards like "AS QS KH": rank A 2..9 T J Q K, suit S H C D.
+public class TeenPattiRuleTests
+{
+    static int Code(string card)
+    {
+        return "A23456789TJQK".IndexOf(card[0]) * 4 + "SHCD".IndexOf(card[1]) + 1;
+    }
+
+    // Seat 0 holds hand0 and seat 1 holds hand1; returns the seat CheckTwoPlayers names the winner.
+    static int Winner(string hand0, string hand1)
+    {
+        Logic3Patti logic = new GameObject("Logic3Patti").AddComponent<Logic3Patti>();
+        logic.player = new[] { hand0, hand1 }
+            .Select(hand => new CardsForPlayer { cardsForPlayer = hand.Split(' ').Select(Code).ToList() })
+            .ToArray();
+        logic.highestCard = new int[2];
+        logic.CheckTwoPlayers(0, 1);
+        return logic.actualWinner;
+    }
+
+    // The better hand wins from either seat.
+    static void AssertBeats(string better, string worse)
+    {
+        Assert.Equal(0, Winner(better, worse));
+        Assert.Equal(1, Winner(worse, better));
+    }
+
+    [Theory]
+    [InlineData(1, 1, 1)]   // ace of spades
+    [InlineData(47, 12, 3)] // queen of clubs
+    [InlineData(52, 13, 4)] // king of diamonds
+    public void CardCodeDecodesToRankAndSuit(int code, int rank, int suit)
+    {
+        Logic3Patti logic = new GameObject("Logic3Patti").AddComponent<Logic3Patti>();
+        Assert.Equal(rank, logic.ReturnValueOfCard(code));
+        Assert.Equal(suit, logic.ReturnTypeOfCard(code));
+    }
+
+    [Theory]
+    [InlineData("2S 2H 2C", "QH AH KH")] // trail over pure sequence
+    [InlineData("QS AS KS", "AH KC QD")] // pure sequence A-Q-K over sequence
+    [InlineData("3S AS 2S", "KH QC JD")] // pure sequence A-2-3 over sequence
+    [InlineData("4S 5H 6C", "AD KD JD")] // sequence over colour
+    [InlineData("2H 3H 5H", "AS AC KD")] // colour over pair
+    [InlineData("2S 2H 3C", "AS KH JC")] // pair over high card
+    public void EachCategoryBeatsTheNext(string better, string worse)
+    {
+        AssertBeats(better, worse);
+    }
+
+    // A-Q-K is a sequence whatever the deal order, so it beats a colour.
+    [Theory]
+    [InlineData("QS AS KH")] // first two share a suit, the third does not
+    [InlineData("KH AS QS")]
+    public void AceQueenKingIsASequenceInAnyDealOrder(string hand)
+    {
+        AssertBeats(hand, "2D 5D 9D");
+    }
+
+    [Theory]
+    [InlineData("AS AH AC", "KS KH KD")] // aces are the highest trail
+    [InlineData("3S 3H 3C", "2S 2H 2D")]
+    public void HigherTrailWins(string better, string worse)
+    {
+        AssertBeats(better, worse);
+    }
+
+    // Equal pair ranks: the pair holding the lower suit number (spade first) wins.
+    [Theory]
+    [InlineData("KS KD 4C", "KH KC 9S")]
+    [InlineData("4C AS AD", "AH 9S AC")]
+    public void EqualPairsGoToTheLowerSuit(string better, string worse)
+    {
+        AssertBeats(better, worse);
+    }
+
+    // Aces on both sides: the ace of the lower suit number wins.
+    [Theory]
+    [InlineData("AS KH QC", "AH KC QD")] // sequences
+    [InlineData("KC AS 7H", "9H AD 4C")] // high cards
+    [InlineData("AH KH QH", "AC KC QC")] // pure sequences
+    public void AcesOnBothSidesGoToTheLowerAceSuit(string better, string worse)
+    {
+        AssertBeats(better, worse);
+    }
+}
