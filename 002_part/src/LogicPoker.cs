@@ -395,9 +395,7 @@ public class LogicPoker : MonoBehaviour {
 			if (straightSortingCards[0] + 1 == straightSortingCards[1] && straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] &&
 				straightSortingCards[3] + 1 == straightSortingCards[4])
 			{
-				// The suit entries follow sorted card order, not the distinct value list. They
-				// only line up with the value windows when no value repeats.
-				if (straightTypeOfCards[0] == straightTypeOfCards[1] && straightTypeOfCards[1] == straightTypeOfCards[2] && straightTypeOfCards[2] == straightTypeOfCards[3] && straightTypeOfCards[3] == straightTypeOfCards[4])
+				if (IsOneSuit(straightSortingCards[0], valueOfCards, typeOfCards))
 				{
 						Debug.Log("Is Straight Flush");
 						isStraightFlush.Add(playerToBeChecked);
@@ -409,16 +407,16 @@ public class LogicPoker : MonoBehaviour {
 			if (straightSortingCards[0] + 1 == straightSortingCards[1] && straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] && 
 				straightSortingCards[3] + 1 == straightSortingCards[4])
 			{
-				if (straightTypeOfCards[0] == straightTypeOfCards[1] && straightTypeOfCards[1] == straightTypeOfCards[2] && straightTypeOfCards[2] == straightTypeOfCards[3] && straightTypeOfCards[3] == straightTypeOfCards[4])
+				if (IsOneSuit(straightSortingCards[0], valueOfCards, typeOfCards))
 				{
 					Debug.Log("Is Straight Flush");
 					isStraightFlush.Add(playerToBeChecked);
 				}
 			}
-			else if (straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] && straightSortingCards[3] + 1 == straightSortingCards[4] &&
+			if (straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] && straightSortingCards[3] + 1 == straightSortingCards[4] &&
 				straightSortingCards[4] + 1 == straightSortingCards[5])
 			{
-				if (straightTypeOfCards[1] == straightTypeOfCards[2] && straightTypeOfCards[2] == straightTypeOfCards[3] && straightTypeOfCards[3] == straightTypeOfCards[4] && straightTypeOfCards[4] == straightTypeOfCards[5])
+				if (IsOneSuit(straightSortingCards[1], valueOfCards, typeOfCards))
 				{
 					Debug.Log("Is Straight Flush");
 					isStraightFlush.Add(playerToBeChecked);
@@ -430,31 +428,41 @@ public class LogicPoker : MonoBehaviour {
 			if (straightSortingCards[0] + 1 == straightSortingCards[1] && straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] && 
 				straightSortingCards[3] + 1 == straightSortingCards[4])
 			{
-				if (straightTypeOfCards[0] == straightTypeOfCards[1] && straightTypeOfCards[1] == straightTypeOfCards[2] && straightTypeOfCards[2] == straightTypeOfCards[3] && straightTypeOfCards[3] == straightTypeOfCards[4])
+				if (IsOneSuit(straightSortingCards[0], valueOfCards, typeOfCards))
 				{
 					Debug.Log("Is Straight Flush");
 					isStraightFlush.Add(playerToBeChecked);
 				}
 			}
-			else if (straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] && straightSortingCards[3] + 1 == straightSortingCards[4] && 
+			if (straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] && straightSortingCards[3] + 1 == straightSortingCards[4] && 
 				straightSortingCards[4] + 1 == straightSortingCards[5])
 			{
-				if (straightTypeOfCards[1] == straightTypeOfCards[2] && straightTypeOfCards[2] == straightTypeOfCards[3] && straightTypeOfCards[3] == straightTypeOfCards[4] && straightTypeOfCards[4] == straightTypeOfCards[5])
+				if (IsOneSuit(straightSortingCards[1], valueOfCards, typeOfCards))
 				{
 					Debug.Log("Is Straight Flush");
 					isStraightFlush.Add(playerToBeChecked);
 				}
 			}
-			else if (straightSortingCards[2] + 1 == straightSortingCards[3] && straightSortingCards[3] + 1 == straightSortingCards[4] && straightSortingCards[4] + 1 == straightSortingCards[5] && 
+			if (straightSortingCards[2] + 1 == straightSortingCards[3] && straightSortingCards[3] + 1 == straightSortingCards[4] && straightSortingCards[4] + 1 == straightSortingCards[5] && 
 				straightSortingCards[5] + 1 == straightSortingCards[6])
 			{
-				if (straightTypeOfCards[2] == straightTypeOfCards[3] && straightTypeOfCards[3] == straightTypeOfCards[4] && straightTypeOfCards[4] == straightTypeOfCards[5] && straightTypeOfCards[5] == straightTypeOfCards[6])
+				if (IsOneSuit(straightSortingCards[2], valueOfCards, typeOfCards))
 				{
 					Debug.Log("Is Straight Flush");
 					isStraightFlush.Add(playerToBeChecked);
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// True when one suit holds all five values from value index firstValue upwards (the indexes
+	/// of straightSortingCards). Cards never repeat, so five cards of one suit there are all five.
+	/// </summary>
+	private bool IsOneSuit(int firstValue, List<int> valueOfCards, List<int> typeOfCards)
+	{
+		return Enumerable.Range(0, 7).Where(card => valueOfCards[card] - 1 >= firstValue && valueOfCards[card] - 1 <= firstValue + 4)
+			.GroupBy(card => typeOfCards[card]).Any(suit => suit.Count() == 5);
 	}
 
 	/// <summary>
@@ -519,8 +527,7 @@ public class LogicPoker : MonoBehaviour {
 		}
 		for (int flushCheck = 0; flushCheck < 4; flushCheck++)
 		{
-			// A suit counts here only when exactly five of the seven cards hold it.
-			if(checkForFlush[flushCheck] == 5)
+			if(checkForFlush[flushCheck] >= 5)
 			{
 				isFlush.Add(playerToBeChecked);
 			}
@@ -690,8 +697,6 @@ public class LogicPoker : MonoBehaviour {
 	/// </summary>
 	public void CheckFinalWinner(int player1, int player2)
 	{
-		// actualWinner keeps its previous value whenever no branch below sets it, for example when
-		// the two high-card results are equal.
 		if (isRoyalFlush.Contains(player1) && !isRoyalFlush.Contains(player2))
 		{
 			Debug.Log(actualWinner);
@@ -785,8 +790,8 @@ public class LogicPoker : MonoBehaviour {
 			}
 			else if (card1value == card2Value)
 			{
-				int typeOfCard1 = ReturnTypeOfCard(card1value);
-				int typeOfCard2 = ReturnTypeOfCard(card2Value);
+				int typeOfCard1 = ReturnTypeOfCard(player[player1].cardsForPlayer[0]);
+				int typeOfCard2 = ReturnTypeOfCard(player[player2].cardsForPlayer[0]);
 				if (typeOfCard1 < typeOfCard2)
 				{
 					actualWinner = player1;
@@ -830,8 +835,8 @@ public class LogicPoker : MonoBehaviour {
 			}
 			else if (card1value == card2Value)
 			{
-				int typeOfCard1 = ReturnTypeOfCard(card1value);
-				int typeOfCard2 = ReturnTypeOfCard(card2Value);
+				int typeOfCard1 = ReturnTypeOfCard(player[player1].cardsForPlayer[0]);
+				int typeOfCard2 = ReturnTypeOfCard(player[player2].cardsForPlayer[0]);
 				if (typeOfCard1 < typeOfCard2)
 				{
 					actualWinner = player1;
@@ -880,7 +885,7 @@ public class LogicPoker : MonoBehaviour {
 						actualWinner = player1;
 					Debug.Log(actualWinner);
 				}
-				else if (card2Value > card1value)
+				else
 				{
 					if (card1value == 1)
 						actualWinner = player1;
@@ -912,7 +917,7 @@ public class LogicPoker : MonoBehaviour {
 					actualWinner = player1;
 				Debug.Log(actualWinner);
 			}
-			else if (card2Value > card1value)
+			else
 			{
 				if (card1value == 1)
 					actualWinner = player1;
@@ -943,7 +948,7 @@ public class LogicPoker : MonoBehaviour {
 					actualWinner = player1;
 				Debug.Log(actualWinner);
 			}
-			else if (card2Value > card1value)
+			else
 			{
 				if (card1value == 1)
 					actualWinner = player1;
@@ -974,7 +979,7 @@ public class LogicPoker : MonoBehaviour {
 					actualWinner = player1;
 				Debug.Log(actualWinner);
 			}
-			else if (card2Value > card1value)
+			else
 			{
 				if (card1value == 1)
 					actualWinner = player1;
@@ -1005,7 +1010,7 @@ public class LogicPoker : MonoBehaviour {
 					actualWinner = player1;
 				Debug.Log(actualWinner);
 			}
-			else if (card2Value > card1value)
+			else
 			{
 				if (card1value == 1)
 					actualWinner = player1;
@@ -1035,7 +1040,7 @@ public class LogicPoker : MonoBehaviour {
 					Debug.Log(actualWinner);
 				}
 			}
-			else if (card2Value > card1value)
+			else
 			{
 				if (card1value == 1)
 				{

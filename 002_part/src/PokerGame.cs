@@ -472,7 +472,7 @@ public class PokerGame : MonoBehaviour
         {
             print("playerId " + playerId);
             requestPopUp.SetActive(true);
-            requestPopUp.gameObject.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = LoginScreenScript.requestedPlayerName + " Send you a Friend Request ?";
+            requestPopUp.gameObject.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = namesOfPlayersJoined[System.Array.IndexOf(idOfPlayersJoined, playerIDWhoSentReq)] + " Send you a Friend Request ?";
             playerWhoSentReq = int.Parse(playerIDWhoSentReq);
         }
     }
@@ -766,7 +766,7 @@ public class PokerGame : MonoBehaviour
             for (int i = 0; i < 4; i++)
             {
                 playerDetailObj[i].SetActive(false);
-                seatsAvailable[0].SetActive(true);
+                seatsAvailable[i].SetActive(true);
             }
 
             description.text = "Waiting For Other Players To Join..";
@@ -1246,6 +1246,7 @@ public class PokerGame : MonoBehaviour
 
         if (seatsForPlayer.Contains(playerTurnInGame) && !(isPacked[playerTurnInGame]) && !(isAllIn[playerTurnInGame]))
         {
+            isInfinateCount = 0;
             GetComponent<PhotonView>().RPC("TellUsersNextPlayer", PhotonTargets.All, playerTurnInGame);
         }
         else
@@ -1429,7 +1430,7 @@ public class PokerGame : MonoBehaviour
             timeOver = true;
             startTimer = false;
 
-            if (turnOfPlayerToStart == seatForThisPlayer)
+            if (playerTurnInGame == seatForThisPlayer)
             {
                 PackButton();
             }
@@ -1558,7 +1559,8 @@ public class PokerGame : MonoBehaviour
     public void DelayRestart()
     {
         OffWinAnimation();
-        GetComponent<PhotonView>().RPC("RestartGame", PhotonTargets.All);
+        if (winnerForGameIs == seatForThisPlayer)
+            GetComponent<PhotonView>().RPC("RestartGame", PhotonTargets.All);
     }
 
     bool clickedOnce = false;
@@ -2001,6 +2003,7 @@ public class PokerGame : MonoBehaviour
         isWinnerAlreadyFound = false;
         everybodyAllIn = false;
         allInCount = 0;
+        playersPacked.Clear();
         LogicPoker.instance.listOfCardsDistributed.Clear();
         LogicPoker.instance.isRoyalFlush.Clear();
         LogicPoker.instance.isStraightFlush.Clear();
@@ -2029,7 +2032,8 @@ public class PokerGame : MonoBehaviour
         cardsForPlayer4[0].SetActive(false);
         cardsForPlayer4[1].SetActive(false);
 
-        roundReachedByUsers = 1;
+        roundReachedByUsers = 0;
+        dummyInt = 0;
 
 
         for (int i = 0; i < 5; i++)
