@@ -90,6 +90,9 @@ public class FriendsDetailManager : MonoBehaviour
 		for (int i = 0; i < contentObject.transform.childCount; i++) {
 			DestroyObject (contentObject.transform.GetChild (i).transform.gameObject);
 		}
+		for (int i = 0; i < contentObjectInvite.transform.childCount; i++) {
+			DestroyObject (contentObjectInvite.transform.GetChild (i).transform.gameObject);
+		}
 		countResults = Count;
 		Invoke ("FriendsDataAssignment", 1f);
 
