@@ -52,10 +52,14 @@ public static class Program
         while (true)
         {
             long frameStart = clock.ElapsedMilliseconds;
+            GameObject lastRoot = LastRoot();
             PlayerHost.RunFrame();
+            // Objects that have just come (a scene load) get their first frame, and with it Start,
+            // before any input reaches them, as in Unity.
+            bool fresh = LastRoot() != lastRoot;
 
             // Between frames: the queued commands, in order, until one waits.
-            while (true)
+            while (!fresh)
             {
                 if (waitUntil >= 0)
                 {
@@ -95,5 +99,11 @@ public static class Program
                 Thread.Sleep((int)rest);
             }
         }
+    }
+
+    static GameObject LastRoot()
+    {
+        var roots = PlayerHost.RootObjects;
+        return roots.Count > 0 ? roots[roots.Count - 1] : null;
     }
 }
