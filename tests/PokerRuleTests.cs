@@ -5,6 +5,7 @@ using Xunit;
 // Hand ranking of LogicPoker, through the calls the table makes at showdown: Check7Cards for each
 // seat, then CheckFinalWinner. Cards are written like "AS TD": rank A 2..9 T J Q K, suit S H C D.
 // Seat 0 and seat 1 hold two cards each, as PokerGame deals them; the board is flop, turn, river.
+[Collection("Engine")] // the engine stand-in is driven from one thread at a time
 public class PokerRuleTests
 {
     static int Code(string card)

@@ -4,6 +4,7 @@ using Xunit;
 
 // Hand ranking of Logic3Patti, through CheckTwoPlayers (the call the table makes on Show and side
 // show). Hands are written as three cards like "AS QS KH": rank A 2..9 T J Q K, suit S H C D.
+[Collection("Engine")] // the engine stand-in is driven from one thread at a time
 public class TeenPattiRuleTests
 {
     static int Code(string card)
