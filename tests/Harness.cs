@@ -1,0 +1,316 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using CasinoServers;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+// Test classes (each a collection) run in parallel, a few at a time: each runs player processes.
+[assembly: CollectionBehavior(MaxParallelThreads = 4)]
+
+// Runs the jobs as a player does: the web-service and relay stand-ins in this process on free ports,
+// and one example player process per player, fed commands on stdin.
+public sealed class Table : IDisposable
+{
+    public readonly WebService Web;
+    public readonly PhotonRelay Relay;
+    readonly List<Player> players = new List<Player>();
+
+    public Table(long startChips = 100000, int startDiamonds = 0)
+    {
+        Web = new WebService(0, startChips, startDiamonds);
+        Web.Start();
+        Relay = new PhotonRelay(0);
+        Relay.Start();
+    }
+
+    public Player Start(string name, string scene = null, string fbAccount = null)
+    {
+        Player player = new Player(this, name, scene, fbAccount);
+        players.Add(player);
+        return player;
+    }
+
+    /// <summary>
+    /// A player signed up and logged in, in the lobby, once the login's diamonds have arrived (the
+    /// first login's daily-bonus dialog is then open).
+    /// </summary>
+    public Player SignedUp(string name, string password = "pw")
+    {
+        Player player = Start(name);
+        player.SignUp(name, name + "@example.com", password, password);
+        player.WaitFor(s => s.Value("nameOfUser") == name && s.Value("diamondsTxt") != "0");
+        return player;
+    }
+
+    /// <summary>Players signed up as by SignedUp (password "pw"), their processes started together.</summary>
+    public Player[] SignedUpAll(params string[] names)
+    {
+        Player[] started = names.Select(name => Start(name)).ToArray();
+        foreach (Player player in started)
+        {
+            player.SignUp(player.Name, player.Name + "@example.com", "pw", "pw");
+        }
+        foreach (Player player in started)
+        {
+            player.WaitFor(s => s.Value("nameOfUser") == player.Name && s.Value("diamondsTxt") != "0");
+        }
+        return started;
+    }
+
+    /// <summary>The test's own GET of a web-service endpoint (e.g. "friend-list.php?player_id=1"); its reply.</summary>
+    public JObject Ask(string endpoint)
+    {
+        using (WebClient client = new WebClient { Proxy = null })
+        {
+            return JObject.Parse(client.DownloadString("http://127.0.0.1:" + Web.Port + "/casino-game/ws/" + endpoint));
+        }
+    }
+
+    /// <summary>Makes two signed-up players friends on the server (a request sent and accepted).</summary>
+    public void MakeFriends(string name1, string name2)
+    {
+        int id1 = Record(name1).Id, id2 = Record(name2).Id;
+        Assert.Equal(0, (int)Ask("friend-request-send.php?player_id=" + id1 + "&recipient_id=" + id2)["error_code"]);
+        Assert.Equal(0, (int)Ask("friend-request-action.php?player_id=" + id2 + "&recipient_id=" + id1 + "&action=1")["error_code"]);
+    }
+
+    /// <summary>
+    /// Players signed up and seated at one free table of a game ("TeenPatti", "Rummy" or "Poker")
+    /// with that limit: the first creates it, the others find it in the room list and join it.
+    /// </summary>
+    public Player[] SeatedAt(string game, int limit, params string[] names)
+    {
+        Player[] seated = names.Select(name => Start(name)).ToArray();
+        foreach (Player player in seated)
+        {
+            player.SignUp(player.Name, player.Name + "@example.com", "pw", "pw");
+        }
+        string room = null;
+        foreach (Player player in seated)
+        {
+            player.WaitFor(s => s.Value("nameOfUser") == player.Name && s.Value("diamondsTxt") != "0");
+            player.Run("call LoginScreenScript Play" + game);
+            player.Run("call LoginScreenScript Play" + game + "Free");
+            player.Run("call ShowPopUp FirstButtonPressed");
+            player.Run("call LoginScreenScript CreateTableOfRange " + limit);
+            string shown = player.WaitFor(s => (s.Value("roomNameTxt") ?? "").StartsWith("Room Name: " + game), 30).Value("roomNameTxt");
+            Assert.True(room == null || shown == room, player.Name + " is at " + shown + ", not at " + room);
+            if (room == null && seated.Length > 1)
+            {
+                // The creator takes its seat first: a player who joins sooner is answered as the
+                // seat-0 holder by the creator's seat broadcast, and the table counts a seat too many.
+                player.WaitFor(s => s.Value("description") == "Waiting For Other Players To Join..");
+            }
+            room = shown;
+        }
+        return seated;
+    }
+
+    public PlayerRecord Record(string name)
+    {
+        return Web.FindPlayer(name);
+    }
+
+    public void Dispose()
+    {
+        foreach (Player player in players)
+        {
+            player.Dispose();
+        }
+        Relay.Dispose();
+        Web.Dispose();
+    }
+}
+
+public sealed class Player : IDisposable
+{
+    readonly ProcessStartInfo start;
+    Process process;
+    readonly string folder;
+    public readonly string Name;
+
+    public Player(Table table, string name, string scene, string fbAccount)
+    {
+        Name = name;
+        folder = Path.Combine(Path.GetTempPath(), "casino-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe");
+        start = new ProcessStartInfo("mono", "\"" + exe + "\" " + (scene ?? "LoginScene"))
+        {
+            UseShellExecute = false,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            StandardOutputEncoding = Encoding.UTF8,
+            WorkingDirectory = folder,
+        };
+        start.EnvironmentVariables["PLAYERPREFS_FILE"] = Path.Combine(folder, "prefs.txt");
+        start.EnvironmentVariables["UNITY_LOG"] = LogFile;
+        start.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + table.Web.Port;
+        start.EnvironmentVariables["PHOTON_RELAY"] = "127.0.0.1:" + table.Relay.Port;
+        start.EnvironmentVariables["FB_ACCOUNT"] = fbAccount ?? "";
+        process = Process.Start(start);
+    }
+
+    public string LogFile { get { return Path.Combine(folder, "player.log"); } }
+
+    public string Log { get { return File.Exists(LogFile) ? File.ReadAllText(LogFile) : ""; } }
+
+    /// <summary>Ends the player's process and starts it again on the same PlayerPrefs file (the app relaunched).</summary>
+    public void Restart()
+    {
+        Quit();
+        process = Process.Start(start);
+    }
+
+    /// <summary>Fills in the sign-up form and presses its button.</summary>
+    public void SignUp(string name, string email, string password, string rePassword)
+    {
+        Run("type usernameInput " + name);
+        Run("type emailIDInput " + email);
+        Run("type passwordInput " + password);
+        Run("type reEnterPasswordInput " + rePassword);
+        Run("call LoginScreenScript SignUpBtn");
+    }
+
+    /// <summary>Runs one command; returns its output lines; a command that fails throws.</summary>
+    public List<string> Run(string command)
+    {
+        List<string> lines = TryRun(command, out string error);
+        if (error != null)
+        {
+            throw new InvalidOperationException(Name + ": " + command + " -> " + error);
+        }
+        return lines;
+    }
+
+    public List<string> TryRun(string command, out string error)
+    {
+        process.StandardInput.WriteLine(command);
+        process.StandardInput.Flush();
+        List<string> lines = new List<string>();
+        while (true)
+        {
+            string line = process.StandardOutput.ReadLine();
+            if (line == null)
+            {
+                throw new InvalidOperationException(Name + " ended during: " + command);
+            }
+            if (line == "ok")
+            {
+                error = null;
+                return lines;
+            }
+            if (line.StartsWith("error: "))
+            {
+                error = line.Substring(7);
+                return lines;
+            }
+            lines.Add(line);
+        }
+    }
+
+    public Screen Show()
+    {
+        return new Screen(Run("show"));
+    }
+
+    public void Wait(double seconds)
+    {
+        Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>Lets time pass until the screen shows what is expected.</summary>
+    public Screen WaitFor(Func<Screen, bool> condition, double seconds = 20)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        Screen screen = Show();
+        while (!condition(screen))
+        {
+            Assert.True(DateTime.Now < end, Name + " waited in vain; the screen shows:\n" + screen);
+            Wait(0.5);
+            screen = Show();
+        }
+        return screen;
+    }
+
+    void Quit()
+    {
+        try
+        {
+            process.StandardInput.WriteLine("quit");
+            process.StandardInput.Close();
+            if (!process.WaitForExit(5000))
+            {
+                process.Kill();
+            }
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    public void Dispose()
+    {
+        Quit();
+        try
+        {
+            Directory.Delete(folder, true);
+        }
+        catch (Exception)
+        {
+        }
+    }
+}
+
+/// <summary>What `show` printed: each active object's path and value, and the open dialog.</summary>
+public sealed class Screen
+{
+    public readonly List<KeyValuePair<string, string>> Items = new List<KeyValuePair<string, string>>();
+    public readonly string Dialog;
+
+    public Screen(List<string> lines)
+    {
+        foreach (string line in lines)
+        {
+            int at = line.IndexOf(" = ", StringComparison.Ordinal);
+            if (at < 0)
+            {
+                continue;
+            }
+            string path = line.Substring(0, at);
+            string value = line.Substring(at + 3);
+            if (path == "dialog")
+            {
+                Dialog = value;
+            }
+            else
+            {
+                Items.Add(new KeyValuePair<string, string>(path, value));
+            }
+        }
+    }
+
+    /// <summary>The value of the one shown object whose path ends with the given one; null when none is shown.</summary>
+    public string Value(string path)
+    {
+        List<string> found = Items.Where(i => i.Key == path || i.Key.EndsWith("/" + path)).Select(i => i.Value).ToList();
+        Assert.True(found.Count <= 1, "more than one " + path + " on screen:\n" + this);
+        return found.Count == 0 ? null : found[0];
+    }
+
+    public bool Shows(string path)
+    {
+        return Value(path) != null;
+    }
+
+    public override string ToString()
+    {
+        return string.Join("\n", Items.Select(i => i.Key + " = " + i.Value)) + (Dialog == null ? "" : "\ndialog = " + Dialog);
+    }
+}
