@@ -351,13 +351,13 @@ public class LoginScreenScript : MonoBehaviour
 
     public void Logout()
     {
-        CancelInvoke("CheckUserBalance");
         SoundManager.instance.PlaySingle(buttonClickSound);
         ShowPopUp.instance.ShowTwoButtonDialogue("Are you sure, you want to log out?", "Yes", "No", LogoutAccepted, ShowPopUp.instance.DisableScreen);
     }
 
     private void LogoutAccepted()
     {
+        CancelInvoke("CheckUserBalance");
         usernameInputField.text = string.Empty;
         passwordInputField.text = string.Empty;
         userNameS = string.Empty;
@@ -1165,7 +1165,7 @@ public class LoginScreenScript : MonoBehaviour
                 StartCoroutine(WebServiceController.instance.WaitToUpdateBalance(strURL));
 
                 string strURL1 = "http://casino-games.example/casino-game/ws/update-final-balance.php?player_id=" + idSelectedToTransfer + "&get_set=1&result=" + 1 + "&balance=" + chipsSelectedToTransfer;
-                StartCoroutine(WebServiceController.instance.WaitToUpdateBalance(strURL1));
+                StartCoroutine(WebServiceController.instance.WaitToUpdateBalance(strURL1, false));
 
                 FriendsDetailManager.instance.OpenCloseTransfarPanel(false);
                 balanceOfUser.text = string.Empty + userDetails.final_balance;

@@ -235,7 +235,7 @@ public class WebServiceController : MonoBehaviour
 
 		#region Update Balance
 
-		public IEnumerator WaitToUpdateBalance (string url)
+		public IEnumerator WaitToUpdateBalance (string url, bool isOwnBalance = true)
 		{
 					
 				WWW loginUrl = new WWW (url);
@@ -251,6 +251,10 @@ public class WebServiceController : MonoBehaviour
 						if (loginUrl.error == null) {
 
 								if (myObject.error_code == 0) {
+
+										if (!isOwnBalance) {
+												yield break;
+										}
 
 										JSONNode N = JSONNode.Parse (loginUrl.text);
 
