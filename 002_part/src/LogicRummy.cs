@@ -268,8 +268,8 @@ public class LogicRummy : MonoBehaviour
         ,int playerToBeChecked,int card4=100,int card4Type=5)
     {
         Debug.Log("Checking");
-        // Index 0 in the result lists identifies this meld. The lists are only appended to, so
-        // earlier results stay in them.
+        // Index 0 in the result lists identifies this meld. Each check first drops the meld's
+        // earlier result.
         CheckForSets(card1, card2, card3,card4,0);
         if (!isTrioAchieved.Contains(0))
         {
@@ -386,6 +386,7 @@ public class LogicRummy : MonoBehaviour
     /// </summary>
     public void CheckForSets(int card1Value, int card2Value, int card3Value, int card4Value,int setToBeChecked)
     {
+        isTrioAchieved.Remove(setToBeChecked);
         // 100 is the marker for no fourth card.
         if (card4Value != 100)
         {
@@ -408,6 +409,7 @@ public class LogicRummy : MonoBehaviour
     /// </summary>
     public void CheckForSequence(int card1Value, int card2Value, int card3Value,int card4Value,int card1Type,int card2Type,int card3Type,int card4Type,int seatToBeChecked)
     {
+        isPureSequenceAchieved.Remove(seatToBeChecked);
         if(card4Value==100)
         {
             var values = new[] { card1Value,card2Value,card3Value };

@@ -390,7 +390,7 @@ public class RummyGame : MonoBehaviour
         {
             print("playerId " + playerId);
             requestPopUp.SetActive(true);
-            requestPopUp.gameObject.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = LoginScreenScript.requestedPlayerName + " Send you a Friend Request ?";
+            requestPopUp.gameObject.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = namesOfPlayersJoined[Array.IndexOf(idOfPlayersJoined, playerIDWhoSentReq)] + " Send you a Friend Request ?";
             playerWhoSentReq = int.Parse(playerIDWhoSentReq);
         }
     }
@@ -483,16 +483,9 @@ public class RummyGame : MonoBehaviour
     [PunRPC]
     public void AssignRemainingCardsFromDeck(int lenghtOfList, int valuesOfCardsRemaining)
     {
-        for(int  i=0; i < lenghtOfList; i++)
+        if(LogicRummy.instance.remainingCardsFromDecks.Count < lenghtOfList)
         {
-            if(LogicRummy.instance.remainingCardsFromDecks.Count < 1)
-            {
-                LogicRummy.instance.remainingCardsFromDecks.Add(valuesOfCardsRemaining);
-            }
-        }
-        if(LogicRummy.instance.remainingCardsFromDecks.Count < 2)
-        {
-            LogicRummy.instance.AssignRemainingCardsFromDeckToAList();
+            LogicRummy.instance.remainingCardsFromDecks.Add(valuesOfCardsRemaining);
         }
     }
     [PunRPC]
@@ -535,7 +528,7 @@ public class RummyGame : MonoBehaviour
             LogicRummy.instance.openCardNo = openCardValue;
         }
         jokerCardDeck.SetActive(true);
-        if(LogicRummy.instance.openCardNo == 0)
+        if(LogicRummy.instance.openCardNo == 53)
         {
             UnityEngine.Debug.Log("Opencard no: " + LogicRummy.instance.openCardNo);
             openCardFromDeck.sprite = jokerCard;
@@ -1230,7 +1223,7 @@ public class RummyGame : MonoBehaviour
         timer = 0;
         timeOver = true;
         startTimer = false;
-        timerFiller[seatForThisPlayer].fillAmount = 0f;
+        timerFiller[0].fillAmount = 0f;
     }
 
     IEnumerator AssignToParticularPlayer(int particularPlayer)
@@ -1451,7 +1444,7 @@ public class RummyGame : MonoBehaviour
         yield return new WaitForSeconds(1f);
         sortBtn.SetActive(true);
         openCardFromDeck.gameObject.SetActive(true);
-        LogicRummy.instance.remainingCardsFromDecks.RemoveAt(randomNumberFromExtraListOfLogicRummy);
+        LogicRummy.instance.remainingCardsFromDecks.Remove(LogicRummy.instance.openCardNo);
     }
 
     public int[] cardsForSamePlayer;
@@ -1474,7 +1467,7 @@ public class RummyGame : MonoBehaviour
             else
             {
                 cardsForMainPlayer[i].GetComponent<Image>().sprite = jokerCard;
-                cardsForMainPlayer[i].GetComponent<RummyCardDetail>().cardValue = 0;
+                cardsForMainPlayer[i].GetComponent<RummyCardDetail>().cardValue = 53;
             }
         }
     }
@@ -1572,7 +1565,7 @@ public class RummyGame : MonoBehaviour
         UnityEngine.Debug.Log(LogicRummy.instance.remainingCardsFromDecks[randomNumber]);
         cardToBeAssignedInArray = LogicRummy.instance.remainingCardsFromDecks[randomNumber];
 
-        if (randomNumber == 0)
+        if (cardToBeAssignedInArray == 53)
         {
             hiddenDeckCard.GetComponent<Image>().sprite = jokerCard;
         }
@@ -1582,9 +1575,9 @@ public class RummyGame : MonoBehaviour
             int valueOfCardValue1 = LogicRummy.instance.ReturnValueOfCard(LogicRummy.instance.remainingCardsFromDecks[randomNumber]);
 
             hiddenDeckCard.GetComponent<Image>().sprite = spritesForCards[typeOfCardValue1 - 1].valueOfCards[valueOfCardValue1 - 1];
-            LogicRummy.instance.openCardNo = LogicRummy.instance.remainingCardsFromDecks[randomNumber];
-            LogicRummy.instance.remainingCardsFromDecks.RemoveAt(randomNumber);
         }
+        LogicRummy.instance.openCardNo = LogicRummy.instance.remainingCardsFromDecks[randomNumber];
+        LogicRummy.instance.remainingCardsFromDecks.RemoveAt(randomNumber);
        
         cardNo14.SetActive(true);
         cardNo14.GetComponent<RummyCardDetail>().cardValue = LogicRummy.instance.openCardNo;
@@ -1740,14 +1733,10 @@ public class RummyGame : MonoBehaviour
         {
             winnerPopUpUsers[i].SetActive(true);
         }
-        for (int i = 1; i < namesOfPlayersJoined.Length; i++)
+        for (int i = 0; i < seatsForPlayer.Count; i++)
         {
-            if(i!=winnerForGameIs)
-            {
-                winnerPopUpUserNameTxt[i].text = (namesOfPlayersJoined[i]).ToString();
-            }
+            winnerPopUpUserNameTxt[i].text = (namesOfPlayersJoined[seatsForPlayer[i]]).ToString();
         }
-        winnerPopUpUserNameTxt[0].text = (namesOfPlayersJoined[winnerForGameIs]).ToString();
         winnerPopUp.SetActive(true);
     }
 
@@ -1959,12 +1948,13 @@ public class RummyGame : MonoBehaviour
     public void AssignOpenDiscardedCard(int cardToBeShown)
     {
         UnityEngine.Debug.Log("Card Discarded: " + cardToBeShown);
-        if (cardToBeShown == 0)
+        LogicRummy.instance.openCardNo = cardToBeShown;
+        if (cardToBeShown == 53)
         {
             openCardFromDeck.sprite = jokerCard;
             cardNo14.GetComponent<Image>().sprite = jokerCard;
             openCardToMove.GetComponent<Image>().sprite = cardNo14.GetComponent<Image>().sprite;
-            cardNo14.GetComponent<RummyCardDetail>().cardValue = 0;
+            cardNo14.GetComponent<RummyCardDetail>().cardValue = 53;
         }
         else
         {
@@ -1991,7 +1981,7 @@ public class RummyGame : MonoBehaviour
 
         DecideNextPlayerTurn();
         betUiGO.SetActive(false);
-        timerFiller[seatForThisPlayer].gameObject.SetActive(false);
+        timerFiller[0].gameObject.SetActive(false);
         isCardDiscarded = true;
         isCardDrawn = false;
         isMyTurn = false;
@@ -2018,6 +2008,7 @@ public class RummyGame : MonoBehaviour
             discardedCardNo = listOfValuesOfCards[cardDiscarded];
             GetComponent<PhotonView>().RPC("AssignOpenDiscardedCard", PhotonTargets.All, discardedCardNo);
             listOfValuesOfCards[cardDiscarded] = cardToBeAssignedInArray;
+            cardsForMainPlayer[cardDiscarded].GetComponent<RummyCardDetail>().cardValue = cardToBeAssignedInArray;
 
             UnityEngine.Debug.Log("No that is replaced: "+ cardToBeAssignedInArray);
             UnityEngine.Debug.Log("Value to be replaced in list: " + listOfValuesOfCards[cardDiscarded]);
@@ -2075,7 +2066,8 @@ public class RummyGame : MonoBehaviour
         cardNo14.transform.localPosition = new Vector3(4.0f, 310f, 0f);
         cardNo14.GetComponent<RectTransform>().sizeDelta = new Vector2(93.0f, 142f);
         DelayedHorizontalLayoutOn();
-        cardNo14.transform.SetSiblingIndex(0);
+        cardNo14.transform.SetParent(cardsParent);
+        cardNo14.transform.SetAsLastSibling();
         cardsForMainPlayer[cardDiscarded].GetComponent<Image>().sprite = temporaryCard14Image;
         cardsForMainPlayer[cardDiscarded].GetComponent<RectTransform>().sizeDelta = new Vector2(69.0f, 106f);
         yield return new WaitForSeconds(0.3f);
@@ -2147,7 +2139,7 @@ public class RummyGame : MonoBehaviour
                 }
                 else
                 {
-                    timerFiller[playerTurnInGame].gameObject.SetActive(false);
+                    timerFiller[timerOnIs].gameObject.SetActive(false);
                 }
             }
             betUiGO.SetActive(false);
@@ -2171,7 +2163,7 @@ public class RummyGame : MonoBehaviour
         }
         for (int i = 0; i < seatsForPlayer.Count; i++)
         {
-            winnerPopUpUserNameTxt[i].text = (namesOfPlayersJoined[i]).ToString();
+            winnerPopUpUserNameTxt[i].text = (namesOfPlayersJoined[seatsForPlayer[i]]).ToString();
         }
         finishScreen.SetActive(false);
         winnerPopUp.SetActive(true);
@@ -2185,7 +2177,10 @@ public class RummyGame : MonoBehaviour
 
     public void DelayRestart()
     {
-        RestartGame();
+        if (turnOfPlayerToStart == seatForThisPlayer)
+        {
+            GetComponent<PhotonView>().RPC("RestartGame", PhotonTargets.All, null);
+        }
     }
     public void CloseWinnerPopUp()
     {
@@ -2283,9 +2278,11 @@ public class RummyGame : MonoBehaviour
         cardForPlayer4.GetComponent<RectTransform>().anchoredPosition = new Vector2(550.2f, 405.3f);
     }
 
+    [PunRPC]
     public void RestartGame()
     {
         UnityEngine.Debug.Log("Restart Game");
+        CancelInvoke("DelayRestart");
         for (int i = 0; i < 5; i++)
         {
 	        LogicRummy.instance.player[i].cardsForPlayer.Clear();
@@ -2312,6 +2309,12 @@ public class RummyGame : MonoBehaviour
         heartList.Clear();
         clubList.Clear();
         diamondList.Clear();
+        firstGroup.Clear();
+        secondGroup.Clear();
+        thirdGroup.Clear();
+        fourthGroup.Clear();
+        fifthGroup.Clear();
+        playersPacked.Clear();
         jokerImage.gameObject.SetActive(false);
         jokerCardDeck.SetActive(false);
         hiddenDeckCard.SetActive(false);
@@ -2356,6 +2359,11 @@ public class RummyGame : MonoBehaviour
 	        cardsForMainPlayer[i].transform.SetSiblingIndex(i);
         }
         isGameRunning = false;
+        cardDeckMain.SetActive(true);
+        for (int i = 0; i < sortedDeckList.Count; i++)
+        {
+            sortedDeckList[i].SetActive(false);
+        }
         cardDeckMain.gameObject.GetComponent<HorizontalLayoutGroup>().enabled = false;
         betUiGO.SetActive(false);
         Invoke("CloseDescription", 5f);
@@ -2511,6 +2519,11 @@ public class RummyGame : MonoBehaviour
     public void SortCards()
     {
         sortBtn.SetActive(false);
+        spadeList = listOfValuesOfCards.Where(card => GTOC(card) == 1).OrderBy(card => card).ToList();
+        heartList = listOfValuesOfCards.Where(card => GTOC(card) == 2).OrderBy(card => card).ToList();
+        clubList = listOfValuesOfCards.Where(card => GTOC(card) == 3).OrderBy(card => card).ToList();
+        diamondList = listOfValuesOfCards.Where(card => GTOC(card) == 4).OrderBy(card => card).ToList();
+        LogicRummy.instance.listOfJoker = listOfValuesOfCards.Where(card => card == 53).ToList();
         if (isCardDrawn)
         {
             int typeOfCardValue = LogicRummy.instance.ReturnTypeOfCard(cardNo14.GetComponent<RummyCardDetail>().cardValue);
@@ -2595,9 +2608,9 @@ public class RummyGame : MonoBehaviour
             for (int i = spadeList.Count + heartList.Count + clubList.Count+diamondList.Count; i < 13; i++)
             {
                 cardsForMainPlayer[i].GetComponent<Image>().sprite = jokerCard;
-                cardsForMainPlayer[i].GetComponent<RummyCardDetail>().cardValue = 0;
+                cardsForMainPlayer[i].GetComponent<RummyCardDetail>().cardValue = 53;
                 fifthGroup.Add(cardsForMainPlayer[i]);
-                listOfValuesOfCards[i] = 0;
+                listOfValuesOfCards[i] = 53;
             }
         }
         Invoke("LateSortedCardAssign", .5f);
@@ -2641,7 +2654,10 @@ public class RummyGame : MonoBehaviour
     public bool isFinishedCorrectly;
     public void SetsToBeChecked()
     {
-        
+        set1Values.Clear();
+        set2Values.Clear();
+        set3Values.Clear();
+        set4Values.Clear();
         for (int i = 0; i < finishDeckList[0].childCount; i++)
         {
             set1Values.Add(finishDeckList[0].GetChild(i).GetComponent<RummyCardDetail>().cardValue);
@@ -2684,9 +2700,9 @@ public class RummyGame : MonoBehaviour
                                                                    GTOC(set1Values[2]),
                                                                    seatForThisPlayer,100,5);
         }
-        if(set2Values.Count > 3 && isFinishedCorrectly)
+        if(set2Values.Count > 3)
         {
-            isFinishedCorrectly = LogicRummy.instance.CheckSecondSet(GVOC(set2Values[0]),
+            isFinishedCorrectly &= LogicRummy.instance.CheckSecondSet(GVOC(set2Values[0]),
                                                                   GVOC(set2Values[1]),
                                                                   GVOC(set2Values[2]),
                                                                   GTOC(set2Values[0]),
@@ -2698,7 +2714,7 @@ public class RummyGame : MonoBehaviour
         }
         else
         {
-            isFinishedCorrectly = LogicRummy.instance.CheckSecondSet(GVOC(set2Values[0]),
+            isFinishedCorrectly &= LogicRummy.instance.CheckSecondSet(GVOC(set2Values[0]),
                                                                  GVOC(set2Values[1]),
                                                                  GVOC(set2Values[2]),
                                                                  GTOC(set2Values[0]),
@@ -2706,9 +2722,9 @@ public class RummyGame : MonoBehaviour
                                                                  GTOC(set2Values[2]),
                                                                  seatForThisPlayer,100,5);
         }
-        if (set3Values.Count > 3 && isFinishedCorrectly)
+        if (set3Values.Count > 3)
         {
-            isFinishedCorrectly = LogicRummy.instance.CheckThirdSet(GVOC(set3Values[0]),
+            isFinishedCorrectly &= LogicRummy.instance.CheckThirdSet(GVOC(set3Values[0]),
                                                                     GVOC(set3Values[1]),
                                                                     GVOC(set3Values[2]),
                                                                     GTOC(set3Values[0]),
@@ -2720,7 +2736,7 @@ public class RummyGame : MonoBehaviour
         }
         else
         {
-            isFinishedCorrectly = LogicRummy.instance.CheckThirdSet(GVOC(set3Values[0]),
+            isFinishedCorrectly &= LogicRummy.instance.CheckThirdSet(GVOC(set3Values[0]),
                                                                  GVOC(set3Values[1]),
                                                                  GVOC(set3Values[2]),
                                                                  GTOC(set3Values[0]),
@@ -2728,9 +2744,9 @@ public class RummyGame : MonoBehaviour
                                                                  GTOC(set3Values[2]),
                                                                  seatForThisPlayer,100,5);
         }
-        if (set4Values.Count > 3 && isFinishedCorrectly)
+        if (set4Values.Count > 3)
         {
-            isFinishedCorrectly = LogicRummy.instance.CheckFourthSet(GVOC(set4Values[0]),
+            isFinishedCorrectly &= LogicRummy.instance.CheckFourthSet(GVOC(set4Values[0]),
                                                                     GVOC(set4Values[1]),
                                                                     GVOC(set4Values[2]),
                                                                     GTOC(set4Values[0]),
@@ -2742,7 +2758,7 @@ public class RummyGame : MonoBehaviour
         }
         else
         {
-            isFinishedCorrectly = LogicRummy.instance.CheckFourthSet(GVOC(set4Values[0]),
+            isFinishedCorrectly &= LogicRummy.instance.CheckFourthSet(GVOC(set4Values[0]),
                                                                  GVOC(set4Values[1]),
                                                                  GVOC(set4Values[2]),
                                                                  GTOC(set4Values[0]),
