@@ -335,37 +335,33 @@ public class Commands
         data.pointerDrag = dragged;
 
         PlayerHost.MousePosition = from;
-        foreach (IPointerDownHandler handler in Handlers<IPointerDownHandler>(dragged))
-        {
-            handler.OnPointerDown(data);
-        }
+        Send<IPointerDownHandler>(dragged, h => h.OnPointerDown(data));
         Frame();
-        foreach (IBeginDragHandler handler in Handlers<IBeginDragHandler>(dragged))
-        {
-            handler.OnBeginDrag(data);
-        }
+        Send<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
         PlayerHost.MousePosition = to;
-        foreach (IDragHandler handler in Handlers<IDragHandler>(dragged))
-        {
-            handler.OnDrag(data);
-        }
+        Send<IDragHandler>(dragged, h => h.OnDrag(data));
         Frame();
-        foreach (IPointerEnterHandler handler in Handlers<IPointerEnterHandler>(target))
-        {
-            handler.OnPointerEnter(data);
-        }
-        foreach (IDropHandler handler in Handlers<IDropHandler>(target))
-        {
-            handler.OnDrop(data);
-        }
-        foreach (IEndDragHandler handler in Handlers<IEndDragHandler>(dragged))
-        {
-            handler.OnEndDrag(data);
-        }
+        Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
+        Send<IDropHandler>(target, h => h.OnDrop(data));
+        Send<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
         Frame();
-        foreach (IPointerUpHandler handler in Handlers<IPointerUpHandler>(dragged))
+        Send<IPointerUpHandler>(dragged, h => h.OnPointerUp(data));
+    }
+
+    // Sends an event to the object's handlers as Unity's event system does: an exception in a
+    // handler is logged and the gesture goes on.
+    static void Send<T>(GameObject go, Action<T> send) where T : class
+    {
+        foreach (T handler in Handlers<T>(go))
         {
-            handler.OnPointerUp(data);
+            try
+            {
+                send(handler);
+            }
+            catch (Exception e)
+            {
+                Debug.Log(e);
+            }
         }
     }
 
