@@ -312,6 +312,7 @@ public class PokerGame : MonoBehaviour
 
             if (!createdNewRoom)
             {
+                createdRoomName = LoginScreenScript.roomNameToBeJoined;
                 roomNameTxt.text = "Room Name: " + LoginScreenScript.roomNameToBeJoined;
                 Invoke("DelayedSeatJoining", 3f);
             }

@@ -233,6 +233,7 @@ public class RummyGame : MonoBehaviour
             GetComponent<PhotonView>().RPC("CheckIfGameIsRunning", PhotonTargets.All, null);
             if (!createdNewRoom)
             {
+                createdRoomName = LoginScreenScript.roomNameToBeJoined;
                 roomNameTxt.text = "Room Name: " + LoginScreenScript.roomNameToBeJoined;
                 Invoke("DelayedSeatJoining", 3f);
             }
@@ -2333,6 +2334,7 @@ public class RummyGame : MonoBehaviour
         cardNo14.SetActive(false);
         openCardToMove.SetActive(true);
         winnerPopUp.SetActive(false);
+        finishScreen.SetActive(false);
         isPlayedOnce = true;
         isSortFinished = false;
         iTween.Stop(hiddenDeckCard);
