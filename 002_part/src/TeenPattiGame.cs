@@ -276,6 +276,7 @@ public class TeenPattiGame : MonoBehaviour
             GetComponent<PhotonView>().RPC("checkTurnInGame", PhotonTargets.All);
             if (!createdNewRoom)
             {
+                createdRoomName = LoginScreenScript.roomNameToBeJoined;
                 roomNameTxt.text = "Room Name: " + LoginScreenScript.roomNameToBeJoined;
                 Invoke("DelayedSeatJoining", 3f);
             }
