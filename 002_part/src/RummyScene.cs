@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -45,14 +44,14 @@ public static class RummyScene
         }
         logic.timesIncludedInList = new int[53];
 
-        FriendsDetailManager friends = CreateFriendsDetailManager(prefabs, defaultPlayerImage);
+        FriendsDetailManager friends = SceneBuilder.CreateFriendsDetailManager(prefabs, defaultPlayerImage);
 
         Transform canvas = SceneBuilder.Create("Canvas").transform;
         canvas.localPosition = new Vector3(960f, 540f, 0f);
         canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920f, 1080f);
 
         GameObject videoCallInAppPanel = SceneBuilder.CreateImage("videoCallInAppPanel", canvas, null, false).gameObject;
-        GameObject videoCallGO = CreateVideoCallTimer(canvas, videoCallInAppPanel);
+        GameObject videoCallGO = SceneBuilder.CreateVideoCallTimer(canvas, videoCallInAppPanel);
 
         GameObject table = SceneBuilder.Create("RummyGame");
         table.AddComponent<PhotonView>().viewID = 1;
@@ -345,67 +344,6 @@ public static class RummyScene
         GameObject button = SceneBuilder.CreateButton(name, parent, onClick, label).gameObject;
         button.SetActive(false);
         return button;
-    }
-
-    /// <summary>
-    /// TimerUtility on the parent of videoCallGO, which the table switches on and off around its
-    /// popups; both are shown only in paid rooms, so free rooms never wake the timer.
-    /// </summary>
-    static GameObject CreateVideoCallTimer(Transform canvas, GameObject inAppPanel)
-    {
-        bool paid = !LoginScreenScript.isGameFree;
-        GameObject holder = SceneBuilder.Create("TimerUtility", canvas, false);
-        GameObject videoCallGO = SceneBuilder.CreateImage("videoCallGO", holder.transform, null, paid).gameObject;
-
-        TimerUtility timer = holder.AddComponent<TimerUtility>();
-        timer.timerInAppPanel = inAppPanel;
-        // The time the player has, as the timer writes it, so that the save UpdateWebserverTimer
-        // makes every 5 seconds from Awake keeps it until the timer starts.
-        float saved = LoginScreenScript.userDetails != null ? LoginScreenScript.userDetails.timerForVideoCall : 0f;
-        timer.timerData = saved.ToString("0.00", CultureInfo.InvariantCulture);
-        timer.timeText = SceneBuilder.CreateText("timeText", holder.transform, "Time left for Video Calling: " + timer.timerData);
-
-        holder.SetActive(paid);
-        return videoCallGO;
-    }
-
-    /// <summary>
-    /// FriendsDetailManager with its PhotonView, its list panels and the row prefabs it fills them
-    /// with (contentObjectInvite is set by the caller, inside the table's invite popup).
-    /// </summary>
-    static FriendsDetailManager CreateFriendsDetailManager(Transform prefabs, Sprite defaultPlayerImage)
-    {
-        GameObject holder = SceneBuilder.Create("FriendsDetailManager");
-        holder.AddComponent<PhotonView>().viewID = 2;
-        FriendsDetailManager friends = holder.AddComponent<FriendsDetailManager>();
-        friends.friendsListDetailsItem = CreateFriendRow("friendsListDetailsItem", prefabs, defaultPlayerImage, true);
-        friends.friendsListInviteItem = CreateFriendRow("friendsListInviteItem", prefabs, defaultPlayerImage, true);
-        friends.requestListDetailsItem = CreateFriendRow("requestListDetailsItem", prefabs, defaultPlayerImage, false);
-        friends.friendsListPanel = SceneBuilder.CreateImage("friendsListPanel", holder.transform, null, false).gameObject;
-        friends.friendPanel = SceneBuilder.Create("friendPanel", friends.friendsListPanel.transform);
-        friends.contentObject = SceneBuilder.Create("contentObject", friends.friendPanel.transform);
-        friends.requestPanel = SceneBuilder.Create("requestPanel", friends.friendsListPanel.transform, false);
-        friends.requestContentObject = SceneBuilder.Create("requestContentObject", friends.requestPanel.transform);
-        friends.chipsTransfarPanel = SceneBuilder.CreateImage("chipsTransfarPanel", holder.transform, null, false).gameObject;
-        return friends;
-    }
-
-    /// <summary>
-    /// A list row: FriendDetails and a HorizontalLayoutGroup on the root; child 0 holds the picture,
-    /// child 1 the name, child 2 the balance (none on request rows).
-    /// </summary>
-    static GameObject CreateFriendRow(string name, Transform prefabs, Sprite defaultPlayerImage, bool withBalance)
-    {
-        GameObject row = SceneBuilder.Create<FriendDetails>(name, prefabs).gameObject;
-        row.AddComponent<HorizontalLayoutGroup>();
-        GameObject frame = SceneBuilder.Create("pictureFrame", row.transform);
-        SceneBuilder.CreateRawImage("picture", frame.transform).texture = defaultPlayerImage.texture;
-        SceneBuilder.CreateText("friendName", row.transform);
-        if (withBalance)
-        {
-            SceneBuilder.CreateText("friendBalance", row.transform);
-        }
-        return row;
     }
 
     static void SetRect(GameObject go, Vector2 anchoredPosition, Vector2 size)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -135,6 +136,90 @@ public static class SceneBuilder
             result[i] = new SpritesForCards { valueOfCards = sprites[i] };
         }
         return result;
+    }
+
+    /// <summary>
+    /// Card images named field[i], face down and hidden until dealt.
+    /// </summary>
+    public static GameObject[] CreateCards(string field, Transform parent, Sprite back, int count)
+    {
+        GameObject[] cards = new GameObject[count];
+        for (int i = 0; i < cards.Length; i++)
+        {
+            cards[i] = CreateImage(field + "[" + i + "]", parent, back, false).gameObject;
+        }
+        return cards;
+    }
+
+    /// <summary>
+    /// A seat's info popup: PlayerId on the root, child 0 holding the name and coin Texts.
+    /// </summary>
+    public static GameObject CreateInfoPopUp(int seat, Transform parent, out RawImage picture)
+    {
+        GameObject popUp = CreateImage("infoPopUpList[" + seat + "]", parent, null, false).gameObject;
+        popUp.AddComponent<PlayerId>();
+        Transform details = Create("details", popUp.transform).transform;
+        CreateText("playerName", details);
+        CreateText("playerCoins", details);
+        picture = CreateRawImage("profilePicInfoPopUp[" + seat + "]", popUp.transform);
+        return popUp;
+    }
+
+    /// <summary>
+    /// TimerUtility on the parent of videoCallGO, which the table switches off and on around its
+    /// popups; both are active only in paid rooms, so free rooms never wake the timer. Its warning
+    /// panel is the table's in-app panel.
+    /// </summary>
+    public static GameObject CreateVideoCallTimer(Transform parent, GameObject inAppPanel)
+    {
+        bool paid = !LoginScreenScript.isGameFree;
+        GameObject holder = Create("TimerUtility", parent, paid);
+        GameObject videoCallGO = CreateImage("videoCallGO", holder.transform, null, paid).gameObject;
+        TimerUtility timer = holder.AddComponent<TimerUtility>();
+        timer.timerInAppPanel = inAppPanel;
+        // The saved time as the timer writes it, so that what UpdateWebserverTimer saves every 5
+        // seconds from Awake on keeps it until the timer starts.
+        timer.timerData = LoginScreenScript.userDetails.timerForVideoCall.ToString("0.00", CultureInfo.InvariantCulture);
+        timer.timeText = CreateText("timeText", holder.transform, "Time left for Video Calling: " + timer.timerData);
+        return videoCallGO;
+    }
+
+    /// <summary>
+    /// FriendsDetailManager with its PhotonView, its list panels and the row prefabs it fills them
+    /// with (contentObjectInvite is set by the caller, inside the table's invite popup).
+    /// </summary>
+    public static FriendsDetailManager CreateFriendsDetailManager(Transform prefabs, Sprite defaultPlayerImage)
+    {
+        GameObject holder = Create("FriendsDetailManager");
+        holder.AddComponent<PhotonView>().viewID = 2;
+        FriendsDetailManager friends = holder.AddComponent<FriendsDetailManager>();
+        friends.friendsListDetailsItem = CreateFriendRow("friendsListDetailsItem", prefabs, defaultPlayerImage, true);
+        friends.friendsListInviteItem = CreateFriendRow("friendsListInviteItem", prefabs, defaultPlayerImage, true);
+        friends.requestListDetailsItem = CreateFriendRow("requestListDetailsItem", prefabs, defaultPlayerImage, false);
+        friends.friendsListPanel = CreateImage("friendsListPanel", holder.transform, null, false).gameObject;
+        friends.friendPanel = Create("friendPanel", friends.friendsListPanel.transform);
+        friends.contentObject = Create("contentObject", friends.friendPanel.transform);
+        friends.requestPanel = Create("requestPanel", friends.friendsListPanel.transform, false);
+        friends.requestContentObject = Create("requestContentObject", friends.requestPanel.transform);
+        friends.chipsTransfarPanel = CreateImage("chipsTransfarPanel", holder.transform, null, false).gameObject;
+        return friends;
+    }
+
+    /// <summary>
+    /// A list row: child 0 holds the picture, child 1 the name, child 2 the balance.
+    /// </summary>
+    public static GameObject CreateFriendRow(string name, Transform parent, Sprite defaultPlayerImage, bool withBalance)
+    {
+        GameObject row = Create(name, parent);
+        row.AddComponent<FriendDetails>();
+        row.AddComponent<HorizontalLayoutGroup>();
+        CreateRawImage("picture", Create("pictureFrame", row.transform).transform).texture = defaultPlayerImage.texture;
+        CreateText("friendName", row.transform);
+        if (withBalance)
+        {
+            CreateText("friendBalance", row.transform);
+        }
+        return row;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,13 +23,13 @@ public static class TeenPattiScene
 
         Sprite deckBG = SceneBuilder.CreateSprite("deckBG");
         Sprite defaultPlayerImage = SceneBuilder.CreateSprite("defaultPlayerImage");
-        FriendsDetailManager friends = CreateFriendsDetailManager(prefabs, defaultPlayerImage);
+        FriendsDetailManager friends = SceneBuilder.CreateFriendsDetailManager(prefabs, defaultPlayerImage);
         Transform canvas = SceneBuilder.Create("Canvas").transform;
 
         // The video-call timer before the table script, as the other singletons above: a paid room's
         // OnConnectedToMaster, which starts it, can run from the table's OnEnable.
         GameObject videoCallInAppPanel = SceneBuilder.CreateImage("videoCallInAppPanel", canvas, null, false).gameObject;
-        GameObject videoCallGO = CreateVideoCallTimer(canvas, videoCallInAppPanel);
+        GameObject videoCallGO = SceneBuilder.CreateVideoCallTimer(canvas, videoCallInAppPanel);
 
         GameObject table = SceneBuilder.Create("TeenPattiGame");
         table.AddComponent<PhotonView>().viewID = 1;
@@ -47,7 +46,7 @@ public static class TeenPattiScene
         game.profPicImg = SceneBuilder.CreateImage("profPicImg", mainPlayer);
         game.nameOfPlayer = SceneBuilder.CreateText("nameOfPlayer", mainPlayer);
         game.balanceOfPlayer = SceneBuilder.CreateText("balanceOfPlayer", mainPlayer);
-        game.cardsForMainPlayer = CreateCards("cardsForMainPlayer", mainPlayer, deckBG);
+        game.cardsForMainPlayer = SceneBuilder.CreateCards("cardsForMainPlayer", mainPlayer, deckBG, 3);
 
         // The four other seats, left to right as GetUserFourPlayerIndex numbers them.
         game.playerDetailObj = new GameObject[4];
@@ -64,9 +63,9 @@ public static class TeenPattiScene
             game.profileImgsList[i] = SceneBuilder.CreateRawImage("profileImgsList[" + i + "]", seat);
             game.profileImgsList[i].texture = defaultPlayerImage.texture;
             game.namesOfPlayersJoinedTxt[i] = SceneBuilder.CreateText("namesOfPlayersJoinedTxt[" + i + "]", seat);
-            cardsOfSeats[i] = CreateCards("cardsForPlayer" + (i + 1), seat, deckBG);
+            cardsOfSeats[i] = SceneBuilder.CreateCards("cardsForPlayer" + (i + 1), seat, deckBG, 3);
             game.inviteFriendObj[i] = SceneBuilder.CreateImage("inviteFriendObj[" + i + "]", canvas).gameObject;
-            game.infoPopUpList[i] = CreateInfoPopUp(i, canvas, out game.profilePicInfoPopUp[i]);
+            game.infoPopUpList[i] = SceneBuilder.CreateInfoPopUp(i, canvas, out game.profilePicInfoPopUp[i]);
         }
         game.cardsForPlayer1 = cardsOfSeats[0];
         game.cardsForPlayer2 = cardsOfSeats[1];
@@ -123,19 +122,6 @@ public static class TeenPattiScene
     }
 
     /// <summary>
-    /// Three card images named field[i], face down and hidden until dealt.
-    /// </summary>
-    static GameObject[] CreateCards(string field, Transform parent, Sprite back)
-    {
-        GameObject[] cards = new GameObject[3];
-        for (int i = 0; i < cards.Length; i++)
-        {
-            cards[i] = SceneBuilder.CreateImage(field + "[" + i + "]", parent, back, false).gameObject;
-        }
-        return cards;
-    }
-
-    /// <summary>
     /// Five hidden images, one per place at the table (the turn and winner marks).
     /// </summary>
     static List<Image> CreateMarks(string field, Transform parent)
@@ -146,76 +132,5 @@ public static class TeenPattiScene
             marks.Add(SceneBuilder.CreateImage(field + "[" + i + "]", parent, null, false));
         }
         return marks;
-    }
-
-    /// <summary>
-    /// A seat's info popup: PlayerId on the root, child 0 holding the name and coin Texts.
-    /// </summary>
-    static GameObject CreateInfoPopUp(int seat, Transform parent, out RawImage picture)
-    {
-        GameObject popUp = SceneBuilder.CreateImage("infoPopUpList[" + seat + "]", parent, null, false).gameObject;
-        popUp.AddComponent<PlayerId>();
-        Transform details = SceneBuilder.Create("details", popUp.transform).transform;
-        SceneBuilder.CreateText("playerName", details);
-        SceneBuilder.CreateText("playerCoins", details);
-        picture = SceneBuilder.CreateRawImage("profilePicInfoPopUp[" + seat + "]", popUp.transform);
-        return popUp;
-    }
-
-    /// <summary>
-    /// TimerUtility on the parent of videoCallGO, which the table switches off and on around its
-    /// popups; both are active only in paid rooms, so free rooms never wake the timer. Its warning
-    /// panel is the table's in-app panel.
-    /// </summary>
-    static GameObject CreateVideoCallTimer(Transform parent, GameObject inAppPanel)
-    {
-        bool paid = !LoginScreenScript.isGameFree;
-        GameObject holder = SceneBuilder.Create("TimerUtility", parent, paid);
-        GameObject videoCallGO = SceneBuilder.CreateImage("videoCallGO", holder.transform, null, paid).gameObject;
-        TimerUtility timer = holder.AddComponent<TimerUtility>();
-        timer.timerInAppPanel = inAppPanel;
-        // The saved time as the timer writes it, so that what UpdateWebserverTimer saves every 5
-        // seconds from Awake on keeps it until the timer starts.
-        timer.timerData = LoginScreenScript.userDetails.timerForVideoCall.ToString("0.00", CultureInfo.InvariantCulture);
-        timer.timeText = SceneBuilder.CreateText("timeText", holder.transform, "Time left for Video Calling: " + timer.timerData);
-        return videoCallGO;
-    }
-
-    /// <summary>
-    /// FriendsDetailManager with its PhotonView, its list panels and the row prefabs it fills them
-    /// with (contentObjectInvite is set by the caller, inside the table's invite popup).
-    /// </summary>
-    static FriendsDetailManager CreateFriendsDetailManager(Transform prefabs, Sprite defaultPlayerImage)
-    {
-        GameObject holder = SceneBuilder.Create("FriendsDetailManager");
-        holder.AddComponent<PhotonView>().viewID = 2;
-        FriendsDetailManager friends = holder.AddComponent<FriendsDetailManager>();
-        friends.friendsListDetailsItem = CreateFriendRow("friendsListDetailsItem", prefabs, defaultPlayerImage, true);
-        friends.friendsListInviteItem = CreateFriendRow("friendsListInviteItem", prefabs, defaultPlayerImage, true);
-        friends.requestListDetailsItem = CreateFriendRow("requestListDetailsItem", prefabs, defaultPlayerImage, false);
-        friends.friendsListPanel = SceneBuilder.CreateImage("friendsListPanel", holder.transform, null, false).gameObject;
-        friends.friendPanel = SceneBuilder.Create("friendPanel", friends.friendsListPanel.transform);
-        friends.contentObject = SceneBuilder.Create("contentObject", friends.friendPanel.transform);
-        friends.requestPanel = SceneBuilder.Create("requestPanel", friends.friendsListPanel.transform, false);
-        friends.requestContentObject = SceneBuilder.Create("requestContentObject", friends.requestPanel.transform);
-        friends.chipsTransfarPanel = SceneBuilder.CreateImage("chipsTransfarPanel", holder.transform, null, false).gameObject;
-        return friends;
-    }
-
-    /// <summary>
-    /// A list row: child 0 holds the picture, child 1 the name, child 2 the balance.
-    /// </summary>
-    static GameObject CreateFriendRow(string name, Transform parent, Sprite defaultPlayerImage, bool withBalance)
-    {
-        GameObject row = SceneBuilder.Create(name, parent);
-        row.AddComponent<FriendDetails>();
-        row.AddComponent<HorizontalLayoutGroup>();
-        SceneBuilder.CreateRawImage("picture", SceneBuilder.Create("pictureFrame", row.transform).transform).texture = defaultPlayerImage.texture;
-        SceneBuilder.CreateText("friendName", row.transform);
-        if (withBalance)
-        {
-            SceneBuilder.CreateText("friendBalance", row.transform);
-        }
-        return row;
     }
 }
