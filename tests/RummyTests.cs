@@ -292,7 +292,7 @@ public class RummyTestsTable
             bob.Game("StandUp");
             Assert.True(bob.Show().Shows("loadingScreen"));
             screen = ann.WaitFor(s => s.Value("description") == "Waiting For Other Players To Join..");
-            Assert.False(screen.Items.Any(i => i.Key.Contains("playerDetailObj[")));
+            Assert.DoesNotContain(screen.Items, i => i.Key.Contains("playerDetailObj["));
             Assert.Equal(4, screen.Items.Count(i => i.Key.Contains("inviteFriendObj[")));
             Assert.False(bob.WaitFor(s => s.Value("nameOfUser") == "bob").Shows("roomNameTxt"));
         }
