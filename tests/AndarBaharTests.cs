@@ -17,11 +17,6 @@ public class AndarBaharTests
         return rank == "10" ? 10 : Ranks.IndexOf(rank[0]) + 1;
     }
 
-    static int Code(string card)
-    {
-        return Ranks.IndexOf(card[0]) * 4 + "SHCD".IndexOf(card[1]) + 1;
-    }
-
     // Job 27: bet on the side with more winning ranks until a round is won (at most three rounds).
     [Fact]
     public void RoundDebitsBetAndPaysBetTimesMultiplier()
@@ -156,8 +151,8 @@ public class AndarBaharTests
     public void ThirdCardWinsByRank(string first, string second, int betType, string winningRanks)
     {
         AndarBaharLogicScript logic = Table();
-        logic.firstOpenedCardValue = Code(first);
-        logic.secondOpenedCardValue = Code(second);
+        logic.firstOpenedCardValue = Cards.Code(first);
+        logic.secondOpenedCardValue = Cards.Code(second);
         logic.betType = betType;
         // The third card is random: draw until each of the other 50 cards has come.
         HashSet<int> drawn = new HashSet<int>();

@@ -268,6 +268,24 @@ public sealed class Player : IDisposable
     }
 }
 
+/// <summary>Card codes as the game writes them: (rank - 1) * 4 + suit, rank 1 ace .. 13 king, suit 1 spade .. 4 diamond.</summary>
+public static class Cards
+{
+    /// <summary>A card written short, rank A 2..9 T J Q K and suit S H C D: "TD" -> 40.</summary>
+    public static int Code(string card)
+    {
+        return "A23456789TJQK".IndexOf(card[0]) * 4 + "SHCD".IndexOf(card[1]) + 1;
+    }
+
+    /// <summary>A card sprite's name as the scenes give it ("10 of Hearts") -> its code.</summary>
+    public static int FromSprite(string spriteName)
+    {
+        int code = Enumerable.Range(1, 52).FirstOrDefault(c => SceneBuilder.CardName((c - 1) % 4 + 1, (c - 1) / 4 + 1) == spriteName);
+        Assert.True(code > 0, "not a card: " + spriteName);
+        return code;
+    }
+}
+
 /// <summary>What `show` printed: each active object's path and value, and the open dialog.</summary>
 public sealed class Screen
 {

@@ -8,22 +8,17 @@ using Xunit;
 [Collection("Engine")] // the engine stand-in is driven from one thread at a time
 public class PokerRuleTests
 {
-    static int Code(string card)
-    {
-        return "A23456789TJQK".IndexOf(card[0]) * 4 + "SHCD".IndexOf(card[1]) + 1;
-    }
-
     static int Winner(string hole0, string hole1, string board, int previousWinner = 0)
     {
         LogicPoker logic = new GameObject("LogicPoker").AddComponent<LogicPoker>();
         logic.player = new[] { hole0, hole1 }
-            .Select(hole => new CardsForPlayerInPoker { cardsForPlayer = hole.Split(' ').Select(Code).ToList() })
+            .Select(hole => new CardsForPlayerInPoker { cardsForPlayer = hole.Split(' ').Select(Cards.Code).ToList() })
             .ToArray();
         logic.highCardValue = new int[5];
         logic.checkForStraight = new int[13];
         logic.checkForPairs = new int[13];
         logic.checkForFlush = new int[4];
-        int[] table = board.Split(' ').Select(Code).ToArray();
+        int[] table = board.Split(' ').Select(Cards.Code).ToArray();
         logic.theFlop = table.Take(3).ToList();
         logic.theTurn = table[3];
         logic.theRiver = table[4];

@@ -41,15 +41,6 @@ static class PokerPlay
         return Enumerable.Range(0, count).Select(i => screen.Value(field + "[" + i + "]")).ToArray();
     }
 
-    static int Code(string card)
-    {
-        string[] parts = card.Split(new[] { " of " }, StringSplitOptions.None);
-        int rank = Array.IndexOf(new[] { "Ace", "2", "3", "4", "5", "6", "7", "8", "9", "10", "Jack", "Queen", "King" }, parts[0]) + 1;
-        int suit = Array.IndexOf(new[] { "Spades", "Hearts", "Clubs", "Diamonds" }, parts[1]) + 1;
-        Assert.True(rank > 0 && suit > 0, "not a card: " + card);
-        return (rank - 1) * 4 + suit;
-    }
-
     /// <summary>
     /// 0 or 1: the winner by LogicPoker's showdown as PokerGame calls it, the seats in this order. A bare
     /// instance, not on a GameObject: the engine stand-in's shared state stays with the "Engine" tests.
@@ -58,10 +49,10 @@ static class PokerPlay
     {
         LogicPoker logic = new LogicPoker
         {
-            player = new[] { hole0, hole1 }.Select(h => new CardsForPlayerInPoker { cardsForPlayer = h.Select(Code).ToList() }).ToArray(),
-            theFlop = board.Take(3).Select(Code).ToList(),
-            theTurn = Code(board[3]),
-            theRiver = Code(board[4]),
+            player = new[] { hole0, hole1 }.Select(h => new CardsForPlayerInPoker { cardsForPlayer = h.Select(global::Cards.FromSprite).ToList() }).ToArray(),
+            theFlop = board.Take(3).Select(global::Cards.FromSprite).ToList(),
+            theTurn = global::Cards.FromSprite(board[3]),
+            theRiver = global::Cards.FromSprite(board[4]),
         };
         logic.Check7Cards(0);
         logic.Check7Cards(1);

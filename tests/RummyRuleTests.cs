@@ -15,7 +15,7 @@ public class RummyRuleTests
     static int[] Codes(string group)
     {
         return group.Split(' ')
-            .Select(card => card == "JK" ? 53 : "A23456789TJQK".IndexOf(card[0]) * 4 + "SHCD".IndexOf(card[1]) + 1)
+            .Select(card => card == "JK" ? 53 : Cards.Code(card))
             .ToArray();
     }
 

@@ -7,17 +7,12 @@ using Xunit;
 [Collection("Engine")] // the engine stand-in is driven from one thread at a time
 public class TeenPattiRuleTests
 {
-    static int Code(string card)
-    {
-        return "A23456789TJQK".IndexOf(card[0]) * 4 + "SHCD".IndexOf(card[1]) + 1;
-    }
-
     // Seat 0 holds hand0 and seat 1 holds hand1; returns the seat CheckTwoPlayers names the winner.
     static int Winner(string hand0, string hand1)
     {
         Logic3Patti logic = new GameObject("Logic3Patti").AddComponent<Logic3Patti>();
         logic.player = new[] { hand0, hand1 }
-            .Select(hand => new CardsForPlayer { cardsForPlayer = hand.Split(' ').Select(Code).ToList() })
+            .Select(hand => new CardsForPlayer { cardsForPlayer = hand.Split(' ').Select(Cards.Code).ToList() })
             .ToArray();
         logic.highestCard = new int[2];
         logic.CheckTwoPlayers(0, 1);

@@ -10,9 +10,6 @@ using static TeenPattiSteps;
 // table of limit 1000 (boot 50, first stake 200), read from `show` and from the web service.
 static class TeenPattiSteps
 {
-    static readonly string[] Ranks = { "Ace", "2", "3", "4", "5", "6", "7", "8", "9", "10", "Jack", "Queen", "King" };
-    static readonly string[] Suits = { "Spades", "Hearts", "Clubs", "Diamonds" };
-
     public static void Table(this Player player, string method, string args = "")
     {
         player.Run("call TeenPattiGame " + method + " " + args);
@@ -61,14 +58,9 @@ static class TeenPattiSteps
     public static int[] OwnCards(Player player)
     {
         Screen screen = player.WaitFor(s => s.Value("cardsForMainPlayer[2]") != "deckBG");
-        return Enumerable.Range(0, 3).Select(i => Code(screen.Value("cardsForMainPlayer[" + i + "]"))).ToArray();
+        return Enumerable.Range(0, 3).Select(i => Cards.FromSprite(screen.Value("cardsForMainPlayer[" + i + "]"))).ToArray();
     }
 
-    static int Code(string sprite) // "10 of Hearts" -> 38
-    {
-        string[] words = sprite.Split(new[] { " of " }, StringSplitOptions.None);
-        return Array.IndexOf(Ranks, words[0]) * 4 + Array.IndexOf(Suits, words[1]) + 1;
-    }
 
     /// <summary>True when the second hand beats the first by Logic3Patti's ranking, compared as the table does.</summary>
     public static bool SecondWins(int[] first, int[] second)
