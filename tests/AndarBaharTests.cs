@@ -17,20 +17,23 @@ public class AndarBaharTests
         return rank == "10" ? 10 : Ranks.IndexOf(rank[0]) + 1;
     }
 
-    // Job 27: bet on the side with more winning ranks until a round is won (at most three rounds).
+    // Job 27: bet on the side with more winning ranks until a round is won (at most twenty
+    // rounds). The bet buttons are offered only while the two cards are open and no bet is placed.
     [Fact]
     public void RoundDebitsBetAndPaysBetTimesMultiplier()
     {
-        using (Table table = new Table())
+        using (Table table = new Table(startDiamonds: 20))
         {
             Player ann = table.SignedUp("ann");
-            ann.WaitFor(s => s.Value("diamondsTxt") == "5"); // the first login's daily bonus
+            ann.WaitFor(s => s.Value("diamondsTxt") == "25"); // with the first login's daily bonus
             ann.Run("call LoginScreenScript PlayAndarBahar");
+            Screen s = ann.WaitFor(x => x.Shows("userName"));
+            Assert.True(s.Value("firstCardImage") != "defaultImage" || !s.Shows("andarBetBtn/label"), "a bet offered before the deal:\n" + s);
             long balance = 100000;
             for (int round = 1; ; round++)
             {
-                Screen s = ann.WaitFor(x => x.Value("firstCardImage") != "defaultImage" && x.Value("thirdCardImage") == "defaultImage" &&
-                                            x.Value("diamondsTxt") == (6 - round).ToString());
+                s = ann.WaitFor(x => x.Value("firstCardImage") != "defaultImage" && x.Value("thirdCardImage") == "defaultImage" &&
+                                     x.Value("diamondsTxt") == (26 - round).ToString());
                 int first = Rank(s.Value("firstCardImage")), second = Rank(s.Value("secondCardImage"));
                 Assert.NotEqual(first, second);
                 bool andar = Math.Abs(first - second) >= 7; // then more ranks lie inside than outside
@@ -40,9 +43,11 @@ public class AndarBaharTests
                 ann.Run("slide betAmountSlider 500");
                 Assert.Equal("500", ann.Show().Value("betAmountTxt"));
                 ann.Run("click " + (andar ? "andarBetBtn" : "baharBetBtn"));
+                ann.TryRun("click " + (andar ? "baharBetBtn" : "andarBetBtn"), out string error);
+                Assert.NotNull(error); // a second bet is no longer offered
                 balance -= 500;
-                ann.WaitFor(x => x.Value("diamondsTxt") == (5 - round).ToString() && x.Value("userBalance") == balance.ToString());
-                Assert.Equal(5 - round, table.Record("ann").Diamonds);
+                ann.WaitFor(x => x.Value("diamondsTxt") == (25 - round).ToString() && x.Value("userBalance") == balance.ToString());
+                Assert.Equal(25 - round, table.Record("ann").Diamonds);
 
                 int third = Rank(ann.WaitFor(x => x.Value("thirdCardImage") != "defaultImage").Value("thirdCardImage"));
                 bool inside = third > Math.Min(first, second) && third < Math.Max(first, second);
@@ -52,12 +57,14 @@ public class AndarBaharTests
                     balance += 500 * 5;
                 }
                 s = ann.WaitFor(x => x.Value("thirdCardImage") == "defaultImage", 10); // the round ends
+                Assert.False(s.Shows("andarBetBtn/label"), "a bet offered between rounds:\n" + s);
                 Assert.Equal(balance, table.Record("ann").FinalBalance);
                 Assert.Equal(balance.ToString(), s.Value("userBalance"));
-                if (won || round == 3)
+                if (won)
                 {
                     break;
                 }
+                Assert.True(round < 20, "no round won in twenty");
             }
             ann.WaitFor(x => x.Value("firstCardImage") != "defaultImage", 5); // the next round deals by itself
         }

@@ -124,6 +124,10 @@ public class AndarBaharLogicScript : MonoBehaviour
             winMultiplierAndar.text = "X" + 10;
             winMultiplierBahar.text = "X" + 5;
         }
+
+        andarBetBtn.SetActive(true);
+        equalBetBtn.SetActive(true);
+        baharBetBtn.SetActive(true);
     }
 
     public void OpenAnotherCard()
@@ -203,10 +207,6 @@ public class AndarBaharLogicScript : MonoBehaviour
             }
         }
 
-        andarBetBtn.SetActive(false);
-        equalBetBtn.SetActive(false);
-        baharBetBtn.SetActive(false);
-
         Invoke("StartAssignWinOrLoseValue", 3.0f);
         Invoke("Reset",6.0f);
     }
@@ -284,6 +284,10 @@ public class AndarBaharLogicScript : MonoBehaviour
 
     public void BetClicked()
     {
+        andarBetBtn.SetActive(false);
+        equalBetBtn.SetActive(false);
+        baharBetBtn.SetActive(false);
+
         winMultiplierGO.SetActive(false);
 
         bootValueGO.transform.position = new Vector3(780, -70, 0);
@@ -415,10 +419,6 @@ public class AndarBaharLogicScript : MonoBehaviour
         firstCardImage.sprite = defaultImage;
         secondCardImage.sprite = defaultImage;
         thirdCardImage.sprite = defaultImage;
-
-        andarBetBtn.SetActive(true);
-        equalBetBtn.SetActive(true);
-        baharBetBtn.SetActive(true);
 
         winMultiplierGO.SetActive(true);
 

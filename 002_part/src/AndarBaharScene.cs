@@ -35,6 +35,10 @@ public static class AndarBaharScene
         logic.andarBetBtn = SceneBuilder.CreateButton("andarBetBtn", root, logic.AndarBetBtn, "Andar").gameObject;
         logic.equalBetBtn = SceneBuilder.CreateButton("equalBetBtn", root, logic.EqualBetBtn, "Equal").gameObject;
         logic.baharBetBtn = SceneBuilder.CreateButton("baharBetBtn", root, logic.BaharBetBtn, "Bahar").gameObject;
+        // Hidden until the first two cards are open.
+        logic.andarBetBtn.SetActive(false);
+        logic.equalBetBtn.SetActive(false);
+        logic.baharBetBtn.SetActive(false);
 
         // The slider starts at the script's default bet; moving it sets the bet.
         logic.betAmountSlider = SceneBuilder.CreateSlider("betAmountSlider", root, 1, 10000);
