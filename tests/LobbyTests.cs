@@ -131,16 +131,25 @@ public class LobbyAccountTests
             Assert.True(screen.Shows("refCodePopUp"));
             Assert.True(table.Record("ann@example.com").Fb);
 
-            // Saved as the email without a password: the next start logs in again.
-            ann.Restart();
-            ann.WaitFor(s => s.Value("nameOfUser") == "AnnLee");
+            // Logged out, a sign-up by the form in the same run logs in the new player.
+            ann.Lobby("Logout");
+            ann.Press("First");
+            ann.Lobby("SignUpBtn");
+            ann.SignUp("cid", "cid@example.com", "pw", "pw");
+            ann.WaitFor(s => s.Value("nameOfUser") == "cid");
 
-            // Logged out, then in again: the account is found, not signed up.
+            // Logged out in a new run, then in by Facebook: the account is found, not signed up.
+            ann.Restart();
+            ann.WaitFor(s => s.Value("nameOfUser") == "cid");
             ann.Lobby("Logout");
             ann.Press("First");
             ann.Lobby("FBLogin");
             screen = ann.WaitFor(s => s.Value("nameOfUser") == "AnnLee");
             Assert.False(screen.Shows("refCodePopUp"));
+
+            // Saved as the email without a password: the next start logs in again.
+            ann.Restart();
+            ann.WaitFor(s => s.Value("nameOfUser") == "AnnLee");
             screen = guest.Show();
             Assert.True(screen.Shows("startUpScreen") && screen.Dialog == null);
         }
@@ -276,10 +285,20 @@ public class LobbyTableTests
             // Bob's next login lists the invite; joining it takes him to Ann's room.
             bob.Restart();
             bob.WaitFor(s => s.Value("nameOfUser") == "bob");
+            // Logged out and in again in the same run, the list is new: the one invite, once.
+            bob.Lobby("Logout");
+            bob.Press("First");
+            bob.Lobby("LoginBtnClicked");
+            bob.Run("type usernameInputField bob");
+            bob.Run("type passwordInputField pw");
+            bob.Lobby("LoginBtnClicked");
+            bob.WaitFor(s => s.Value("nameOfUser") == "bob");
+            bob.Wait(1);
             bob.Lobby("OpenRequestRecievedPopUp");
             Screen screen = bob.WaitFor(s => s.Shows("friendListDetails(Clone)/tableName"));
             Assert.Equal(room, screen.Value("friendListDetails(Clone)/tableName"));
             Assert.Equal("ann", screen.Value("friendListDetails(Clone)/senderName"));
+            Assert.False(screen.Shows("friendListDetails(Clone)#1/tableName"), screen.ToString());
             bob.Run("call friendListDetails(Clone) JoinRoomFromRequests");
             bob.WaitFor(s => s.Value("roomNameTxt") == "Room Name: " + room);
             Assert.Empty(table.Web.InvitesTo(bobId));
@@ -449,6 +468,7 @@ public class LobbyWalletTests
             Assert.Equal("\\nGame Link copied to Clipboard..!\\n\\nNow you can share it with your friends on Whatsapp and Facebook..!\\n\\nYour referral code is: "
                 + table.Record("ann").RefCode + " [Okay]", ann.Show().Dialog);
             ann.Lobby("FBShare");
+            Assert.Contains("FB.FeedShare https://play.google.com/store/apps/details?id=com.example.", ann.Log);
         }
     }
 }

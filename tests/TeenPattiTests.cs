@@ -292,14 +292,14 @@ public class TeenPattiTests
     public class Leave
     {
         // Job 19 (and job 15 on this screen): bob switches the sound off in the settings and stands up
-        // during a round; ann sees the seat freed and wins the pot; bob is in the lobby and a table he
-        // creates is a new room.
+        // during a round; ann sees the seat freed and wins the pot; bob is in the lobby and a table of
+        // 500 he creates is a new room (ann's of 5000 is not one of 500).
         [Fact]
         public void Job19_LeaveTheTable()
         {
             using (Table table = new Table())
             {
-                Player[] p = table.SeatedAt("TeenPatti", 1000, "ann", "bob");
+                Player[] p = table.SeatedAt("TeenPatti", 5000, "ann", "bob");
                 Player ann = p[0], bob = p[1];
                 All(s => s.Value("potAmountTxt") == "100", p);
                 string room = ann.Show().Value("roomNameTxt");

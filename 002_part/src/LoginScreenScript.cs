@@ -823,7 +823,7 @@ public class LoginScreenScript : MonoBehaviour
             {
                 if (GLOBALS.gameNoSelected == 1)
                 {
-                    if ((hostData[k].name.Contains("TeenPattiPublic" + maxBetLimitInt) && isGameFree) || (hostData[k].name.Contains("TeenPattiPaid" + maxBetLimitInt) && !isGameFree))
+                    if ((hostData[k].name.Contains("TeenPattiPublic" + maxBetLimitInt + "_") && isGameFree) || (hostData[k].name.Contains("TeenPattiPaid" + maxBetLimitInt + "_") && !isGameFree))
                     {
                         Debug.Log("Match found for Teen Patti");
                         roomNameToBeJoined = hostData[k].name;
@@ -833,7 +833,7 @@ public class LoginScreenScript : MonoBehaviour
                 else
                 if (GLOBALS.gameNoSelected == 2)
                 {
-                    if ((hostData[k].name.Contains("RummyPublic" + maxBetLimitInt) && isGameFree) || (hostData[k].name.Contains("RummyPaid" + maxBetLimitInt) && !isGameFree))
+                    if ((hostData[k].name.Contains("RummyPublic" + maxBetLimitInt + "_") && isGameFree) || (hostData[k].name.Contains("RummyPaid" + maxBetLimitInt + "_") && !isGameFree))
                     {
                         Debug.Log("Match found for Rummy");
                         roomNameToBeJoined = hostData[k].name;
@@ -843,7 +843,7 @@ public class LoginScreenScript : MonoBehaviour
                 else
                 if (GLOBALS.gameNoSelected == 3)
                 {
-                    if ((hostData[k].name.Contains("PokerPublic" + maxBetLimitInt) && isGameFree) || (hostData[k].name.Contains("PokerPaid" + maxBetLimitInt) && !isGameFree))
+                    if ((hostData[k].name.Contains("PokerPublic" + maxBetLimitInt + "_") && isGameFree) || (hostData[k].name.Contains("PokerPaid" + maxBetLimitInt + "_") && !isGameFree))
                     {
                         Debug.Log("Match found for Poker");
                         roomNameToBeJoined = hostData[k].name;

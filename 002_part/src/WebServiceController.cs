@@ -219,6 +219,8 @@ public class WebServiceController : MonoBehaviour
 						ShowErrorMessage ();
 
 				}
+
+				socialSignUpBool = false;
 		}
 
 
@@ -666,6 +668,13 @@ public class WebServiceController : MonoBehaviour
 
 								JSONNode N = JSONNode.Parse (listOfRequestsUrl.text);
 
+								LoginScreenScript.instance.roomNameFromRequests.Clear ();
+								LoginScreenScript.instance.userNameFromRequests.Clear ();
+								LoginScreenScript.instance.idFromRequests.Clear ();
+								for (int i = 0; i < LoginScreenScript.instance.contentOfRequestsRecieved.transform.childCount; i++) {
+										DestroyObject (LoginScreenScript.instance.contentOfRequestsRecieved.transform.GetChild (i).gameObject);
+								}
+
 								for (int i = 0; i < N["result"].Count; i++) {
 										Debug.Log ("**************************************** ");
 										LoginScreenScript.instance.roomNameFromRequests.Add (N ["result"] [i] ["table_no"].AsString);
@@ -676,8 +685,8 @@ public class WebServiceController : MonoBehaviour
 										gmObjHolder.transform.parent = LoginScreenScript.instance.contentOfRequestsRecieved.transform;
 										gmObjHolder.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 										LoginScreenScript.instance.contentOfRequestsRecieved.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, N["result"].Count * 100);
-										LoginScreenScript.instance.contentOfRequestsRecieved.transform.GetChild (i).GetChild (0).GetComponent<Text> ().text = "" + LoginScreenScript.instance.roomNameFromRequests [i];
-										LoginScreenScript.instance.contentOfRequestsRecieved.transform.GetChild (i).GetChild (1).GetComponent<Text> ().text = "" + LoginScreenScript.instance.userNameFromRequests [i];
+										gmObjHolder.transform.GetChild (0).GetComponent<Text> ().text = "" + LoginScreenScript.instance.roomNameFromRequests [i];
+										gmObjHolder.transform.GetChild (1).GetComponent<Text> ().text = "" + LoginScreenScript.instance.userNameFromRequests [i];
 										gmObjHolder.GetComponent<FriendDetails> ().senderID = LoginScreenScript.instance.idFromRequests [i];
 								}
 

@@ -213,9 +213,10 @@ namespace Facebook.Unity
             AccessToken.CurrentAccessToken = null;
         }
 
-        // Nothing is posted anywhere; the callback (if any) gets a plain result.
+        // Nothing is posted anywhere: the share is logged, and the callback (if any) gets a plain result.
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
         {
+            UnityEngine.Debug.Log("FB.FeedShare " + link);
             if (callback != null)
             {
                 callback(new Result(new JObject()));
