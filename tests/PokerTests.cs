@@ -121,7 +121,8 @@ public class PokerTests
             string shown = first.WaitFor(s => (s.Value("description") ?? "").StartsWith("The winner is ")).Value("description");
             Assert.Equal(shown, other.WaitFor(s => s.Shows("description")).Value("description"));
             Player winner = seated.Single(p => shown == "The winner is " + p.Name), loser = seated.Single(p => p != winner);
-            Assert.True(expected == null || expected == winner.Name, shown + ", " + string.Join(" ", firstHole) + " / " + string.Join(" ", otherHole) + " / " + string.Join(" ", board));
+            // On a tie the table names the first seat it compares: the creator's, first on every table.
+            Assert.True((expected ?? seated[0].Name) == winner.Name, shown + ", " + string.Join(" ", firstHole) + " / " + string.Join(" ", otherHole) + " / " + string.Join(" ", board));
             // The pot of 700 is paid to the winner through the web service.
             winner.WaitFor(s => s.Value("balanceOfPlayer") == (PokerPlay.Start - 350 + 700).ToString());
             Assert.Equal(PokerPlay.Start - 350 + 700, PokerPlay.Balance(table, winner));
@@ -171,6 +172,28 @@ public class PokerTests
             Assert.All(seated, p => p.WaitFor(s => s.Value("description") == "The winner is " + loser.Name));
             loser.WaitFor(s => s.Value("balanceOfPlayer") == (PokerPlay.Start - 400 + 50).ToString());
             Assert.Equal(allIn + 100 - 50, PokerPlay.Balance(table, winner));
+
+            // A fourth hand: the loser, now the poorer, goes all in and the winner calls with Bet: the
+            // rest of the board is dealt and LogicPoker's winner takes the pot, 100 + 2 x 99600.
+            order = PokerPlay.FirstToAct(winner, loser);
+            firstHole = PokerPlay.Cards(winner.Show(), "cardsForMainPlayer", 2);
+            otherHole = PokerPlay.Cards(loser.Show(), "cardsForMainPlayer", 2);
+            if (order[0] != loser)
+            {
+                PokerPlay.Act(winner, "CheckButton", loser);
+            }
+            PokerPlay.Poker(loser, "RaiseBetButton");
+            loser.Run("slide raiseBetSlider 10000000");
+            PokerPlay.Poker(loser, "RaiseItButton");
+            PokerPlay.Act(loser, "AllInBtn", winner);
+            PokerPlay.Poker(winner, "BetButton");
+            board = PokerPlay.Cards(winner.WaitFor(s => s.Shows("centerCards[4]")), "centerCards", 5);
+            Assert.Equal(board, PokerPlay.Cards(loser.WaitFor(s => s.Shows("centerCards[4]")), "centerCards", 5));
+            Player best = seated.Single(x => x.Name == (PokerPlay.Winner(winner.Name, firstHole, loser.Name, otherHole, board) ?? seated[0].Name));
+            Assert.All(seated, x => x.WaitFor(s => s.Value("description") == "The winner is " + best.Name));
+            best.WaitFor(s => s.Value("balanceOfPlayer") == (best == winner ? 200000 : 199300).ToString());
+            Assert.Equal(best == winner ? 200000 : 700, PokerPlay.Balance(table, winner));
+            Assert.Equal(best == winner ? 0 : 199300, PokerPlay.Balance(table, loser));
         }
     }
 }

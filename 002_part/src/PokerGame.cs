@@ -1248,6 +1248,13 @@ public class PokerGame : MonoBehaviour
         if (seatsForPlayer.Contains(playerTurnInGame) && !(isPacked[playerTurnInGame]) && !(isAllIn[playerTurnInGame]))
         {
             isInfinateCount = 0;
+            if (playerTurnInGame == seatForThisPlayer && allInCount > 0)
+            {
+                // The turn came back: the others are all in, so this call closes the betting.
+                GetComponent<PhotonView>().RPC("IsAllIn", PhotonTargets.All, seatForThisPlayer);
+                DelayedCheckForPlayerTurn();
+                return;
+            }
             GetComponent<PhotonView>().RPC("TellUsersNextPlayer", PhotonTargets.All, playerTurnInGame);
         }
         else
