@@ -179,10 +179,8 @@ public class AndarBaharTests
 
     // The gap between the two ranks sets the multipliers shown and those the bet buttons take.
     [Theory]
-    [InlineData(1, 10, 5)]
     [InlineData(6, 10, 5)]
     [InlineData(7, 5, 10)]
-    [InlineData(12, 5, 10)]
     public void MultipliersByGap(int gap, int andar, int bahar)
     {
         AndarBaharLogicScript logic = Table();

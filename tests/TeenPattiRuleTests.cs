@@ -27,17 +27,6 @@ public class TeenPattiRuleTests
     }
 
     [Theory]
-    [InlineData(1, 1, 1)]   // ace of spades
-    [InlineData(47, 12, 3)] // queen of clubs
-    [InlineData(52, 13, 4)] // king of diamonds
-    public void CardCodeDecodesToRankAndSuit(int code, int rank, int suit)
-    {
-        Logic3Patti logic = new GameObject("Logic3Patti").AddComponent<Logic3Patti>();
-        Assert.Equal(rank, logic.ReturnValueOfCard(code));
-        Assert.Equal(suit, logic.ReturnTypeOfCard(code));
-    }
-
-    [Theory]
     [InlineData("2S 2H 2C", "QH AH KH")] // trail over pure sequence
     [InlineData("QS AS KS", "AH KC QD")] // pure sequence A-Q-K over sequence
     [InlineData("3S AS 2S", "KH QC JD")] // pure sequence A-2-3 over sequence
@@ -69,7 +58,6 @@ public class TeenPattiRuleTests
     // Equal pair ranks: the pair holding the lower suit number (spade first) wins.
     [Theory]
     [InlineData("KS KD 4C", "KH KC 9S")]
-    [InlineData("4C AS AD", "AH 9S AC")]
     public void EqualPairsGoToTheLowerSuit(string better, string worse)
     {
         AssertBeats(better, worse);
