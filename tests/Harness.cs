@@ -101,15 +101,46 @@ public sealed class Table : IDisposable
             player.Run("call LoginScreenScript CreateTableOfRange " + limit);
             string shown = player.WaitFor(s => (s.Value("roomNameTxt") ?? "").StartsWith("Room Name: " + game), 30).Value("roomNameTxt");
             Assert.True(room == null || shown == room, player.Name + " is at " + shown + ", not at " + room);
-            if (room == null && seated.Length > 1)
-            {
-                // The creator takes its seat first: a player who joins sooner is answered as the
-                // seat-0 holder by the creator's seat broadcast, and the table counts a seat too many.
-                player.WaitFor(s => s.Value("description") == "Waiting For Other Players To Join..");
-            }
             room = shown;
         }
         return seated;
+    }
+
+    /// <summary>
+    /// A player who stood up from another's table, where it showed him at namesOfPlayersJoinedTxt[slot],
+    /// sits at it again, and stands up and sits again until he takes another seat: each time both
+    /// screens show the other's name, and no other, at places that agree (namesOfPlayersJoinedTxt[k]
+    /// shows the seat k + 2 places on, mod 4 in 1..4, so the two are d and 5 - d places on).
+    /// </summary>
+    public void SitAgainAtAnotherSeat(string game, int limit, Player stayer, Player leaver, int slot)
+    {
+        string room = stayer.Show().Value("roomNameTxt");
+        Func<Screen, string, int> place = (screen, name) =>
+        {
+            string[] shown = screen.Items.Where(i => i.Key.Contains("namesOfPlayersJoinedTxt[")).Select(i => i.Key + "=" + i.Value).ToArray();
+            return shown.Length == 1 && shown[0].EndsWith("]=" + name) ? shown[0][shown[0].Length - name.Length - 3] - '0' : -1;
+        };
+        for (int attempt = 1; ; attempt++)
+        {
+            // The stayer's table first ends the hand he left and restarts: a restart that reaches a
+            // player who has no seat yet never ends (DecidePlayerToStartWith finds no seat).
+            leaver.Wait(6);
+            leaver.Run("call LoginScreenScript Play" + game);
+            leaver.Run("call LoginScreenScript Play" + game + "Free");
+            leaver.Run("call ShowPopUp FirstButtonPressed");
+            leaver.Run("call LoginScreenScript CreateTableOfRange " + limit);
+            leaver.WaitFor(s => s.Value("roomNameTxt") == room, 30);
+            int now = place(stayer.WaitFor(s => place(s, leaver.Name) >= 0, 30), leaver.Name);
+            int other = place(leaver.WaitFor(s => place(s, stayer.Name) >= 0), stayer.Name);
+            Assert.Equal(5, (now + 1) % 4 + 1 + (other + 1) % 4 + 1);
+            if (now != slot)
+            {
+                return;
+            }
+            Assert.True(attempt < 6, leaver.Name + " took the same seat six times");
+            leaver.Run("call " + game + "Game StandUp");
+            leaver.WaitFor(s => s.Value("nameOfUser") == leaver.Name);
+        }
     }
 
     public PlayerRecord Record(string name)

@@ -247,6 +247,7 @@ public class PokerTestsTable
             Assert.Equal(4, ann.Show().Items.Count(i => i.Key.Contains("seatsAvailable[")));
             screen = bob.WaitFor(s => s.Value("nameOfUser") == "bob");
             Assert.False(screen.Shows("roomNameTxt"));
+            table.SitAgainAtAnotherSeat("Poker", 1000, ann, bob, place[0] - '0');
         }
     }
 }

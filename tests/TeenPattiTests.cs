@@ -135,6 +135,7 @@ public class TeenPattiTests
                 int[] firstCards = OwnCards(first);
                 Assert.Empty(firstCards.Intersect(otherCards));
                 first.Table("Show");
+                Assert.Equal("99350", first.Show().Value("balanceOfPlayer")); // 100000 - 50 - 200 - 400
                 // The shower sees the other's cards; the pot holds every stake once: 100 + 200 + 400 + 400.
                 int seat = SeatOf(first.Show(), other.Name);
                 first.WaitFor(s => s.Items.Where(i => i.Key.StartsWith("Canvas/playerDetailObj[" + seat + "]/cardsForPlayer"))
@@ -164,105 +165,76 @@ public class TeenPattiTests
 
     public class SideShow
     {
-        // Job 17: three players see their cards and turns pass by Chaal; a side show is declined, then
-        // one is accepted where the asked player's hand wins (when the cards allow), so the asker is
-        // packed; the third player packs and the side show's winner takes the pot, paid once.
+        // Job 17: three players join one table a second or two apart: each is seated once and pays one
+        // boot. All see their cards; the second on turn is offered the side show with the first and is
+        // declined, the turn passes on; the third asks the second, who accepts: the loser is packed and
+        // the turn passes on; the first packs and the side show's winner takes the pot, paid once. In
+        // the next round the first on turn packs and the next seated player has the turn.
         [Fact]
         public void Job17_SideShowBetweenThreePlayers()
         {
-            for (int attempt = 1; ; attempt++)
+            using (Table table = new Table())
             {
-                using (Table table = new Table())
+                Player[] p = table.SeatedAt("TeenPatti", 1000, "ann", "bob", "cat");
+                Screen[] screens = p.Select(x => x.WaitFor(s => s.Value("potAmountTxt") == "150", 30)).ToArray();
+                for (int i = 0; i < 3; i++)
                 {
-                    // Three seats in one round: cat joins while bob waits for his seat, so that bob's seat
-                    // broadcast seats her too (as the holder of seat 0, her seat number before she has one);
-                    // the tables then deal once to all three. If seat 0 was ann's or bob's, cat takes a seat
-                    // of her own 3-4 s later and the tables start the round again (the turn mark moves, the
-                    // boot is taken twice): try again.
-                    Player[] p = table.SignedUpAll("ann", "bob", "cat");
-                    p[0].Sit();
-                    p[0].WaitFor(s => s.Value("description") == "Waiting For Other Players To Join..");
-                    p[1].Sit();
-                    p[1].WaitFor(s => s.Value("description") == "Room Joined..");
-                    p[2].Sit();
-                    Screen start = p[0].WaitFor(s => s.Value("description") == "The Game Will Start Shortly..", 30);
-                    OnTurn(p);
-                    string mark = start.Items.First(i => i.Key.Contains("rightSign")).Key;
-                    if (start.Items.Count(i => i.Key.Contains("/namesOfPlayersJoinedTxt[")) < 2 || !p[0].Show().Shows(mark))
-                    {
-                        Assert.True(attempt < 8, "cat took a seat of her own in every attempt");
-                        continue;
-                    }
-                    Screen[] screens = p.Select(x => x.WaitFor(s => s.Value("potAmountTxt") == "150")).ToArray();
-                    Assert.All(p, x => Assert.Equal(99950, table.Balance(x)));
-                    SideShowRound(table, p, screens[0]);
-                    return;
+                    Assert.Equal("99950", screens[i].Value("balanceOfPlayer"));
+                    Assert.Equal(p.Where(x => x != p[i]).Select(x => x.Name).OrderBy(n => n),
+                                 screens[i].Items.Where(e => e.Key.Contains("/namesOfPlayersJoinedTxt[")).Select(e => e.Value).OrderBy(n => n));
                 }
+                // Seats relative to ann's (0): playerDetailObj[k] shows the seat k + 2 places on (mod 4, 1..4).
+                Dictionary<Player, int> place = p.ToDictionary(x => x, x => x == p[0] ? 0 : (SeatOf(screens[0], x.Name) + 1) % 4 + 1);
+                Func<Player, int, Player> seated = (x, step) => Enumerable.Range(1, 4).Select(d => p.FirstOrDefault(y => place[y] == (place[x] + step * d + 10) % 5)).First(y => y != null);
+                foreach (Player x in p)
+                {
+                    x.Table("SeeCards");
+                }
+                Dictionary<Player, int[]> cards = p.ToDictionary(x => x, OwnCards);
+                Player first = TurnOf(OnTurn(p), p, place), second = seated(first, 1), third = seated(second, 1);
+                Assert.All(p, x => Assert.Equal(99950, table.Balance(x))); // one boot each
+
+                first.Table("Chaal");
+                TurnOf(second, p, place);
+                Assert.True(second.Show().Shows("sideShowBtn"));
+                second.Table("SideShow");
+                first.WaitFor(s => s.Shows("acceptDeclineSideShowPopUp"));
+                first.Table("DeclineSideShow");
+                TurnOf(third, p, place);
+                Assert.True(third.Show().Shows("sideShowBtn"));
+                third.Table("SideShow");
+                second.WaitFor(s => s.Shows("acceptDeclineSideShowPopUp"));
+                second.Table("AcceptSideShow");
+                Player winner = SecondWins(cards[third], cards[second]) ? second : third;
+                TurnOf(first, p, place);
+                first.Table("Pack");
+                All(s => s.Value("description") == Winner(winner), p);
+                winner.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..");
+                Func<Player, long> balance = x => 100000 - 50 - (x == first ? 200 : 0) + (x == winner ? 350 : 0);
+                Assert.All(p, x => Assert.Equal(balance(x), table.Balance(x)));
+
+                Assert.All(p, x => x.WaitFor(s => s.Value("potAmountTxt") == "150"));
+                Player starter = OnTurn(p);
+                Assert.All(p, x => Assert.Equal(balance(x) - 50, table.Balance(x)));
+                starter.Table("Pack");
+                TurnOf(seated(starter, 1), p, place);
             }
         }
 
-        static void SideShowRound(Table table, Player[] p, Screen annScreen)
+        // Waits until every screen marks the player's turn (rightSign[(d + 3) % 5], d places on from
+        // the screen's owner) and only that player has the bet buttons, and checks that it stays so
+        // (no later pass of the turn moves it); returns the player.
+        static Player TurnOf(Player player, Player[] p, Dictionary<Player, int> place)
         {
-            // Seats relative to ann's (0): playerDetailObj[k] shows the seat k + 2 places on (mod 4, 1..4).
-            Dictionary<Player, int> place = p.ToDictionary(x => x, x => x == p[0] ? 0 : (SeatOf(annScreen, x.Name) + 1) % 4 + 1);
-            Func<Player, int, Player> seated = (x, step) => Enumerable.Range(1, 4).Select(d => p.FirstOrDefault(y => place[y] == (place[x] + step * d + 10) % 5)).First(y => y != null);
+            Func<Player, Screen, bool> marked = (x, s) => s.Shows("betUiGO") == (x == player) &&
+                s.Items.Where(i => i.Key.Contains("/rightSign[")).Select(i => i.Key).SequenceEqual(new[] { "Canvas/rightSign[" + (place[player] - place[x] + 8) % 5 + "]" });
             foreach (Player x in p)
             {
-                x.Table("SeeCards");
+                x.WaitFor(s => marked(x, s));
             }
-            Dictionary<Player, int[]> cards = p.ToDictionary(x => x, OwnCards);
-
-            // The asker asks the previous seated player: choose one whose asked player wins, then one
-            // who is not cat (seat 0), then one with an empty seat below. (This table counts two players
-            // joined, so it never shows the side show button: the asker calls what it is wired to.)
-            Player asker = p.OrderByDescending(x => (SecondWins(cards[x], cards[seated(x, -1)]) ? 4 : 0) +
-                                                    (x != p[2] ? 2 : 0) + (p.All(y => place[y] != (place[x] + 4) % 5) ? 1 : 0)).First();
-            Player asked = seated(asker, -1);
-            bool askedWins = SecondWins(cards[asker], cards[asked]);
-            Player winner = askedWins ? asked : asker, third = p.Single(x => x != asker && x != asked);
-            Dictionary<Player, int> chaals = p.ToDictionary(x => x, x => 0);
-
-            Player turn = OnTurn(p);
-            turn.Table("Chaal");
-            chaals[turn]++;
-            bool declined = false;
-            while (true)
-            {
-                Player next = seated(turn, 1);
-                Assert.Same(next, OnTurn(p));
-                turn = next;
-                if (turn == asker || !declined)
-                {
-                    Player other = seated(turn, -1);
-                    turn.Table("SideShow");
-                    other.WaitFor(s => s.Shows("acceptDeclineSideShowPopUp"));
-                    if (turn == asker)
-                    {
-                        other.Table("AcceptSideShow");
-                        other.WaitFor(s => !s.Shows("acceptDeclineSideShowPopUp"));
-                        break;
-                    }
-                    other.Table("DeclineSideShow");
-                    declined = true;
-                }
-                else
-                {
-                    turn.Table("Chaal");
-                    chaals[turn]++;
-                }
-            }
-
-            // The loser of the side show is packed: when the third player packs too, the side show's
-            // winner takes the pot. The third packs at once: after a pack every table passes the turn,
-            // and with three players those passes race each other, so the turn is not to be relied on.
-            third.Table("Pack");
-            All(s => s.Value("description") == Winner(winner), p);
-            winner.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..");
-            int pot = 150 + 200 * chaals.Values.Sum();
-            foreach (Player x in p)
-            {
-                Assert.Equal(100000 - 50 - 200 * chaals[x] + (x == winner ? pot : 0), table.Balance(x));
-            }
+            p[0].Wait(2);
+            Assert.All(p, x => Assert.True(marked(x, x.Show()), x.Name + " does not show " + player.Name + "'s turn"));
+            return player;
         }
     }
 
@@ -322,6 +294,11 @@ public class TeenPattiTests
                 string newRoom = bob.Sit(500);
                 Assert.StartsWith("TeenPattiPublic500_", newRoom);
                 Assert.NotEqual(room, "Room Name: " + newRoom);
+
+                // He leaves it and sits at ann's table again: she sees him at his new seat.
+                bob.Table("StandUp");
+                bob.WaitFor(s => s.Value("nameOfUser") == "bob");
+                table.SitAgainAtAnotherSeat("TeenPatti", 5000, ann, bob, seat);
             }
         }
     }

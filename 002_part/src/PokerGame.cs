@@ -486,6 +486,10 @@ public class PokerGame : MonoBehaviour
     [PunRPC]
     public void GetListOfPlayersJoinedInRoom()
     {
+        if (!isSeatAssigned)
+        {
+            return;
+        }
         playersJoined++;
         LogicPoker.noOfPlayersConnected++;
         playersJoined = seatsForPlayer.Count;
@@ -1916,7 +1920,10 @@ public class PokerGame : MonoBehaviour
                 idOfPlayersJoined[i] = string.Empty;
                 finalBalenceOfPlayersJoined[i] = string.Empty;
                 profilePicLink[i] = string.Empty;
-                profileImgsList[GetUserFourPlayerIndex(i)].texture = defaultPlayerImage.texture;
+                if (i != seatForThisPlayer)
+                {
+                    profileImgsList[GetUserFourPlayerIndex(i)].texture = defaultPlayerImage.texture;
+                }
             }
         }
         Debug.Log("Remove Player Index");
@@ -1932,6 +1939,7 @@ public class PokerGame : MonoBehaviour
                 Debug.Log(seatsForPlayer.Count);
             }
         }
+        tableSeatToBeShown.Remove(seatToBeRemoved);
 
         playersJoined--;
         LogicPoker.noOfPlayersConnected--;

@@ -404,6 +404,10 @@ public class RummyGame : MonoBehaviour
     [PunRPC]
     public void GetListOfPlayersJoinedInRoom()
     {
+        if (!isSeatAssigned)
+        {
+            return;
+        }
         playersJoined++;
         LogicRummy.noOfPlayersConnected++;
         GetComponent<PhotonView>().RPC("SeatsAlreadyTaken", PhotonTargets.All, seatForThisPlayer);
@@ -907,6 +911,7 @@ public class RummyGame : MonoBehaviour
                 UnityEngine.Debug.Log(seatsForPlayer.Count);
 	        }
         }
+        tableSeatToBeShown.Remove(seatToBeRemoved);
 
       
         playersJoined--;

@@ -456,6 +456,10 @@ public class TeenPattiGame : MonoBehaviour
     public void GetListOfPlayersJoinedInRoom()
     {
 		Debug.Log("GetList of player joint in room");
+        if (!isSeatAssigned)
+        {
+            return;
+        }
         playersJoined++;
         Logic3Patti.noOfPlayersConnected++;
         playersJoined = seatsForPlayer.Count;
@@ -469,6 +473,8 @@ public class TeenPattiGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("SendProfileLink", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.profile_picture.ToString());
         if (!isGameRunning)
         {
+            CancelInvoke("DelayedCallOnOff");
+            CancelInvoke("CollectBootFromPlayers");
             Invoke("DelayedCallOnOff", 5f);
             Invoke("CollectBootFromPlayers", 8f);
         }
@@ -574,6 +580,7 @@ public class TeenPattiGame : MonoBehaviour
         string Url = "http://game-server.example/casino-game/ws/update-final-balance.php?player_id=" + LoginScreenScript.userDetails.id + "&get_set="+1 + "&result=" + 0 + "&balance=" +  50;
         StartCoroutine(WebServiceController.instance.WaitToUpdateBalance(Url));
 
+        LoginScreenScript.userDetails.final_balance -= 50;
         balanceOfPlayer.text = LoginScreenScript.userDetails.final_balance.ToString();
         
         Invoke("ShowPotValueNow", 1f);
@@ -1115,6 +1122,7 @@ public class TeenPattiGame : MonoBehaviour
                 }
             }
         }
+        tableSeatToBeShown.Remove(seatToBeRemoved);
         playersJoined--;
         Logic3Patti.noOfPlayersConnected--;
         Invoke("CheckIfOnlyOnePlayerLeft", 2f);
@@ -1164,6 +1172,7 @@ public class TeenPattiGame : MonoBehaviour
         totalPotValue = totalPotValue + betAmount;
         GetComponent<PhotonView>().RPC("UpdatePotAmountAndBetAmount", PhotonTargets.All, betAmount, totalPotValue, lastBetValue, cardsSeen[seatForThisPlayer]);
 
+        LoginScreenScript.userDetails.final_balance -= betAmount;
         balanceOfPlayer.text = LoginScreenScript.userDetails.final_balance.ToString();
 
         int playerValueShowTo = 0;
@@ -1577,6 +1586,10 @@ public class TeenPattiGame : MonoBehaviour
     {
         SoundManager.instance.PlaySingle(packBtnSound);
         GetComponent<PhotonView>().RPC("IsPacked", PhotonTargets.All, seatForThisPlayer);
+        if (seatsForPlayer.Count > 2)
+        {
+            DecideNextPlayerTurn();
+        }
         betUiGO.SetActive(false);
         timer = 0;
         timeOver = true;
@@ -1869,7 +1882,6 @@ public class TeenPattiGame : MonoBehaviour
         {
 			Debug.Log ("SEAT PLAYER COUNT " + seatsForPlayer.Count);
             showBtn.SetActive(true);
-            DecideNextPlayerTurn();
         }
         if (seatsForPlayer.Count == playersPacked.Count + 1)
         {
@@ -2020,7 +2032,7 @@ public class TeenPattiGame : MonoBehaviour
                     }
                     if (seatsForPlayer.Contains(previousPlayer))
                     {
-                        if (cardsSeen[previousPlayer] && playersJoined > 2)
+                        if (cardsSeen[previousPlayer] && seatsForPlayer.Count > 2)
                         {
                             sideShowBtn.SetActive(true);
                         }
