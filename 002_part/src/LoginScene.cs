@@ -54,7 +54,7 @@ public static class LoginScene
         login.balanceOfUser = SceneBuilder.CreateText("balanceOfUser", login.commonUI.transform);
         login.diamondsTxt = SceneBuilder.CreateText("diamondsTxt", login.commonUI.transform, "0");
 
-        login.newUpdateTxt = SceneBuilder.CreateText("newUpdateTxt", root, "Welcome to King Of Casino..!").gameObject;
+        login.newUpdateTxt = SceneBuilder.CreateText("newUpdateTxt", root).gameObject;
 
         GameObject settings = SceneBuilder.Create("settings", root);
         SceneBuilder.CreateSoundText(settings.transform);
