@@ -447,7 +447,7 @@ namespace CasinoServers
                 ProfilePicture = fb ? Get(q, "profile_picture") : "",
                 FinalBalance = startChips,
                 Diamonds = startDiamonds,
-                RefCode = "KC" + id.ToString("D4", CultureInfo.InvariantCulture),
+                RefCode = "REF" + id.ToString("D4", CultureInfo.InvariantCulture),
             };
             players.Add(p);
             return Ok(Balance(p));
