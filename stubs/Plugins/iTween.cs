@@ -1,7 +1,8 @@
 // Replacement for the iTween plug-in (a tweening library), written from the game's calls:
 // Hash, MoveTo, ScaleTo, RotateTo, ValueTo, Stop and EaseType.linear. Each tween is an iTween
-// component on the target object; after `delay` seconds it changes the values linearly over
-// `time` seconds (by Time.deltaTime), ends exactly at the target values and removes itself.
+// component on the target object; after `delay` seconds it changes the values over `time` seconds
+// (by Time.deltaTime), with iTween's default easing (easeOutExpo) or linearly when `easetype` is
+// EaseType.linear, ends exactly at the target values and removes itself.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -151,10 +152,11 @@ public class iTween : MonoBehaviour
 
     private void Apply(float t)
     {
+        float eased = Ease(t);
         Vector3 value = t >= 1f ? to : new Vector3(
-            from.x + (to.x - from.x) * t,
-            from.y + (to.y - from.y) * t,
-            from.z + (to.z - from.z) * t);
+            from.x + (to.x - from.x) * eased,
+            from.y + (to.y - from.y) * eased,
+            from.z + (to.z - from.z) * eased);
         switch (kind)
         {
             case Kind.Move:
@@ -177,6 +179,21 @@ public class iTween : MonoBehaviour
                 CallOnUpdate(t >= 1f ? args["to"] : VectorToValue(value));
                 break;
         }
+    }
+
+    // The share of the way done at t (0..1 of the time): t for EaseType.linear, else easeOutExpo,
+    // 1 - 2^(-10 t), which is exactly 1 at t = 1.
+    private float Ease(float t)
+    {
+        if (t >= 1f)
+        {
+            return 1f;
+        }
+        if (args["easetype"] is EaseType.linear)
+        {
+            return t;
+        }
+        return 1f - (float)Math.Pow(2, -10 * t);
     }
 
     private void CallOnUpdate(object value)
