@@ -48,7 +48,6 @@ public static class PokerScene
 
         Transform mainPlayer = SceneBuilder.Create("mainPlayer", canvas).transform;
         game.profilePic = SceneBuilder.CreateRawImage("profilePic", mainPlayer);
-        game.profPicImg = SceneBuilder.CreateImage("profPicImg", mainPlayer);
         game.nameOfPlayer = SceneBuilder.CreateText("nameOfPlayer", mainPlayer);
         game.balanceOfPlayer = SceneBuilder.CreateText("balanceOfPlayer", mainPlayer);
         game.cardsForMainPlayer = SceneBuilder.CreateCards("cardsForMainPlayer", mainPlayer, deckBG, 2);
@@ -97,17 +96,14 @@ public static class PokerScene
         game.betUiGO = betUi.gameObject;
         game.betAmountTxt = SceneBuilder.CreateText("betAmountTxt", betUi);
         game.betBtn = SceneBuilder.CreateImage("betBtn", betUi).gameObject;
-        game.checkBtn = SceneBuilder.CreateImage("checkBtn", betUi).gameObject;
         game.raiseBetBtn = SceneBuilder.CreateImage("raiseBetBtn", betUi).gameObject;
         game.allInBtn = SceneBuilder.CreateImage("allInBtn", betUi, null, false).gameObject;
-        game.packBtn = SceneBuilder.CreateImage("packBtn", betUi).gameObject;
 
         Transform raisePopUp = SceneBuilder.CreateImage("raiseBetPopUp", canvas, null, false).transform;
         game.raiseBetPopUp = raisePopUp.gameObject;
         game.raiseBetSlider = SceneBuilder.CreateSlider("raiseBetSlider", raisePopUp, 0, 1, game.RaiseBetValue);
         game.raiseBetSliderValueTxt = SceneBuilder.CreateText("raiseBetSliderValueTxt", raisePopUp);
         game.raiseBetStartValueTxt = SceneBuilder.CreateText("raiseBetStartValueTxt", raisePopUp);
-        game.raiseBetEndValueTxt = SceneBuilder.CreateText("raiseBetEndValueTxt", raisePopUp);
 
         game.settingPopUp = SceneBuilder.CreateImage("settingPopUp", canvas, null, false).gameObject;
         SceneBuilder.CreateSoundText(game.settingPopUp.transform);

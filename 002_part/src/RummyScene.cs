@@ -163,11 +163,9 @@ public static class RummyScene
         RectTransform dragArea = canvas.GetComponent<RectTransform>();
         GameObject mainPlayerObj = SceneBuilder.Create("mainPlayerObj", canvas);
         SetRect(mainPlayerObj, new Vector2(0f, -80f), new Vector2(1920f, 400f));
-        game.mainPlayerObj = mainPlayerObj.transform;
 
         game.profilePic = SceneBuilder.CreateRawImage("profilePic", mainPlayerObj.transform);
         game.profilePic.texture = game.defaultPlayerImage.texture;
-        game.profPicImg = SceneBuilder.CreateImage("profPicImg", mainPlayerObj.transform, game.defaultPlayerImage);
         game.nameOfPlayer = SceneBuilder.CreateText("nameOfPlayer", mainPlayerObj.transform);
         game.balanceOfPlayer = SceneBuilder.CreateText("balanceOfPlayer", mainPlayerObj.transform);
 

@@ -43,7 +43,6 @@ public static class TeenPattiScene
 
         Transform mainPlayer = SceneBuilder.Create("mainPlayer", canvas).transform;
         game.profilePic = SceneBuilder.CreateRawImage("profilePic", mainPlayer);
-        game.profPicImg = SceneBuilder.CreateImage("profPicImg", mainPlayer);
         game.nameOfPlayer = SceneBuilder.CreateText("nameOfPlayer", mainPlayer);
         game.balanceOfPlayer = SceneBuilder.CreateText("balanceOfPlayer", mainPlayer);
         game.cardsForMainPlayer = SceneBuilder.CreateCards("cardsForMainPlayer", mainPlayer, deckBG, 3);
@@ -118,7 +117,6 @@ public static class TeenPattiScene
         game.chaalBtnSound = SceneBuilder.CreateAudioClip("chaalBtnSound");
         game.blindBtnSound = SceneBuilder.CreateAudioClip("blindBtnSound");
         game.showBtnSound = SceneBuilder.CreateAudioClip("showBtnSound");
-        game.sideShowBtnSound = SceneBuilder.CreateAudioClip("sideShowBtnSound");
     }
 
     /// <summary>
