@@ -28,7 +28,7 @@ public static class AndarBaharScene
         logic.secondCardImage = SceneBuilder.CreateImage("secondCardImage", root, logic.defaultImage);
         logic.thirdCardImage = SceneBuilder.CreateImage("thirdCardImage", root, logic.defaultImage);
 
-        logic.winMultiplierGO = Panel("winMultiplierGO", root, true);
+        logic.winMultiplierGO = SceneBuilder.CreatePanel("winMultiplierGO", root, true);
         logic.winMultiplierAndar = SceneBuilder.CreateText("winMultiplierAndar", logic.winMultiplierGO.transform);
         logic.winMultiplierBahar = SceneBuilder.CreateText("winMultiplierBahar", logic.winMultiplierGO.transform);
 
@@ -43,18 +43,13 @@ public static class AndarBaharScene
         logic.betAmountTxt = SceneBuilder.CreateText("betAmountTxt", root, logic.betAmount.ToString());
 
         // The bet amount that flies to the table and back: child 0 its label.
-        logic.bootValueGO = Panel("bootValueGO", root, false);
+        logic.bootValueGO = SceneBuilder.CreatePanel("bootValueGO", root, false);
         SceneBuilder.CreateText("bootValueTxt", logic.bootValueGO.transform, "0");
 
-        logic.settingsPopUp = Panel("settingsPopUp", root, false);
+        logic.settingsPopUp = SceneBuilder.CreatePanel("settingsPopUp", root, false);
         SceneBuilder.CreateSoundText(logic.settingsPopUp.transform);
 
-        logic.diamondsPurchasePopUp = Panel("diamondsPurchasePopUp", root, false);
-        logic.loadingScreen = Panel("loadingScreen", root, false);
-    }
-
-    static GameObject Panel(string name, Transform parent, bool active)
-    {
-        return SceneBuilder.CreateImage(name, parent, null, active).gameObject;
+        logic.diamondsPurchasePopUp = SceneBuilder.CreatePanel("diamondsPurchasePopUp", root, false);
+        logic.loadingScreen = SceneBuilder.CreatePanel("loadingScreen", root, false);
     }
 }

@@ -32,22 +32,22 @@ public static class LoginScene
         login.defaultPlayerImage = defaultPlayerImage;
 
         // The start screen shows the login and sign-up forms; each closes with its popup button.
-        login.startUpScreen = Panel("startUpScreen", root, true);
-        login.loginInputFields = Panel("loginInputFields", login.startUpScreen.transform, true);
+        login.startUpScreen = SceneBuilder.CreatePanel("startUpScreen", root, true);
+        login.loginInputFields = SceneBuilder.CreatePanel("loginInputFields", login.startUpScreen.transform, true);
         login.usernameInputField = SceneBuilder.CreateInputField("usernameInputField", login.loginInputFields.transform);
         login.passwordInputField = SceneBuilder.CreateInputField("passwordInputField", login.loginInputFields.transform);
-        login.signUpScreen = Panel("signUpScreen", login.startUpScreen.transform, true);
+        login.signUpScreen = SceneBuilder.CreatePanel("signUpScreen", login.startUpScreen.transform, true);
         login.usernameInput = SceneBuilder.CreateInputField("usernameInput", login.signUpScreen.transform);
         login.emailIDInput = SceneBuilder.CreateInputField("emailIDInput", login.signUpScreen.transform);
         login.passwordInput = SceneBuilder.CreateInputField("passwordInput", login.signUpScreen.transform);
         login.reEnterPasswordInput = SceneBuilder.CreateInputField("reEnterPasswordInput", login.signUpScreen.transform);
 
-        login.playSelectionScreen = Panel("playSelectionScreen", root, false);
-        login.teenPattiScreen = Panel("teenPattiScreen", root, false);
-        login.rummyScreen = Panel("rummyScreen", root, false);
-        login.pokerScreen = Panel("pokerScreen", root, false);
+        login.playSelectionScreen = SceneBuilder.CreatePanel("playSelectionScreen", root, false);
+        login.teenPattiScreen = SceneBuilder.CreatePanel("teenPattiScreen", root, false);
+        login.rummyScreen = SceneBuilder.CreatePanel("rummyScreen", root, false);
+        login.pokerScreen = SceneBuilder.CreatePanel("pokerScreen", root, false);
 
-        login.commonUI = Panel("commonUI", root, false);
+        login.commonUI = SceneBuilder.CreatePanel("commonUI", root, false);
         login.profilePic = SceneBuilder.CreateRawImage("profilePic", login.commonUI.transform);
         login.profilePic.texture = defaultPlayerImage.texture;
         login.nameOfUser = SceneBuilder.CreateText("nameOfUser", login.commonUI.transform);
@@ -59,22 +59,22 @@ public static class LoginScene
         GameObject settings = SceneBuilder.Create("settings", root);
         SceneBuilder.CreateSoundText(settings.transform);
 
-        login.valueOfTablePopUp = Panel("valueOfTablePopUp", root, false);
-        login.videoCallInAppPanel = Panel("videoCallInAppPanel", root, false);
-        login.spinWheelGO = Panel("spinWheelGO", root, false);
-        login.purchaseCoinPanel = Panel("purchaseCoinPanel", root, false);
-        login.diamondsPurchasePopUp = Panel("diamondsPurchasePopUp", root, false);
+        login.valueOfTablePopUp = SceneBuilder.CreatePanel("valueOfTablePopUp", root, false);
+        login.videoCallInAppPanel = SceneBuilder.CreatePanel("videoCallInAppPanel", root, false);
+        login.spinWheelGO = SceneBuilder.CreatePanel("spinWheelGO", root, false);
+        login.purchaseCoinPanel = SceneBuilder.CreatePanel("purchaseCoinPanel", root, false);
+        login.diamondsPurchasePopUp = SceneBuilder.CreatePanel("diamondsPurchasePopUp", root, false);
 
-        login.listOfRoomsPopUp = Panel("listOfRoomsPopUp", root, false);
+        login.listOfRoomsPopUp = SceneBuilder.CreatePanel("listOfRoomsPopUp", root, false);
         login.groupScrollParent = SceneBuilder.Create("groupScrollParent", login.listOfRoomsPopUp.transform).transform;
 
-        login.requestRecievedPopUp = Panel("requestRecievedPopUp", root, false);
+        login.requestRecievedPopUp = SceneBuilder.CreatePanel("requestRecievedPopUp", root, false);
         login.contentOfRequestsRecieved = SceneBuilder.Create("contentOfRequestsRecieved", login.requestRecievedPopUp.transform);
 
-        login.refCodePopUp = Panel("refCodePopUp", root, false);
+        login.refCodePopUp = SceneBuilder.CreatePanel("refCodePopUp", root, false);
         login.refCodeText = SceneBuilder.CreateInputField("refCodeText", login.refCodePopUp.transform, login.RefCodeEntered);
 
-        login.loadingScreen = Panel("loadingScreen", root, false);
+        login.loadingScreen = SceneBuilder.CreatePanel("loadingScreen", root, false);
 
         // A row of the room list: clicking it joins the room named by its label.
         GameObject roomNamePrefab = SceneBuilder.Create<Button>("roomNamePrefab", prefabs).gameObject;
@@ -92,49 +92,13 @@ public static class LoginScene
 
     static void BuildFriendsDetailManager(LoginScreenScript login, Sprite defaultPlayerImage, Transform prefabs)
     {
-        GameObject holder = SceneBuilder.Create("FriendsDetailManager");
-        holder.AddComponent<PhotonView>().viewID = 2;
-        FriendsDetailManager friends = holder.AddComponent<FriendsDetailManager>();
-
-        friends.friendsListPanel = Panel("friendsListPanel", holder.transform, false);
-        friends.friendPanel = Panel("friendPanel", friends.friendsListPanel.transform, true);
-        friends.contentObject = SceneBuilder.Create("contentObject", friends.friendPanel.transform);
-        friends.requestPanel = Panel("requestPanel", friends.friendsListPanel.transform, false);
-        friends.requestContentObject = SceneBuilder.Create("requestContentObject", friends.requestPanel.transform);
+        FriendsDetailManager friends = SceneBuilder.CreateFriendsDetailManager(prefabs, defaultPlayerImage);
         // The lobby has no table to invite to; the invite rows are kept out of sight.
         GameObject invitePanel = SceneBuilder.Create("invitePanel", friends.friendsListPanel.transform, false);
         friends.contentObjectInvite = SceneBuilder.Create("contentObjectInvite", invitePanel.transform);
 
         // The chip transfer panel: its name label and amount box are LoginScreenScript's.
-        friends.chipsTransfarPanel = Panel("chipsTransfarPanel", holder.transform, false);
         login.friendNametxt = SceneBuilder.CreateText("friendNametxt", friends.chipsTransfarPanel.transform);
         login.chipsInputBox = SceneBuilder.CreateInputField("chipsInputBox", friends.chipsTransfarPanel.transform, login.OnValueChangeChipsInput);
-
-        friends.friendsListDetailsItem = CreateFriendRow("friendsListDetailsItem", prefabs, defaultPlayerImage, "friendName", "friendBalance");
-        friends.friendsListInviteItem = CreateFriendRow("friendsListInviteItem", prefabs, defaultPlayerImage, "inviteName", "inviteBalance");
-        friends.requestListDetailsItem = CreateFriendRow("requestListDetailsItem", prefabs, defaultPlayerImage, "requestName", null);
-    }
-
-    static GameObject Panel(string name, Transform parent, bool active)
-    {
-        return SceneBuilder.CreateImage(name, parent, null, active).gameObject;
-    }
-
-    /// <summary>
-    /// A friends-list row: child 0 the picture frame holding the RawImage, child 1 the name, child 2
-    /// the balance (none on request rows).
-    /// </summary>
-    static GameObject CreateFriendRow(string name, Transform prefabs, Sprite defaultPlayerImage, string nameLabel, string balanceLabel)
-    {
-        GameObject row = SceneBuilder.Create<FriendDetails>(name, prefabs).gameObject;
-        row.AddComponent<HorizontalLayoutGroup>();
-        GameObject frame = SceneBuilder.Create("pictureFrame", row.transform);
-        SceneBuilder.CreateRawImage("picture", frame.transform).texture = defaultPlayerImage.texture;
-        SceneBuilder.CreateText(nameLabel, row.transform);
-        if (balanceLabel != null)
-        {
-            SceneBuilder.CreateText(balanceLabel, row.transform);
-        }
-        return row;
     }
 }

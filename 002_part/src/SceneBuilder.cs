@@ -42,6 +42,14 @@ public static class SceneBuilder
         return image;
     }
 
+    /// <summary>
+    /// A screen, panel or popup: a blank Image, so that an open one shows on the screen.
+    /// </summary>
+    public static GameObject CreatePanel(string name, Transform parent, bool active)
+    {
+        return CreateImage(name, parent, null, active).gameObject;
+    }
+
     public static RawImage CreateRawImage(string name, Transform parent, bool active = true)
     {
         return Create<RawImage>(name, parent, active);
@@ -186,7 +194,7 @@ public static class SceneBuilder
 
     /// <summary>
     /// FriendsDetailManager with its PhotonView, its list panels and the row prefabs it fills them
-    /// with (contentObjectInvite is set by the caller, inside the table's invite popup).
+    /// with (contentObjectInvite is set by the caller).
     /// </summary>
     public static FriendsDetailManager CreateFriendsDetailManager(Transform prefabs, Sprite defaultPlayerImage)
     {
@@ -196,17 +204,18 @@ public static class SceneBuilder
         friends.friendsListDetailsItem = CreateFriendRow("friendsListDetailsItem", prefabs, defaultPlayerImage, true);
         friends.friendsListInviteItem = CreateFriendRow("friendsListInviteItem", prefabs, defaultPlayerImage, true);
         friends.requestListDetailsItem = CreateFriendRow("requestListDetailsItem", prefabs, defaultPlayerImage, false);
-        friends.friendsListPanel = CreateImage("friendsListPanel", holder.transform, null, false).gameObject;
-        friends.friendPanel = Create("friendPanel", friends.friendsListPanel.transform);
+        friends.friendsListPanel = CreatePanel("friendsListPanel", holder.transform, false);
+        friends.friendPanel = CreatePanel("friendPanel", friends.friendsListPanel.transform, true);
         friends.contentObject = Create("contentObject", friends.friendPanel.transform);
-        friends.requestPanel = Create("requestPanel", friends.friendsListPanel.transform, false);
+        friends.requestPanel = CreatePanel("requestPanel", friends.friendsListPanel.transform, false);
         friends.requestContentObject = Create("requestContentObject", friends.requestPanel.transform);
-        friends.chipsTransfarPanel = CreateImage("chipsTransfarPanel", holder.transform, null, false).gameObject;
+        friends.chipsTransfarPanel = CreatePanel("chipsTransfarPanel", holder.transform, false);
         return friends;
     }
 
     /// <summary>
-    /// A list row: child 0 holds the picture, child 1 the name, child 2 the balance.
+    /// A list row: child 0 holds the picture, child 1 the name (friendName, or requestName on a
+    /// request row), child 2 the balance (none on a request row).
     /// </summary>
     public static GameObject CreateFriendRow(string name, Transform parent, Sprite defaultPlayerImage, bool withBalance)
     {
@@ -214,7 +223,7 @@ public static class SceneBuilder
         row.AddComponent<FriendDetails>();
         row.AddComponent<HorizontalLayoutGroup>();
         CreateRawImage("picture", Create("pictureFrame", row.transform).transform).texture = defaultPlayerImage.texture;
-        CreateText("friendName", row.transform);
+        CreateText(withBalance ? "friendName" : "requestName", row.transform);
         if (withBalance)
         {
             CreateText("friendBalance", row.transform);
