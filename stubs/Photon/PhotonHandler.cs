@@ -170,11 +170,9 @@ namespace Photon
                     list.Add(new JArray("bool", (bool)arg));
                 else if (arg is float)
                     list.Add(new JArray("float", ((float)arg).ToString("G9", CultureInfo.InvariantCulture)));
-                else if (arg is double)
-                    list.Add(new JArray("double", ((double)arg).ToString("G17", CultureInfo.InvariantCulture)));
                 else
                 {
-                    UnityEngine.Debug.Log("PhotonView.RPC " + methodName + ": cannot send an argument of type " + arg.GetType() + " (int, long, string, bool, float, double only); not sent to the room");
+                    UnityEngine.Debug.Log("PhotonView.RPC " + methodName + ": cannot send an argument of type " + arg.GetType() + " (int, long, string, bool, float only); not sent to the room");
                     return null;
                 }
             }
@@ -196,7 +194,6 @@ namespace Photon
                     case "string": args[i] = (string)pair[1]; break;
                     case "bool": args[i] = (bool)pair[1]; break;
                     case "float": args[i] = float.Parse((string)pair[1], CultureInfo.InvariantCulture); break;
-                    case "double": args[i] = double.Parse((string)pair[1], CultureInfo.InvariantCulture); break;
                     default: throw new InvalidDataException("unknown argument type " + type);
                 }
             }

@@ -153,35 +153,10 @@ public static class PhotonNetwork
 
     // ---- RPCs ----
 
-    internal static void SendRpc(PhotonView view, string methodName, PhotonTargets target, object[] args)
+    internal static void SendRpc(PhotonView view, string methodName, object[] args)
     {
-        bool inRoom = room != null && connected;
-        bool runHere;
-        string sendTo;
-        switch (target)
-        {
-            case PhotonTargets.Others:
-            case PhotonTargets.OthersBuffered:
-                runHere = false;
-                sendTo = "others";
-                break;
-            case PhotonTargets.MasterClient:
-                runHere = !inRoom;
-                sendTo = "master";
-                break;
-            case PhotonTargets.AllViaServer:
-            case PhotonTargets.AllBufferedViaServer:
-                runHere = !inRoom;
-                sendTo = "all";
-                break;
-            default:
-                runHere = true;
-                sendTo = "others";
-                break;
-        }
-
         // Sent before running here, so that RPCs sent by this method reach the others after it.
-        if (inRoom)
+        if (room != null && connected)
         {
             JArray wireArgs = Wire.EncodeArgs(args, methodName);
             if (wireArgs != null)
@@ -189,15 +164,13 @@ public static class PhotonNetwork
                 connection.Send(new JObject
                 {
                     ["op"] = "rpc",
-                    ["to"] = sendTo,
                     ["view"] = view.viewID,
                     ["method"] = methodName,
                     ["args"] = wireArgs
                 });
             }
         }
-        if (runHere)
-            ExecuteRpc(view, methodName, args);
+        ExecuteRpc(view, methodName, args);
     }
 
     private static void ExecuteRpc(PhotonView view, string methodName, object[] args)
@@ -264,22 +237,14 @@ public static class PhotonNetwork
                 break;
 
             case "rooms":
-                roomList = ((JArray)message["rooms"])
-                    .Select(r => new RoomInfo((string)r["name"], (int)r["players"], (int)r["max"]))
-                    .ToArray();
-                if (room != null)
-                {
-                    RoomInfo mine = roomList.FirstOrDefault(r => r.Name == room.Name);
-                    if (mine != null)
-                        room.PlayerCount = mine.PlayerCount;
-                }
+                roomList = ((JArray)message["rooms"]).Select(r => new RoomInfo((string)r["name"])).ToArray();
                 break;
 
             case "joined":
                 if ((int)message["req"] != pendingRequest)
                     break; // answer to a request abandoned by LeaveRoom
                 pendingRequest = 0;
-                room = new Room((string)message["room"], (int)message["players"], (int)message["max"]);
+                room = new Room((string)message["room"]);
                 SendCallback("OnJoinedRoom", new Type[0], new object[0]);
                 break;
 

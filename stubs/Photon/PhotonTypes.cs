@@ -1,5 +1,5 @@
 // Stand-in for the Photon PUN classic client (not rebuilt): the small types the game's scripts use
-// (rooms, room options, RPC targets, disconnect causes, the local player, the [PunRPC] attribute).
+// (rooms, room options, the RPC target, the disconnect cause, the local player, the [PunRPC] attribute).
 using System;
 
 /// <summary>Marks a method that PhotonView.RPC may call.</summary>
@@ -11,28 +11,21 @@ public class PunRPC : Attribute
 /// <summary>A room as the relay reports it in the room list.</summary>
 public class RoomInfo
 {
-    internal RoomInfo(string name, int playerCount, int maxPlayers)
+    internal RoomInfo(string name)
     {
         Name = name;
-        PlayerCount = playerCount;
-        MaxPlayers = maxPlayers;
     }
 
     public string Name { get; private set; }
 
     /// <summary>The old lowercase spelling of Name.</summary>
     public string name { get { return Name; } }
-
-    public int PlayerCount { get; internal set; }
-
-    /// <summary>0 means no limit.</summary>
-    public int MaxPlayers { get; internal set; }
 }
 
 /// <summary>The room this client is in (PhotonNetwork.room).</summary>
 public class Room : RoomInfo
 {
-    internal Room(string name, int playerCount, int maxPlayers) : base(name, playerCount, maxPlayers)
+    internal Room(string name) : base(name)
     {
     }
 }
@@ -53,21 +46,13 @@ public class TypedLobby
 
 public enum PhotonTargets
 {
-    All,
-    Others,
-    MasterClient,
-    AllBuffered,
-    OthersBuffered,
-    AllViaServer,
-    AllBufferedViaServer
+    All
 }
 
 public enum DisconnectCause
 {
     /// <summary>The relay closed the connection.</summary>
-    DisconnectByServerLogic,
-    /// <summary>The connection failed while in use.</summary>
-    Exception
+    DisconnectByServerLogic
 }
 
 public class PhotonPlayer

@@ -10,11 +10,11 @@ public class PhotonView : MonoBehaviour
 
     /// <summary>
     /// Calls the [PunRPC] method named methodName on the components of this view's GameObject:
-    /// here at once (unless the target excludes this client) and, when in a room, on the other
-    /// members' view with the same viewID. A null parameters array means no arguments.
+    /// here at once and, when in a room, on the other members' view with the same viewID (the
+    /// target is always All). A null parameters array means no arguments.
     /// </summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        PhotonNetwork.SendRpc(this, methodName, target, parameters ?? new object[0]);
+        PhotonNetwork.SendRpc(this, methodName, parameters ?? new object[0]);
     }
 }

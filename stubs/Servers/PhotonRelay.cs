@@ -1,7 +1,7 @@
 // Stand-in for the Photon cloud (a game's server, not rebuilt): a small relay on 127.0.0.1 for the
 // PUN client stand-in (stubs/Photon). TCP, one JSON message per line:
-//   client -> relay: create {req, room, max}, join {req, room}, leave, rpc {to: others|all|master, view, method, args}
-//   relay -> client: welcome {user}, rooms {rooms: [{name, players, max}]}, joined {req, room, players, max},
+//   client -> relay: create {req, room, max}, join {req, room}, leave, rpc {view, method, args} (for the others)
+//   relay -> client: welcome {user}, rooms {rooms: [{name}]}, joined {req, room},
 //                    failed {req, what: create|join, room, code, msg}, rpc {room, view, method, args}
 // Rooms live in memory only; a member whose connection closes is dropped, an empty room is removed.
 using System;
@@ -184,12 +184,7 @@ namespace CasinoServers
                         ["method"] = message["method"],
                         ["args"] = message["args"]
                     };
-                    string to = (string)message["to"];
-                    IEnumerable<Client> receivers =
-                        to == "all" ? client.Room.Members :
-                        to == "master" ? client.Room.Members.Take(1) :
-                        client.Room.Members.Where(m => m != client);
-                    foreach (Client member in receivers.ToList())
+                    foreach (Client member in client.Room.Members.Where(m => m != client).ToList())
                         Send(member, forward);
                     break;
             }
@@ -203,9 +198,7 @@ namespace CasinoServers
             {
                 ["op"] = "joined",
                 ["req"] = request["req"],
-                ["room"] = room.Name,
-                ["players"] = room.Members.Count,
-                ["max"] = room.MaxPlayers
+                ["room"] = room.Name
             });
         }
 
@@ -233,12 +226,7 @@ namespace CasinoServers
 
         private JObject RoomList()
         {
-            var list = new JArray(rooms.Select(r => new JObject
-            {
-                ["name"] = r.Name,
-                ["players"] = r.Members.Count,
-                ["max"] = r.MaxPlayers
-            }));
+            var list = new JArray(rooms.Select(r => new JObject { ["name"] = r.Name }));
             return new JObject { ["op"] = "rooms", ["rooms"] = list };
         }
 
