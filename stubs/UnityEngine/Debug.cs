@@ -47,11 +47,6 @@ namespace UnityEngine
             Write(Text(message));
         }
 
-        public static void LogWarning(object message)
-        {
-            Write("Warning: " + Text(message));
-        }
-
         public static void LogError(object message)
         {
             Write("Error: " + Text(message));

@@ -13,11 +13,6 @@ namespace UnityEngine.Events
     {
         /// <summary>The listeners, in the order added (Instantiate copies them).</summary>
         internal readonly List<Delegate> m_Calls = new List<Delegate>();
-
-        public void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
     }
 
     [Serializable]
@@ -26,11 +21,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls.Remove(call);
         }
 
         public void Invoke()
@@ -48,11 +38,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Calls.Remove(call);
         }
 
         public void Invoke(T0 arg0)

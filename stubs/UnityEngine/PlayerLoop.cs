@@ -131,7 +131,6 @@ namespace UnityEngine
             s_FrameCount++;
             double now = RealTime;
             Time.deltaTime = s_FrameCount == 1 ? 0f : (float)(now - s_FrameTime);
-            Time.time = (float)now;
             s_FrameTime = now;
 
             RunInvokes();

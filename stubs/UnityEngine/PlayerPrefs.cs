@@ -66,11 +66,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out value) && value is string s ? s : defaultValue;
         }
 
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
         public static void SetInt(string key, int value)
         {
             Values[key] = value;

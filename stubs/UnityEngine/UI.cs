@@ -227,19 +227,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : UIBehaviour
-    {
-        [SerializeField]
-        float m_Spacing;
-
-        public float spacing
-        {
-            get { return m_Spacing; }
-            set { m_Spacing = value; }
-        }
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    public class HorizontalLayoutGroup : UIBehaviour
     {
         /// <summary>
         /// Each frame while enabled: the active children side by side, left to right, centred on
@@ -260,7 +248,7 @@ namespace UnityEngine.UI
                 RectTransform rect = (RectTransform)child;
                 LayoutElement element = child.GetComponent<LayoutElement>();
                 float width = element != null && element.enabled && element.preferredWidth > 0f ? element.preferredWidth : rect.sizeDelta.x;
-                total += (children.Count > 0 ? spacing : 0f) + width;
+                total += width;
                 children.Add(rect);
                 widths.Add(width);
             }
@@ -269,7 +257,7 @@ namespace UnityEngine.UI
             {
                 Vector3 position = children[i].localPosition;
                 children[i].localPosition = new Vector3(x + widths[i] / 2f, position.y, position.z);
-                x += widths[i] + spacing;
+                x += widths[i];
             }
         }
     }

@@ -31,16 +31,6 @@ namespace UnityEngine
             return new Vector2(a.x - b.x, a.y - b.y);
         }
 
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator *(float d, Vector2 a)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
         public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
@@ -63,23 +53,11 @@ namespace UnityEngine
         public float y;
         public float z;
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public Vector3(float x, float y, float z)
         {
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public static Vector3 zero
-        {
-            get { return new Vector3(0f, 0f, 0f); }
         }
 
         public static Vector3 one
@@ -97,16 +75,6 @@ namespace UnityEngine
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
 
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
@@ -115,9 +83,6 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
         public float w;
 
         public static Quaternion identity
@@ -147,31 +112,16 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Only the size is kept: the scripts read a rect's width and height.</summary>
     public struct Rect
     {
-        float m_X;
-        float m_Y;
         float m_Width;
         float m_Height;
 
         public Rect(float x, float y, float width, float height)
         {
-            m_X = x;
-            m_Y = y;
             m_Width = width;
             m_Height = height;
-        }
-
-        public float x
-        {
-            get { return m_X; }
-            set { m_X = value; }
-        }
-
-        public float y
-        {
-            get { return m_Y; }
-            set { m_Y = value; }
         }
 
         public float width
@@ -197,11 +147,6 @@ namespace UnityEngine
         public static int Abs(int value)
         {
             return Math.Abs(value);
-        }
-
-        public static float Abs(float f)
-        {
-            return Math.Abs(f);
         }
 
         public static float Clamp01(float value)
@@ -232,8 +177,5 @@ namespace UnityEngine
     {
         /// <summary>Real seconds since the previous frame.</summary>
         public static float deltaTime { get; internal set; }
-
-        /// <summary>Real seconds from the start to this frame.</summary>
-        public static float time { get; internal set; }
     }
 }
