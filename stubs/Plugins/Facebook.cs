@@ -16,9 +16,7 @@ namespace Facebook.Unity
 
     public enum HttpMethod
     {
-        GET,
-        POST,
-        DELETE
+        GET
     }
 
     public interface IResult
@@ -26,7 +24,6 @@ namespace Facebook.Unity
         string Error { get; }
         bool Cancelled { get; }
         IDictionary<string, object> ResultDictionary { get; }
-        string RawResult { get; }
     }
 
     public interface ILoginResult : IResult
@@ -48,9 +45,11 @@ namespace Facebook.Unity
     // One result class for every kind of call; ToString() is the JSON body.
     internal class Result : ILoginResult, IGraphResult, IShareResult, IAppInviteResult
     {
+        private readonly string text;
+
         public Result(JObject body, string error = null, bool cancelled = false)
         {
-            RawResult = body.ToString(Formatting.None);
+            text = body.ToString(Formatting.None);
             ResultDictionary = ToDictionary(body);
             Error = error;
             Cancelled = cancelled;
@@ -59,11 +58,10 @@ namespace Facebook.Unity
         public string Error { get; private set; }
         public bool Cancelled { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
-        public string RawResult { get; private set; }
 
         public override string ToString()
         {
-            return RawResult;
+            return text;
         }
 
         // Objects become Dictionary<string, object>, arrays List<object>, values their .NET value.
@@ -184,9 +182,9 @@ namespace Facebook.Unity
             {
                 result = ErrorResult("An active access token must be used to query information about the current user.");
             }
-            else if (path != "me" || method != HttpMethod.GET)
+            else if (path != "me")
             {
-                result = ErrorResult("Unsupported request: " + method + " " + query);
+                result = ErrorResult("Unsupported request: " + query);
             }
             else
             {

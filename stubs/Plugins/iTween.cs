@@ -1,8 +1,8 @@
-// Replacement for the iTween plug-in (a tweening library), written from the game's calls:
-// Hash, MoveTo, ScaleTo, RotateTo, ValueTo, Stop and EaseType.linear. Each tween is an iTween
-// component on the target object; after `delay` seconds it changes the values over `time` seconds
-// (by Time.deltaTime), with iTween's default easing (easeOutExpo) or linearly when `easetype` is
-// EaseType.linear, ends exactly at the target values and removes itself.
+// Replacement for the iTween plug-in (a tweening library), written from the game's calls: Hash,
+// MoveTo, ScaleTo, RotateTo, ValueTo (of a Vector2), Stop and EaseType.linear. Each tween is an
+// iTween component on the target object; after `delay` seconds it changes the values over `time`
+// seconds (by Time.deltaTime), with iTween's default easing (easeOutExpo) or linearly when
+// `easetype` is EaseType.linear, ends exactly at the target values and removes itself.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -32,10 +32,9 @@ public class iTween : MonoBehaviour
     private bool started;
     private bool stopped;
 
-    // Move, Scale, Rotate: start and end of the transform value; Value: start and end as Vector3.
+    // Move, Scale, Rotate: start and end of the transform value; Value: start and end of the Vector2.
     private Vector3 from;
     private Vector3 to;
-    private int valueDimensions; // Value: 1 (float), 2 (Vector2) or 3 (Vector3)
 
     public static Hashtable Hash(params object[] args)
     {
@@ -144,8 +143,8 @@ public class iTween : MonoBehaviour
                 from = new Vector3(ShortFrom(from.x, to.x), ShortFrom(from.y, to.y), ShortFrom(from.z, to.z));
                 break;
             case Kind.Value:
-                from = ValueToVector(args["from"]);
-                to = ValueToVector(args["to"]);
+                from = (Vector2)args["from"];
+                to = (Vector2)args["to"];
                 break;
         }
     }
@@ -176,7 +175,7 @@ public class iTween : MonoBehaviour
                 transform.localEulerAngles = value;
                 break;
             case Kind.Value:
-                CallOnUpdate(t >= 1f ? args["to"] : VectorToValue(value));
+                CallOnUpdate((Vector2)value);
                 break;
         }
     }
@@ -245,35 +244,6 @@ public class iTween : MonoBehaviour
     private bool IsLocal()
     {
         return args.ContainsKey("islocal") && (bool)args["islocal"];
-    }
-
-    private Vector3 ValueToVector(object value)
-    {
-        if (value is Vector2 v2)
-        {
-            valueDimensions = 2;
-            return new Vector3(v2.x, v2.y, 0f);
-        }
-        if (value is Vector3 v3)
-        {
-            valueDimensions = 3;
-            return v3;
-        }
-        valueDimensions = 1;
-        return new Vector3(ToFloat(value), 0f, 0f);
-    }
-
-    private object VectorToValue(Vector3 value)
-    {
-        if (valueDimensions == 2)
-        {
-            return new Vector2(value.x, value.y);
-        }
-        if (valueDimensions == 3)
-        {
-            return value;
-        }
-        return value.x;
     }
 
     private static float ShortFrom(float start, float end)
