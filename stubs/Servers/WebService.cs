@@ -49,7 +49,6 @@ namespace CasinoServers
 
         class FriendRequest { public int From, To; }
         class Invite { public int Id, SenderId, ReceiverId; public string TableNo; }
-        class Device { public int UserId; public string NotifId, Type; }
 
         readonly long startChips;
         readonly int startDiamonds;
@@ -61,7 +60,6 @@ namespace CasinoServers
         readonly List<FriendRequest> requests = new List<FriendRequest>();
         readonly List<int[]> friendships = new List<int[]>();
         readonly List<Invite> invites = new List<Invite>();
-        readonly Dictionary<string, Device> devices = new Dictionary<string, Device>();
         int nextInviteId = 1;
 
         int port;
@@ -536,10 +534,8 @@ namespace CasinoServers
             PlayerRecord p = Player(Get(q, "user_id"));
             if (p == null)
                 return Reply(1, "User not found", false);
-            string deviceId = Get(q, "device_id");
-            if (deviceId.Length == 0)
+            if (Get(q, "device_id").Length == 0)
                 return Reply(1, "Device id is required", false);
-            devices[deviceId] = new Device { UserId = p.Id, NotifId = Get(q, "notif_id"), Type = Get(q, "type") };
             return Ok(true);
         }
 
@@ -649,10 +645,9 @@ namespace CasinoServers
                 return Reply(1, "User not found", new JObject());
             DateTime now = Clock();
             if (p.SpinTime != null && now - p.SpinTime.Value < TimeSpan.FromHours(24))
-                return Reply(1, "You can spin only once in 24 hours",
-                    new JObject { { "spin_flag", false }, { "spin_time", Time(p.SpinTime) } });
+                return Reply(1, "You can spin only once in 24 hours", new JObject());
             p.SpinTime = now;
-            return Ok(new JObject { { "spin_flag", true }, { "spin_time", Time(p.SpinTime) } });
+            return Ok(new JObject());
         }
 
         JObject TimeSpinBeforeUpdate(Dictionary<string, string> q)
