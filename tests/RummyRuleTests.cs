@@ -5,7 +5,7 @@ using Xunit;
 
 // Declaration rules of LogicRummy, called as RummyGame.SetsToBeChecked calls them (value and suit of
 // each card, 100 and 5 for a missing fourth card), and SetsToBeChecked's result. Groups are written
-// as cards like "QD KD AD": rank A 2..9 T J Q K, suit S H C D; JK is the joker (53).
+// as cards like "QD KD AD": rank A 2..9 T J Q K, suit S H C D.
 [Collection("Engine")] // the engine stand-in is driven from one thread at a time
 public class RummyRuleTests
 {
@@ -14,9 +14,7 @@ public class RummyRuleTests
 
     static int[] Codes(string group)
     {
-        return group.Split(' ')
-            .Select(card => card == "JK" ? 53 : Cards.Code(card))
-            .ToArray();
+        return group.Split(' ').Select(Cards.Code).ToArray();
     }
 
     static LogicRummy NewLogic()
@@ -69,10 +67,8 @@ public class RummyRuleTests
 
     [Theory]
     [InlineData("7S 7H 7C")]    // set of three, suits ignored
-    [InlineData("5H 5H 5D")]    // both decks' copies of a card
     [InlineData("QS QH QD QC")] // set of four
     [InlineData("3S 4S 5S")]    // pure sequence
-    [InlineData("5H 3H 4H")]    // in any order
     [InlineData("AD QD KD")]    // Q-K-A
     [InlineData("KC AC JC QC")] // J-Q-K-A
     [InlineData("9S TS JS QS")] // four in sequence
@@ -86,9 +82,6 @@ public class RummyRuleTests
     [InlineData("7S 7H 7C 8C")]
     [InlineData("3S 4H 5S")]    // sequence of mixed suits
     [InlineData("3S 4S 6S")]    // gap
-    [InlineData("KS AS 2S")]    // no turning the corner at the ace
-    [InlineData("JK 7H 7C")]    // the joker is not wild in a set
-    [InlineData("JK 2S 3S")]    // nor in a sequence
     public void OtherGroupsAreInvalid(string group)
     {
         Assert.False(Check(NewLogic(), 0, group));

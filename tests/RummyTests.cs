@@ -59,11 +59,44 @@ static class Rummy
         return card == "Joker" ? 4 : Array.IndexOf(new[] { "Spades", "Hearts", "Clubs", "Diamonds" }, card.Split(' ')[2]);
     }
 
-    static bool Meld(string[] three) // three of a rank, or three in a row of one suit (Q K A too)
+    static bool Meld(string[] cards) // 3 or 4 of a rank, or in a row of one suit (Q K A, J Q K A too)
     {
-        int[] r = three.Select(Rank).OrderBy(x => x).ToArray();
-        bool run = r[0] + 1 == r[1] && r[1] + 1 == r[2] || r[0] == 1 && r[1] == 12 && r[2] == 13;
-        return !three.Contains("Joker") && (r[0] == r[2] || run && three.All(c => Suit(c) == Suit(three[0])));
+        bool king = cards.Any(c => Rank(c) == 13);
+        int[] r = cards.Select(c => Rank(c) == 1 && king ? 14 : Rank(c)).Distinct().OrderBy(x => x).ToArray();
+        bool run = r.Length == cards.Length && r[r.Length - 1] - r[0] == r.Length - 1 && cards.All(c => Suit(c) == Suit(cards[0]));
+        return !cards.Contains("Joker") && (r.Length == 1 || run);
+    }
+
+    /// <summary>The melds of that many cards among the cards, as lists of indexes.</summary>
+    static List<int[]> Melds(string[] cards, int size)
+    {
+        List<int[]> found = new List<int[]> { new int[0] };
+        for (int k = 0; k < size; k++) // every two cards of a meld share rank or suit
+        {
+            found = (from m in found
+                     from i in Enumerable.Range(0, cards.Length)
+                     where (m.Length == 0 || i > m.Last()) && m.All(j => Rank(cards[j]) == Rank(cards[i]) || Suit(cards[j]) == Suit(cards[i]))
+                     select m.Concat(new[] { i }).ToArray()).ToList();
+        }
+        return found.Where(m => Meld(m.Select(i => cards[i]).ToArray())).ToList();
+    }
+
+    /// <summary>
+    /// Four melds of 4, 3, 3 and 3 cards sharing none (by index; a winning declaration), holding the
+    /// most of the first `own` cards; null when the cards make none.
+    /// </summary>
+    public static int[][] Target(string[] cards, int own)
+    {
+        List<int[]> threes = Melds(cards, 3);
+        int[] mask = threes.Select(m => m.Sum(i => 1 << i)).ToArray();
+        return (from four in Melds(cards, 4)
+                let m4 = four.Sum(i => 1 << i)
+                from a in Enumerable.Range(0, threes.Count) where (m4 & mask[a]) == 0
+                from b in Enumerable.Range(a + 1, threes.Count - a - 1) where ((m4 | mask[a]) & mask[b]) == 0
+                from c in Enumerable.Range(b + 1, threes.Count - b - 1) where ((m4 | mask[a] | mask[b]) & mask[c]) == 0
+                let groups = new[] { four, threes[a], threes[b], threes[c] }
+                orderby groups.Sum(g => g.Count(i => i < own)) descending
+                select groups).FirstOrDefault();
     }
 
     /// <summary>
@@ -74,9 +107,7 @@ static class Rummy
     public static int[][] Arrangement(string[] cards)
     {
         List<int> left = Enumerable.Range(0, cards.Length).ToList();
-        int[] meld = (from a in left from b in left from c in left
-                      where a < b && b < c && Meld(new[] { cards[a], cards[b], cards[c] })
-                      select new[] { a, b, c }).FirstOrDefault() ?? new int[0];
+        int[] meld = Melds(cards, 3).FirstOrDefault() ?? new int[0];
         left = left.Except(meld).ToList();
         int[] odd = (from a in left from b in left
                      where Rank(cards[a]) != Rank(cards[b]) && Suit(cards[a]) != Suit(cards[b])
@@ -87,14 +118,32 @@ static class Rummy
         return new[] { rest.Take(4).ToArray(), rest.Skip(4).Take(3).ToArray(), rest.Skip(7).Take(3).ToArray(), rest.Skip(10).Take(3).ToArray() };
     }
 
+    /// <summary>Selects the hand card of that name (cardsForMainPlayer[i], or cardNo14): Discard and Finish are offered; discards it.</summary>
+    public static void Discard(Player player, string name)
+    {
+        player.Game("SelectDiscardOrFinish", name == "cardNo14" ? "14" : name.Split('[', ']')[1]);
+        Screen screen = player.Show();
+        Assert.True(screen.Shows("discardBtn/label") && screen.Shows("finishBtn/label"));
+        player.Game("DiscardCard");
+    }
+
+    /// <summary>The finish screen opens with the hand's cards alone (13, or 14 for who finished), its groups empty, the wild joker shown.</summary>
+    public static void FinishScreen(Player player)
+    {
+        Screen screen = player.WaitFor(s => s.Shows("finishScreen"));
+        Assert.Equal(Hand(screen), Cards(screen, "/finishCards/").Select(c => c.Value));
+        Assert.Empty(Cards(screen, "/finishDeckList["));
+        Assert.Equal(screen.Value("jokerImage"), screen.Value("jokerFinishScreen"));
+    }
+
     /// <summary>
-    /// Puts 13 of the finish screen's cards into its four groups as Arrangement says and presses
-    /// Done: the declaration is wrong, so no winner; the player's popup lists the table's players.
+    /// Puts 13 of the finish screen's cards into its four groups as `arrange` says (by index) and
+    /// presses Done; the popup lists the table's players and the declared cards. Returns the screen.
     /// </summary>
-    public static void Declare(Player player, params string[] names)
+    public static Screen Declare(Player player, Func<string[], int[][]> arrange, params string[] names)
     {
         string[] finish = Cards(player.Show(), "/finishCards/").Select(c => c.Value).ToArray();
-        int[][] groups = Arrangement(finish);
+        int[][] groups = arrange(finish);
         for (int g = 0; g < 4; g++)
         {
             foreach (int i in groups[g])
@@ -106,17 +155,18 @@ static class Rummy
         player.Game("DoneBtn");
         Screen screen = player.WaitFor(s => s.Shows("winnerPopUp"));
         Assert.False(screen.Shows("finishScreen"));
-        Assert.NotEqual("The winner is " + player.Name, screen.Value("description"));
         SameCards(names, Cards(screen, "/winnerPopUpUsers[").Select(c => c.Value));
         SameCards(groups.SelectMany(g => g).Select(i => finish[i]), Cards(screen, "/winnerCards/").Select(c => c.Value).Where(IsCard));
+        return screen;
     }
 }
 
 public class RummyTestsGame
 {
-    // Job 25: a game between two players: the deal, a card drawn from the deck and discarded, the
-    // open card picked up, the hand sorted and cards dragged, a finish whose declaration is wrong
-    // (the harmless mistake).
+    // Job 25: a game between two players: the deal, cards dragged in the hand; the player on turn
+    // draws from the deck and discards what the other needs, the other picks it up and discards,
+    // until the other holds four melds, finishes and declares them: it wins. The next game's finish
+    // screens hold that game's cards alone and its wild joker.
     [Fact]
     public void Job25_GameBetweenTwoPlayers()
     {
@@ -127,83 +177,73 @@ public class RummyTestsGame
             Assert.Equal(dealt[0].Value("jokerImage"), dealt[1].Value("jokerImage"));
             Assert.Equal(dealt[0].Value("openCardFromDeck"), dealt[1].Value("openCardFromDeck"));
             Player[] turn = Rummy.OnTurn(p[0], p[1]);
-            Player first = turn[0], other = turn[1];
-            Assert.False(other.Show().Shows("betUiGO"));
+            Player feeder = turn[0], collector = turn[1];
+            Assert.False(collector.Show().Shows("betUiGO"));
 
-            // The other, waiting, drags its third card onto its eighth: the card takes that place.
-            List<string> order = Rummy.Cards(other.Show(), "/cardDeckMain/").Select(c => c.Key).ToList();
-            other.Run("drag cardsForMainPlayer[2] cardsForMainPlayer[7]");
+            // The collector, waiting, drags its third card onto its eighth: the card takes that place.
+            List<string> order = Rummy.Cards(collector.Show(), "/cardDeckMain/").Select(c => c.Key).ToList();
+            collector.Run("drag cardsForMainPlayer[2] cardsForMainPlayer[7]");
             order.Remove("cardsForMainPlayer[2]");
             order.Insert(7, "cardsForMainPlayer[2]");
-            Assert.Equal(order, Rummy.Cards(other.Show(), "/cardDeckMain/").Select(c => c.Key));
+            Assert.Equal(order, Rummy.Cards(collector.Show(), "/cardDeckMain/").Select(c => c.Key));
 
-            // The first draws from the deck and discards its fifth card: it is the open card on both
-            // screens, the drawn card takes its place, the turn passes.
-            string[] hand = Rummy.Hand(first.Show());
-            first.Game("DeckClicked");
-            string drawn = first.WaitFor(s => Rummy.IsCard(s.Value("cardNo14")) && !s.Shows("hiddenDeckCard")).Value("cardNo14");
-            string discarded = first.Show().Value("cardsForMainPlayer[4]");
-            first.Game("SelectDiscardOrFinish", "4");
-            Assert.True(first.Show().Shows("discardBtn/label") && first.Show().Shows("finishBtn/label"));
-            first.Game("DiscardCard");
-            Assert.All(p, x => x.WaitFor(s => s.Value("openCardFromDeck") == discarded));
-            Screen screen = first.WaitFor(s => !s.Shows("cardNo14") && s.Value("cardsForMainPlayer[4]") == drawn);
-            Rummy.SameCards(hand.Where((c, i) => i != Array.IndexOf(hand, discarded)).Concat(new[] { drawn }), Rummy.Hand(screen));
-            Assert.Same(other, Rummy.OnTurn(first, other)[0]);
-
-            // The other picks up exactly that card, and discards its first card to the first.
-            other.Game("OpenCardClicked");
-            other.WaitFor(s => s.Value("cardNo14") == discarded && !s.Shows("openCardToMove")); // once it has moved
-            string otherDiscard = other.Show().Value("cardsForMainPlayer[0]");
-            other.Game("SelectDiscardOrFinish", "0");
-            other.Game("DiscardCard");
-            first.WaitFor(s => s.Value("openCardFromDeck") == otherDiscard);
-            Assert.Same(first, Rummy.OnTurn(first, other)[0]);
-            string[] otherHand = Rummy.Hand(other.WaitFor(s => !s.Shows("cardNo14")));
-
-            // The first picks that card up and sorts its hand as it is now: each group one suit
-            // (jokers apart), no card lost or doubled; then it drags a card to another group.
-            hand = Rummy.Hand(first.Show());
-            first.Game("OpenCardClicked");
-            first.WaitFor(s => s.Value("cardNo14") == otherDiscard && !s.Shows("openCardToMove"));
-            first.Game("SortCardsAccToTypes");
-            screen = first.WaitFor(s => !s.Items.Any(i => i.Key.Contains("/cardDeckMain/")) && Rummy.Hand(s).Length == 14);
-            Rummy.SameCards(hand.Concat(new[] { otherDiscard }), Rummy.Hand(screen));
-            for (int g = 0; g < 6; g++)
+            // Each round the feeder draws from the deck and discards a card of the four melds (from
+            // both hands) that hold the most of the collector's cards, one the collector lacks (else
+            // the feeder's first card): the open card on both screens, the drawn card in its place.
+            // The collector picks that card up and discards one outside the melds, until its 14 cards
+            // make four melds.
+            for (int round = 0; ; round++)
             {
-                Assert.All(Rummy.Cards(screen, "/sortedDeckList[" + g + "]/"), c => Assert.Equal(g, Rummy.Suit(c.Value)));
+                Assert.True(round < 25, "the collector holds no four melds after 25 rounds");
+                List<KeyValuePair<string, string>> held = Rummy.Cards(collector.Show(), "/cardGroups/");
+                feeder.Game("DeckClicked");
+                Screen screen = feeder.WaitFor(s => Rummy.IsCard(s.Value("cardNo14")) && !s.Shows("hiddenDeckCard"));
+                string drawn = screen.Value("cardNo14");
+                List<KeyValuePair<string, string>> fed = Rummy.Cards(screen, "/cardGroups/");
+                int[] target = (Rummy.Target(held.Concat(fed).Select(c => c.Value).ToArray(), 13) ?? new int[0][]).SelectMany(g => g).ToArray();
+                KeyValuePair<string, string> give = fed[target.Where(i => i >= 13).DefaultIfEmpty(13).First() - 13];
+                Rummy.Discard(feeder, give.Key);
+                // (The collector's screen shows the open card until its first pickup only: the game then hides it for good.)
+                Assert.All(round == 0 ? p : new[] { feeder }, x => x.WaitFor(s => s.Value("openCardFromDeck") == give.Value));
+                screen = feeder.WaitFor(s => !s.Shows("cardNo14") && s.Value(give.Key) == (give.Key == "cardNo14" ? null : drawn));
+                Rummy.SameCards(fed.Where(c => c.Key != give.Key).Select(c => c.Value), Rummy.Hand(screen));
+                Assert.Same(collector, Rummy.OnTurn(feeder, collector)[0]);
+
+                collector.Game("OpenCardClicked");
+                Screen picked = collector.WaitFor(s => s.Value("cardNo14") == give.Value && !s.Shows("openCardToMove")); // once it has moved
+                if (Rummy.Target(Rummy.Hand(picked), 0) != null)
+                {
+                    break;
+                }
+                KeyValuePair<string, string> thrown = held[Enumerable.Range(0, 13).First(i => !target.Contains(i))];
+                Rummy.Discard(collector, thrown.Key);
+                feeder.WaitFor(s => s.Value("openCardFromDeck") == thrown.Value);
+                Assert.Same(feeder, Rummy.OnTurn(feeder, collector)[0]);
             }
-            hand = Rummy.Hand(screen);
-            KeyValuePair<string, string> moved = Rummy.Cards(screen, "/sortedDeckList[").First();
-            int to = Rummy.Suit(moved.Value) == 0 ? 1 : 0;
-            first.Run("drag sortedDeckList[" + Rummy.Suit(moved.Value) + "]/" + moved.Key + " sortedDeckList[" + to + "]");
-            screen = first.Show();
-            Assert.Contains(moved, Rummy.Cards(screen, "/sortedDeckList[" + to + "]/"));
-            Rummy.SameCards(hand, Rummy.Hand(screen));
 
-            // It finishes: both get the finish screen with their own cards.
-            first.Game("Finish");
-            Assert.Equal("Are you sure you want to finish? [Yes] [No]", first.Show().Dialog);
-            first.Run("call ShowPopUp FirstButtonPressed");
-            hand = Rummy.Hand(first.Show());
-            Assert.Equal(14, hand.Length);
-            Assert.Equal(hand, Rummy.Cards(first.WaitFor(s => s.Shows("finishScreen")), "/finishCards/").Select(c => c.Value));
-            screen = other.WaitFor(s => s.Shows("finishScreen"));
-            Assert.Equal(otherHand, Rummy.Cards(screen, "/finishCards/").Select(c => c.Value));
+            // The collector finishes: both get the finish screen with their own cards; it declares
+            // its four melds and is the winner on both screens.
+            collector.Game("Finish");
+            Assert.Equal("Are you sure you want to finish? [Yes] [No]", collector.Show().Dialog);
+            collector.Run("call ShowPopUp FirstButtonPressed");
+            Assert.All(p, Rummy.FinishScreen);
+            Rummy.Declare(collector, cards => Rummy.Target(cards, 0), "ann", "bob");
+            Assert.All(p, x => x.WaitFor(s => s.Value("description") == "The winner is " + collector.Name));
 
-            // Each declares a wrong arrangement: no winner on either screen (the game's timers then
-            // start the next game, as RummyTestsDrop sees).
-            Rummy.Declare(first, "ann", "bob");
-            Assert.NotEqual("The winner is " + first.Name, other.Show().Value("description"));
-            Rummy.Declare(other, "ann", "bob");
+            // The next game: the player on turn drops; the finish screens start afresh.
+            Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
+            Assert.All(p, x => x.WaitFor(Rummy.Dealt, 40));
+            Rummy.OnTurn(p[0], p[1])[0].Game("Drop");
+            Assert.All(p, Rummy.FinishScreen);
         }
     }
 }
 
 public class RummyTestsDrop
 {
-    // Job 25: the player on turn drops: the game is over for both, who declare (wrongly); the next
-    // game starts once on a fresh table, and there the other player's drop ends it too.
+    // Job 25: the player not on turn sorts its hand and drags a card to another group; the player on
+    // turn drops: the game is over for both, who declare (wrongly); the next game starts once on a
+    // fresh table, and there the other player's drop ends it too.
     [Fact]
     public void Job25_DropAndTheNextGame()
     {
@@ -215,20 +255,35 @@ public class RummyTestsDrop
                 x.WaitFor(Rummy.Dealt, 40);
             }
             Player[] turn = Rummy.OnTurn(p[0], p[1]);
+
+            // Sorted, each group is one suit (jokers apart), no card lost or doubled.
+            string[] hand = Rummy.Hand(turn[1].Show());
             turn[1].Game("SortCardsAccToTypes");
-            turn[1].WaitFor(s => !s.Items.Any(i => i.Key.Contains("/cardDeckMain/")));
-            turn[0].Game("Drop");
-            Assert.All(p, x => x.WaitFor(s => s.Shows("finishScreen")));
-            Assert.False(turn[0].Show().Shows("betUiGO"));
-            foreach (Player x in p)
+            Screen screen = turn[1].WaitFor(s => !s.Items.Any(i => i.Key.Contains("/cardDeckMain/")));
+            Rummy.SameCards(hand, Rummy.Hand(screen));
+            for (int g = 0; g < 6; g++)
             {
-                Rummy.Declare(x, "ann", "bob");
+                Assert.All(Rummy.Cards(screen, "/sortedDeckList[" + g + "]/"), c => Assert.Equal(g, Rummy.Suit(c.Value)));
+            }
+            KeyValuePair<string, string> moved = Rummy.Cards(screen, "/sortedDeckList[").First();
+            int to = Rummy.Suit(moved.Value) == 0 ? 1 : 0;
+            turn[1].Run("drag sortedDeckList[" + Rummy.Suit(moved.Value) + "]/" + moved.Key + " sortedDeckList[" + to + "]");
+            screen = turn[1].Show();
+            Assert.Contains(moved, Rummy.Cards(screen, "/sortedDeckList[" + to + "]/"));
+            Rummy.SameCards(hand, Rummy.Hand(screen));
+
+            turn[0].Game("Drop");
+            Assert.All(p, Rummy.FinishScreen);
+            Assert.False(turn[0].Show().Shows("betUiGO"));
+            foreach (Player x in p) // no winner: the description still reads as the game began
+            {
+                Assert.Equal("The Game Will Start Shortly..", Rummy.Declare(x, Rummy.Arrangement, "ann", "bob").Value("description"));
             }
 
             Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
             foreach (Player x in p)
             {
-                Screen screen = x.WaitFor(Rummy.Dealt, 40);
+                screen = x.WaitFor(Rummy.Dealt, 40);
                 Assert.Equal(13, Rummy.Cards(screen, "/cardDeckMain/").Count);
                 Assert.False(screen.Shows("winnerPopUp") || screen.Shows("finishScreen"));
             }
@@ -240,8 +295,7 @@ public class RummyTestsDrop
             turn = Rummy.OnTurn(p[0], p[1]);
             turn[0].Game("DeckClicked");
             turn[0].WaitFor(s => Rummy.IsCard(s.Value("cardNo14")) && !s.Shows("hiddenDeckCard"));
-            turn[0].Game("SelectDiscardOrFinish", "0");
-            turn[0].Game("DiscardCard");
+            Rummy.Discard(turn[0], "cardsForMainPlayer[0]");
             Assert.Same(turn[1], Rummy.OnTurn(turn[1], turn[0])[0]);
             turn[1].Game("Drop");
             Assert.All(p, x => x.WaitFor(s => s.Shows("finishScreen")));

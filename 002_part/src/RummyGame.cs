@@ -70,6 +70,7 @@ public class RummyGame : MonoBehaviour
     public Transform cardsParent;
     public GameObject finishScreen;
     public GameObject[] cardImagesInFinish;
+    public Transform finishCardsParent;
     public int[] listOfValuesOfCards;
     public Image jokerFinishScreen;
     public CardImagesInWinnerScreen[] cardImagesInWinnerScreen;
@@ -1807,7 +1808,6 @@ public class RummyGame : MonoBehaviour
 
     public void ShowFinishScreen()
     {
-        jokerFinishScreen.sprite = jokerImage.sprite;
         timer = 0f;
         startTimer = false;
         timeOver = false;
@@ -1919,6 +1919,7 @@ public class RummyGame : MonoBehaviour
     [PunRPC]
     public void ShowNow()
     {
+        jokerFinishScreen.sprite = jokerImage.sprite;
         AssignCardsInFinishScreen();
         timer = 0f;
         startTimer = false;
@@ -2337,6 +2338,13 @@ public class RummyGame : MonoBehaviour
         finishScreen.SetActive(false);
         isPlayedOnce = true;
         isSortFinished = false;
+        finishBtnUsed = false;
+        for (int i = 0; i < 14; i++)
+        {
+            cardImagesInFinish[i].SetActive(true);
+            cardImagesInFinish[i].transform.SetParent(finishCardsParent);
+            cardImagesInFinish[i].transform.SetSiblingIndex(i);
+        }
         iTween.Stop(hiddenDeckCard);
         hiddenDeckCard.GetComponent<RectTransform>().anchoredPosition = new Vector2(-155f, 165f);
         hiddenDeckCard.GetComponent<Image>().sprite = defaultCard;

@@ -287,6 +287,7 @@ public static class RummyScene
         GameObject cards = SceneBuilder.Create("finishCards", area.transform);
         SetRect(cards, new Vector2(-480f, 200f), new Vector2(14 * CardWidth, CardHeight));
         cards.AddComponent<HorizontalLayoutGroup>();
+        game.finishCardsParent = cards.transform;
         game.cardImagesInFinish = new GameObject[14];
         for (int i = 0; i < 14; i++)
         {
