@@ -504,6 +504,8 @@ public class PokerGame : MonoBehaviour
 
         if (!isGameRunning)
         {
+            CancelInvoke("DelayedCallOnOff");
+            CancelInvoke("CollectBootFromPlayers");
             Invoke("DelayedCallOnOff", 4f);
             Invoke("CollectBootFromPlayers", 5f);
         }

@@ -416,6 +416,7 @@ public class RummyGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("SendIds", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.id);
         GetComponent<PhotonView>().RPC("SendBalence", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.user_name, LoginScreenScript.userDetails.final_balance.ToString());
         GetComponent<PhotonView>().RPC("SendProfileLink", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.profile_picture.ToString());
+        CancelInvoke("DelayedCallOnOff");
         Invoke("DelayedCallOnOff", 4);
     }
     
