@@ -30,6 +30,27 @@ static class PokerPlay
         next.WaitFor(s => s.Shows("betUiGO"));
     }
 
+    /// <summary>
+    /// Opens the raise popup and slides it to the top: the balance the table last read. A balance
+    /// read and the boot's debit may cross, the read answering last (until the next, 10 s on): the
+    /// popup is opened again until its top is the server's balance.
+    /// </summary>
+    public static void SlideToTheTop(Table table, Player player)
+    {
+        string balance = Balance(table, player).ToString();
+        for (int i = 0; ; i++)
+        {
+            Poker(player, "RaiseBetButton");
+            player.Run("slide raiseBetSlider 10000000");
+            if (player.Show().Value("raiseBetSliderValueTxt") == balance)
+            {
+                return;
+            }
+            Assert.True(i < 12, player.Name + "'s table never read the balance " + balance);
+            player.Wait(1);
+        }
+    }
+
     public static long Balance(Table table, Player player)
     {
         return table.Record(player.Name).FinalBalance;
@@ -148,8 +169,7 @@ public class PokerTests
                 PokerPlay.Act(order[0], "CheckButton", winner);
             }
             long allIn = PokerPlay.Start - 350 + 700 - 50;
-            PokerPlay.Poker(winner, "RaiseBetButton");
-            winner.Run("slide raiseBetSlider 10000000");
+            PokerPlay.SlideToTheTop(table, winner);
             PokerPlay.Poker(winner, "RaiseItButton");
             screen = winner.Show();
             Assert.True(screen.Shows("allInBtn") && !screen.Shows("betBtn") && !screen.Shows("raiseBetBtn"));
@@ -182,8 +202,7 @@ public class PokerTests
             {
                 PokerPlay.Act(winner, "CheckButton", loser);
             }
-            PokerPlay.Poker(loser, "RaiseBetButton");
-            loser.Run("slide raiseBetSlider 10000000");
+            PokerPlay.SlideToTheTop(table, loser);
             PokerPlay.Poker(loser, "RaiseItButton");
             PokerPlay.Act(loser, "AllInBtn", winner);
             PokerPlay.Poker(winner, "BetButton");
