@@ -246,8 +246,21 @@ public class LobbyTableTests
     {
         using (Table table = new Table())
         {
-            Player[] p = table.SignedUpAll("ann", "bob");
-            Player ann = p[0], bob = p[1];
+            Player[] p = table.SignedUpAll("ann", "bob", "cat", "dan");
+            Player ann = p[0], bob = p[1], cat = p[2], dan = p[3];
+            // A paid Teen Patti room (cat has video-call time) and a Poker room open first.
+            table.Ask("time-spin-before-update.php?player_id=" + table.Record("cat").Id + "&spin_before_time=30.0");
+            cat.Restart();
+            cat.WaitFor(s => s.Value("nameOfUser") == "cat");
+            cat.Lobby("PlayTeenPatti");
+            cat.Lobby("PlayTeenPattiFree");
+            cat.Press("Second");
+            cat.WaitFor(s => s.Value("roomNameTxt") is string t && t.StartsWith("Room Name: TeenPattiPaid"));
+            dan.Lobby("PlayPoker");
+            dan.Lobby("PlayPokerFree");
+            dan.Press("First");
+            dan.Lobby("CreateTableOfRange", "1000");
+            dan.WaitFor(s => s.Value("roomNameTxt") is string t && t.StartsWith("Room Name: PokerPublic1000_"));
             string room = ann.FreeTable(1000);
 
             bob.Lobby("PlayTeenPatti");
@@ -258,6 +271,7 @@ public class LobbyTableTests
             bob.Press("One");
             bob.Lobby("GetListOfGames", "TeenPatti");
             Screen screen = bob.Show();
+            Assert.Null(screen.Dialog);
             Assert.Equal(room, screen.Value("listOfRoomsPopUp/groupScrollParent/roomNamePrefab(Clone)/roomName"));
             bob.Run("click roomNamePrefab(Clone)");
             bob.WaitFor(s => s.Value("roomNameTxt") == "Room Name: " + room);

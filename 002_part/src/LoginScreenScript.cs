@@ -745,13 +745,11 @@ public class LoginScreenScript : MonoBehaviour
                 Debug.Log("is Game free: " + isGameFree + " name contains paid " + hostData[k].Name.Contains("Paid"));
                 if (!isGameFree && !hostData[k].Name.Contains("Paid"))
                 {
-                    ShowPopUp.instance.ShowOneButtonDialogue("No rooms available, try creating one..!", "Ok", null);
-                    return;
+                    continue;
                 }
                 else if (isGameFree && hostData[k].Name.Contains("Paid"))
                 {
-                    ShowPopUp.instance.ShowOneButtonDialogue("No rooms available, try creating one..!", "Ok", null);
-                    return;
+                    continue;
                 }
                 else
                 {
@@ -771,12 +769,10 @@ public class LoginScreenScript : MonoBehaviour
                         go.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
                         go.GetComponent<Button>().onClick.AddListener(() => { GetRoomName(textName); });
                     }
-                    else
-                    {
-                        ShowPopUp.instance.ShowOneButtonDialogue("No rooms available, try creating one..!", "Ok", null);
-                    }
                 }
             }
+            if (roomList == 0)
+                ShowPopUp.instance.ShowOneButtonDialogue("No rooms available, try creating one..!", "Ok", null);
         }
         else
         {
