@@ -108,11 +108,14 @@ public sealed class Table : IDisposable
 
     /// <summary>
     /// A player who stood up from another's table, where it showed him at namesOfPlayersJoinedTxt[slot],
-    /// sits at it again, and stands up and sits again until he takes another seat: each time both
-    /// screens show the other's name, and no other, at places that agree (namesOfPlayersJoinedTxt[k]
-    /// shows the seat k + 2 places on, mod 4 in 1..4, so the two are d and 5 - d places on).
+    /// sits at it again, and stands up once dealt in and sits again, until he has done so and takes
+    /// another seat: each time both screens show the other's name, and no other, at places that agree
+    /// (namesOfPlayersJoinedTxt[k] shows the seat k + 2 places on, mod 4 in 1..4, so the two are d and
+    /// 5 - d places on). He asks for the table at once, while its game may be restarting; each time
+    /// the next hand is dealt to both: deal is null on a screen until then, and the two screens' deal
+    /// agree, and neither log holds an exception.
     /// </summary>
-    public void SitAgainAtAnotherSeat(string game, int limit, Player stayer, Player leaver, int slot)
+    public void SitAgainAtAnotherSeat(string game, int limit, Player stayer, Player leaver, int slot, Func<Screen, string> deal)
     {
         string room = stayer.Show().Value("roomNameTxt");
         Func<Screen, string, int> place = (screen, name) =>
@@ -122,9 +125,6 @@ public sealed class Table : IDisposable
         };
         for (int attempt = 1; ; attempt++)
         {
-            // The stayer's table first ends the hand he left and restarts: a restart that reaches a
-            // player who has no seat yet never ends (DecidePlayerToStartWith finds no seat).
-            leaver.Wait(6);
             leaver.Run("call LoginScreenScript Play" + game);
             leaver.Run("call LoginScreenScript Play" + game + "Free");
             leaver.Run("call ShowPopUp FirstButtonPressed");
@@ -133,11 +133,14 @@ public sealed class Table : IDisposable
             int now = place(stayer.WaitFor(s => place(s, leaver.Name) >= 0, 30), leaver.Name);
             int other = place(leaver.WaitFor(s => place(s, stayer.Name) >= 0), stayer.Name);
             Assert.Equal(5, (now + 1) % 4 + 1 + (other + 1) % 4 + 1);
-            if (now != slot)
+            string dealt = deal(leaver.WaitFor(s => deal(s) != null, 40));
+            stayer.WaitFor(s => deal(s) == dealt);
+            Assert.DoesNotContain("Exception", stayer.Log + leaver.Log);
+            if (now != slot && attempt > 1)
             {
                 return;
             }
-            Assert.True(attempt < 6, leaver.Name + " took the same seat six times");
+            Assert.True(attempt < 6, leaver.Name + " sat six times and never at another seat");
             leaver.Run("call " + game + "Game StandUp");
             leaver.WaitFor(s => s.Value("nameOfUser") == leaver.Name);
         }

@@ -266,7 +266,7 @@ public class PokerTestsTable
             Assert.Equal(4, ann.Show().Items.Count(i => i.Key.Contains("seatsAvailable[")));
             screen = bob.WaitFor(s => s.Value("nameOfUser") == "bob");
             Assert.False(screen.Shows("roomNameTxt"));
-            table.SitAgainAtAnotherSeat("Poker", 1000, ann, bob, place[0] - '0');
+            table.SitAgainAtAnotherSeat("Poker", 1000, ann, bob, place[0] - '0', s => PokerPlay.Cards(s, "cardsForMainPlayer", 2).All(c => (c ?? "").Contains(" of ")) && s.Items.Count(i => i.Key.Contains("/cardsForPlayer") && i.Value == "deckBG") == 2 ? "" : null);
         }
     }
 }

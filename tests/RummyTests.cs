@@ -349,7 +349,7 @@ public class RummyTestsTable
             Assert.DoesNotContain(screen.Items, i => i.Key.Contains("playerDetailObj["));
             Assert.Equal(4, screen.Items.Count(i => i.Key.Contains("inviteFriendObj[")));
             Assert.False(bob.WaitFor(s => s.Value("nameOfUser") == "bob").Shows("roomNameTxt"));
-            table.SitAgainAtAnotherSeat("Rummy", 1000, ann, bob, place[place.Length - 2] - '0');
+            table.SitAgainAtAnotherSeat("Rummy", 1000, ann, bob, place[place.Length - 2] - '0', s => Rummy.Dealt(s) && !s.Shows("finishScreen") ? s.Value("jokerImage") + s.Value("openCardFromDeck") : null);
         }
     }
 }

@@ -298,7 +298,7 @@ public class TeenPattiTests
                 // He leaves it and sits at ann's table again: she sees him at his new seat.
                 bob.Table("StandUp");
                 bob.WaitFor(s => s.Value("nameOfUser") == "bob");
-                table.SitAgainAtAnotherSeat("TeenPatti", 5000, ann, bob, seat);
+                table.SitAgainAtAnotherSeat("TeenPatti", 5000, ann, bob, seat, s => s.Value("potAmountTxt") == "100" && s.Value("cardsForMainPlayer[2]") == "deckBG" ? "" : null);
             }
         }
     }

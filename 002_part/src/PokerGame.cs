@@ -635,6 +635,7 @@ public class PokerGame : MonoBehaviour
     [PunRPC]
     public void TellUsersPlayerToStartWith(int turnOfPlayerToStartWith)
     {
+        PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
         turnOfPlayerToStart = turnOfPlayerToStartWith;
         playerTurnInGame = turnOfPlayerToStart;
         gameStartedBy = turnOfPlayerToStartWith;
@@ -2008,6 +2009,10 @@ public class PokerGame : MonoBehaviour
     public void RestartGame()
     {
         Debug.Log("Restart Game");
+        if (!isSeatAssigned)
+        {
+            return;
+        }
         for (int i = 0; i < 5; i++)
         {
             LogicPoker.instance.player[i].cardsForPlayer.Clear();

@@ -416,6 +416,10 @@ public class RummyGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("SendIds", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.id);
         GetComponent<PhotonView>().RPC("SendBalence", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.user_name, LoginScreenScript.userDetails.final_balance.ToString());
         GetComponent<PhotonView>().RPC("SendProfileLink", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.profile_picture.ToString());
+        if (finishScreen.activeSelf)
+        {
+            RestartGame();
+        }
         CancelInvoke("DelayedCallOnOff");
         Invoke("DelayedCallOnOff", 4);
     }
@@ -606,6 +610,8 @@ public class RummyGame : MonoBehaviour
     public void TellUsersPlayerToStartWith(int turnOfPlayerToStartWith)
     {
         UnityEngine.Debug.Log("turn of player to start" + turnOfPlayerToStart);
+        PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
+        isPlayedOnce = true;
         turnOfPlayerToStart = turnOfPlayerToStartWith;
         playerTurnInGame = turnOfPlayerToStart;
     }
@@ -2290,7 +2296,12 @@ public class RummyGame : MonoBehaviour
     public void RestartGame()
     {
         UnityEngine.Debug.Log("Restart Game");
+        if (!isSeatAssigned)
+        {
+            return;
+        }
         CancelInvoke("DelayRestart");
+        CancelInvoke("ShowWinnerScreen");
         for (int i = 0; i < 5; i++)
         {
 	        LogicRummy.instance.player[i].cardsForPlayer.Clear();
