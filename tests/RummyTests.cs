@@ -188,8 +188,9 @@ public class RummyTestsGame
             Assert.Equal(order, Rummy.Cards(collector.Show(), "/cardDeckMain/").Select(c => c.Key));
 
             // Each round the feeder draws from the deck and discards a card of the four melds (from
-            // both hands) that hold the most of the collector's cards, one the collector lacks (else
-            // the feeder's first card): the open card on both screens, the drawn card in its place.
+            // both hands) that hold the most of the collector's cards, one the collector lacks and not
+            // the drawn card (else the feeder's first card): the open card on both screens, the drawn
+            // card in its place.
             // The collector picks that card up and discards one outside the melds, until its 14 cards
             // make four melds.
             for (int round = 0; ; round++)
@@ -201,11 +202,11 @@ public class RummyTestsGame
                 string drawn = screen.Value("cardNo14");
                 List<KeyValuePair<string, string>> fed = Rummy.Cards(screen, "/cardGroups/");
                 int[] target = (Rummy.Target(held.Concat(fed).Select(c => c.Value).ToArray(), 13) ?? new int[0][]).SelectMany(g => g).ToArray();
-                KeyValuePair<string, string> give = fed[target.Where(i => i >= 13).DefaultIfEmpty(13).First() - 13];
+                KeyValuePair<string, string> give = fed[target.Where(i => i >= 13 && fed[i - 13].Key != "cardNo14").DefaultIfEmpty(13).First() - 13];
                 Rummy.Discard(feeder, give.Key);
                 // (The collector's screen shows the open card until its first pickup only: the game then hides it for good.)
                 Assert.All(round == 0 ? p : new[] { feeder }, x => x.WaitFor(s => s.Value("openCardFromDeck") == give.Value));
-                screen = feeder.WaitFor(s => !s.Shows("cardNo14") && s.Value(give.Key) == (give.Key == "cardNo14" ? null : drawn));
+                screen = feeder.WaitFor(s => !s.Shows("cardNo14") && s.Value(give.Key) == drawn);
                 Rummy.SameCards(fed.Where(c => c.Key != give.Key).Select(c => c.Value), Rummy.Hand(screen));
                 Assert.Same(collector, Rummy.OnTurn(feeder, collector)[0]);
 

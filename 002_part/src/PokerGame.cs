@@ -635,7 +635,8 @@ public class PokerGame : MonoBehaviour
     [PunRPC]
     public void TellUsersPlayerToStartWith(int turnOfPlayerToStartWith)
     {
-        PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
+        if (!isSeatAssigned)
+            PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
         turnOfPlayerToStart = turnOfPlayerToStartWith;
         playerTurnInGame = turnOfPlayerToStart;
         gameStartedBy = turnOfPlayerToStartWith;

@@ -322,6 +322,10 @@ public class RummyGame : MonoBehaviour
         {
             GetComponent<PhotonView>().RPC("SeatsAlreadyTaken", PhotonTargets.All, seatForThisPlayer);
         }
+        if (finishScreen.activeSelf)
+        {
+            RestartGame();
+        }
     }
 
     int gameRunningInt;
@@ -416,10 +420,6 @@ public class RummyGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("SendIds", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.id);
         GetComponent<PhotonView>().RPC("SendBalence", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.user_name, LoginScreenScript.userDetails.final_balance.ToString());
         GetComponent<PhotonView>().RPC("SendProfileLink", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.profile_picture.ToString());
-        if (finishScreen.activeSelf)
-        {
-            RestartGame();
-        }
         CancelInvoke("DelayedCallOnOff");
         Invoke("DelayedCallOnOff", 4);
     }
@@ -610,8 +610,11 @@ public class RummyGame : MonoBehaviour
     public void TellUsersPlayerToStartWith(int turnOfPlayerToStartWith)
     {
         UnityEngine.Debug.Log("turn of player to start" + turnOfPlayerToStart);
-        PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
-        isPlayedOnce = true;
+        if (!isSeatAssigned)
+        {
+            PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
+            isPlayedOnce = true;
+        }
         turnOfPlayerToStart = turnOfPlayerToStartWith;
         playerTurnInGame = turnOfPlayerToStart;
     }
