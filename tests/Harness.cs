@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using CasinoServers;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -95,11 +96,7 @@ public sealed class Table : IDisposable
         foreach (Player player in seated)
         {
             player.WaitFor(s => s.Value("nameOfUser") == player.Name && s.Value("diamondsTxt") != "0");
-            player.Run("call LoginScreenScript Play" + game);
-            player.Run("call LoginScreenScript Play" + game + "Free");
-            player.Run("call ShowPopUp FirstButtonPressed");
-            player.Run("call LoginScreenScript CreateTableOfRange " + limit);
-            string shown = player.WaitFor(s => (s.Value("roomNameTxt") ?? "").StartsWith("Room Name: " + game), 30).Value("roomNameTxt");
+            string shown = player.SitAt(game, limit);
             Assert.True(room == null || shown == room, player.Name + " is at " + shown + ", not at " + room);
             room = shown;
         }
@@ -125,11 +122,7 @@ public sealed class Table : IDisposable
         };
         for (int attempt = 1; ; attempt++)
         {
-            leaver.Run("call LoginScreenScript Play" + game);
-            leaver.Run("call LoginScreenScript Play" + game + "Free");
-            leaver.Run("call ShowPopUp FirstButtonPressed");
-            leaver.Run("call LoginScreenScript CreateTableOfRange " + limit);
-            leaver.WaitFor(s => s.Value("roomNameTxt") == room, 30);
+            Assert.Equal(room, leaver.SitAt(game, limit));
             int now = place(stayer.WaitFor(s => place(s, leaver.Name) >= 0, 30), leaver.Name);
             int other = place(leaver.WaitFor(s => place(s, stayer.Name) >= 0), stayer.Name);
             Assert.Equal(5, (now + 1) % 4 + 1 + (other + 1) % 4 + 1);
@@ -143,6 +136,18 @@ public sealed class Table : IDisposable
             Assert.True(attempt < 6, leaver.Name + " sat six times and never at another seat");
             leaver.Run("call " + game + "Game StandUp");
             leaver.WaitFor(s => s.Value("nameOfUser") == leaver.Name);
+        }
+    }
+
+    /// <summary>
+    /// Each player's screen names every other player at a place k (namesOfPlayersJoinedTxt[k]) that
+    /// shows his dealt cards, as dealt(screen, k) reads them.
+    /// </summary>
+    public static void EachSeesTheOthersDealt(Player[] players, Func<Screen, int, bool> dealt)
+    {
+        foreach (Player x in players)
+        {
+            x.WaitFor(s => players.Where(y => y != x).All(y => s.Items.Any(i => i.Value == y.Name && i.Key.Contains("namesOfPlayersJoinedTxt[") && dealt(s, i.Key[i.Key.Length - 2] - '0'))), 30);
         }
     }
 
@@ -212,6 +217,16 @@ public sealed class Player : IDisposable
         Run("call LoginScreenScript SignUpBtn");
     }
 
+    /// <summary>From the lobby: the game, Free, a table of that limit (joined, or else created); returns the room name shown.</summary>
+    public string SitAt(string game, int limit)
+    {
+        Run("call LoginScreenScript Play" + game);
+        Run("call LoginScreenScript Play" + game + "Free");
+        Run("call ShowPopUp FirstButtonPressed");
+        Run("call LoginScreenScript CreateTableOfRange " + limit);
+        return WaitFor(s => (s.Value("roomNameTxt") ?? "").StartsWith("Room Name: " + game), 30).Value("roomNameTxt");
+    }
+
     /// <summary>Runs one command; returns its output lines; a command that fails throws.</summary>
     public List<string> Run(string command)
     {
@@ -230,7 +245,9 @@ public sealed class Player : IDisposable
         List<string> lines = new List<string>();
         while (true)
         {
-            string line = process.StandardOutput.ReadLine();
+            Task<string> read = process.StandardOutput.ReadLineAsync();
+            Assert.True(read.Wait(TimeSpan.FromSeconds(60)), Name + " stopped answering during: " + command);
+            string line = read.Result;
             if (line == null)
             {
                 throw new InvalidOperationException(Name + " ended during: " + command);

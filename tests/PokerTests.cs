@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 // The Poker table's jobs (23-24), played by example-player processes on the stand-in servers and
-// read where a player sees them (`show`) or from the web service's state. Three classes: they run
+// read where a player sees them (`show`) or from the web service's state. Four classes: they run
 // in parallel. A table of limit 1000 bets 200 a turn; the boot is 50 from each player.
 static class PokerPlay
 {
@@ -213,6 +213,20 @@ public class PokerTests
             best.WaitFor(s => s.Value("balanceOfPlayer") == (best == winner ? 200000 : 199300).ToString());
             Assert.Equal(best == winner ? 200000 : 700, PokerPlay.Balance(table, winner));
             Assert.Equal(best == winner ? 0 : 199300, PokerPlay.Balance(table, loser));
+        }
+    }
+}
+
+public class PokerTestsThree
+{
+    // Job 23 with three players seated a second or two apart: each sees the others' two cards.
+    [Fact]
+    public void Job23_HandAmongThreePlayers()
+    {
+        using (Table table = new Table())
+        {
+            Player[] seated = table.SeatedAt("Poker", 1000, "ann", "bob", "cat");
+            Table.EachSeesTheOthersDealt(seated, (s, k) => s.Items.Count(i => i.Key.Contains("playerDetailObj[" + k + "]/cardsForPlayer") && i.Value == "deckBG") == 2);
         }
     }
 }

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// The Rummy table (jobs 25-26) through the example player: two players at one free table of limit
-// 1000, read from `show` and from the web service. A card is read as its sprite ("7 of Hearts",
-// "Joker"); the hand is every card shown under cardGroups (the unsorted hand or the sorted groups).
+// The Rummy table (jobs 25-26) through the example player: two or three players at one free table
+// of limit 1000, read from `show` and from the web service. A card is read as its sprite ("7 of
+// Hearts", "Joker"); the hand is every card shown under cardGroups (the unsorted hand or the sorted
+// groups).
 static class Rummy
 {
     public static void Game(this Player player, string method, string args = "")
@@ -36,12 +37,19 @@ static class Rummy
         return Hand(s).Count(IsCard) == 13 && IsCard(s.Value("jokerImage")) && IsCard(s.Value("openCardFromDeck")) && s.Shows("sortBtn/label");
     }
 
-    /// <summary>The player whose turn it is (its bet panel shows), then the other.</summary>
-    public static Player[] OnTurn(Player a, Player b)
+    /// <summary>Every player is dealt, the same wild joker and open card on every screen.</summary>
+    public static void AllDealt(params Player[] players)
+    {
+        Screen[] dealt = players.Select(x => x.WaitFor(Dealt, 40)).ToArray();
+        Assert.All(dealt, s => Assert.Equal(dealt[0].Value("jokerImage") + dealt[0].Value("openCardFromDeck"), s.Value("jokerImage") + s.Value("openCardFromDeck")));
+    }
+
+    /// <summary>The player whose turn it is (its bet panel shows), then the others.</summary>
+    public static Player[] OnTurn(params Player[] players)
     {
         Player first = null;
-        a.WaitFor(s => (first = s.Shows("betUiGO") ? a : b.Show().Shows("betUiGO") ? b : null) != null, 30);
-        return new[] { first, first == a ? b : a };
+        players[0].WaitFor(s => (first = players.FirstOrDefault(x => (x == players[0] ? s : x.Show()).Shows("betUiGO"))) != null, 30);
+        return new[] { first }.Concat(players.Where(x => x != first)).ToArray();
     }
 
     public static void SameCards(IEnumerable<string> expected, IEnumerable<string> actual)
@@ -173,10 +181,8 @@ public class RummyTestsGame
         using (Table table = new Table())
         {
             Player[] p = table.SeatedAt("Rummy", 1000, "ann", "bob");
-            Screen[] dealt = p.Select(x => x.WaitFor(Rummy.Dealt, 40)).ToArray();
-            Assert.Equal(dealt[0].Value("jokerImage"), dealt[1].Value("jokerImage"));
-            Assert.Equal(dealt[0].Value("openCardFromDeck"), dealt[1].Value("openCardFromDeck"));
-            Player[] turn = Rummy.OnTurn(p[0], p[1]);
+            Rummy.AllDealt(p);
+            Player[] turn = Rummy.OnTurn(p);
             Player feeder = turn[0], collector = turn[1];
             Assert.False(collector.Show().Shows("betUiGO"));
 
@@ -233,8 +239,8 @@ public class RummyTestsGame
 
             // The next game: the player on turn drops; the finish screens start afresh.
             Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
-            Assert.All(p, x => x.WaitFor(Rummy.Dealt, 40));
-            Rummy.OnTurn(p[0], p[1])[0].Game("Drop");
+            Rummy.AllDealt(p);
+            Rummy.OnTurn(p)[0].Game("Drop");
             Assert.All(p, Rummy.FinishScreen);
         }
     }
@@ -251,11 +257,8 @@ public class RummyTestsDrop
         using (Table table = new Table())
         {
             Player[] p = table.SeatedAt("Rummy", 1000, "ann", "bob");
-            foreach (Player x in p)
-            {
-                x.WaitFor(Rummy.Dealt, 40);
-            }
-            Player[] turn = Rummy.OnTurn(p[0], p[1]);
+            Rummy.AllDealt(p);
+            Player[] turn = Rummy.OnTurn(p);
 
             // Sorted, each group is one suit (jokers apart), no card lost or doubled.
             string[] hand = Rummy.Hand(turn[1].Show());
@@ -282,24 +285,72 @@ public class RummyTestsDrop
             }
 
             Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
+            Rummy.AllDealt(p);
             foreach (Player x in p)
             {
-                screen = x.WaitFor(Rummy.Dealt, 40);
+                screen = x.Show();
                 Assert.Equal(13, Rummy.Cards(screen, "/cardDeckMain/").Count);
                 Assert.False(screen.Shows("winnerPopUp") || screen.Shows("finishScreen"));
             }
-            Screen[] dealt = p.Select(x => x.Show()).ToArray();
-            Assert.Equal(dealt[0].Value("jokerImage"), dealt[1].Value("jokerImage"));
-            Assert.Equal(dealt[0].Value("openCardFromDeck"), dealt[1].Value("openCardFromDeck"));
 
             // The player on turn draws and discards; the other, now on turn, drops.
-            turn = Rummy.OnTurn(p[0], p[1]);
+            turn = Rummy.OnTurn(p);
             turn[0].Game("DeckClicked");
             turn[0].WaitFor(s => Rummy.IsCard(s.Value("cardNo14")) && !s.Shows("hiddenDeckCard"));
             Rummy.Discard(turn[0], "cardsForMainPlayer[0]");
             Assert.Same(turn[1], Rummy.OnTurn(turn[1], turn[0])[0]);
             turn[1].Game("Drop");
             Assert.All(p, x => x.WaitFor(s => s.Shows("finishScreen")));
+        }
+    }
+}
+
+public class RummyTestsThree
+{
+    // Job 25 with three players seated a second or two apart: each sees the others dealt; the player
+    // on turn drops, then the next on turn: the third wins, and the next game is dealt to all three.
+    [Fact]
+    public void Job25_TwoOfThreeDrop()
+    {
+        using (Table table = new Table())
+        {
+            Player[] p = table.SeatedAt("Rummy", 1000, "ann", "bob", "cat");
+            Table.EachSeesTheOthersDealt(p, (s, k) => s.Shows("cardForPlayer" + (k + 1)));
+            Rummy.AllDealt(p);
+            Player first = Rummy.OnTurn(p)[0];
+            first.Game("Drop");
+            Player[] turn = Rummy.OnTurn(p.Where(x => x != first).ToArray());
+            turn[0].Game("Drop");
+            Assert.All(p, x => x.WaitFor(s => s.Shows("finishScreen")));
+            Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
+            Rummy.AllDealt(p);
+        }
+    }
+}
+
+public class RummyTestsJoin
+{
+    // Job 25: a third player joins a running game: it goes on as it was, without him; when the player
+    // on turn drops, the next game is dealt to all three.
+    [Fact]
+    public void Job25_JoinARunningGame()
+    {
+        using (Table table = new Table())
+        {
+            Player cat = table.SignedUp("cat");
+            Player[] p = table.SeatedAt("Rummy", 1000, "ann", "bob");
+            Rummy.AllDealt(p);
+            Player[] turn = Rummy.OnTurn(p);
+            Func<Player, string> game = x => { Screen s = x.Show(); return string.Join(",", Rummy.Hand(s)) + s.Value("openCardFromDeck") + s.Shows("betUiGO"); };
+            string[] before = p.Select(game).ToArray();
+            Assert.Equal(p[0].Show().Value("roomNameTxt"), cat.SitAt("Rummy", 1000));
+            cat.Wait(16); // he takes his seat 6 s after joining
+            Assert.Equal(before, p.Select(game));
+            Assert.False(cat.Show().Shows("betUiGO"));
+            turn[0].Game("Drop");
+            p = new[] { p[0], p[1], cat };
+            Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
+            Rummy.AllDealt(p);
         }
     }
 }

@@ -165,17 +165,19 @@ public class TeenPattiTests
 
     public class SideShow
     {
-        // Job 17: three players join one table a second or two apart: each is seated once and pays one
-        // boot. All see their cards; the second on turn is offered the side show with the first and is
-        // declined, the turn passes on; the third asks the second, who accepts: the loser is packed and
-        // the turn passes on; the first packs and the side show's winner takes the pot, paid once. In
-        // the next round the first on turn packs and the next seated player has the turn.
+        // Job 17: three players join one table a second or two apart: each is seated once, pays one
+        // boot and sees both others' three cards. All see their cards; the second on turn is offered
+        // the side show with the first and is declined, the turn passes on; the third asks the second,
+        // who accepts: the loser is packed and the turn passes on; the first packs and the side show's
+        // winner takes the pot, paid once. In the next round the first on turn packs and the next
+        // seated player has the turn.
         [Fact]
         public void Job17_SideShowBetweenThreePlayers()
         {
             using (Table table = new Table())
             {
                 Player[] p = table.SeatedAt("TeenPatti", 1000, "ann", "bob", "cat");
+                Table.EachSeesTheOthersDealt(p, (s, k) => s.Items.Count(i => i.Key.Contains("playerDetailObj[" + k + "]/cardsForPlayer") && i.Value == "deckBG") == 3);
                 Screen[] screens = p.Select(x => x.WaitFor(s => s.Value("potAmountTxt") == "150", 30)).ToArray();
                 for (int i = 0; i < 3; i++)
                 {

@@ -232,6 +232,7 @@ public class RummyGame : MonoBehaviour
         if(roomName.Contains("Rummy"))
         {
             GetComponent<PhotonView>().RPC("CheckIfGameIsRunning", PhotonTargets.All, null);
+            GetComponent<PhotonView>().RPC("checkTurnInGame", PhotonTargets.All, null);
             if (!createdNewRoom)
             {
                 createdRoomName = LoginScreenScript.roomNameToBeJoined;
@@ -362,6 +363,10 @@ public class RummyGame : MonoBehaviour
         seatsForPlayer.Add(seatNo);
         seatForThisPlayer = seatNo;
         GetComponent<PhotonView>().RPC("SeatsAlreadyTaken", PhotonTargets.All, seatForThisPlayer);
+        if (isGameRunning)
+        {
+            GetComponent<PhotonView>().RPC("IsPacked", PhotonTargets.All, seatForThisPlayer);
+        }
         GetComponent<PhotonView>().RPC("GetListOfPlayersJoinedInRoom", PhotonTargets.All, null);
     }
 
@@ -420,8 +425,11 @@ public class RummyGame : MonoBehaviour
         GetComponent<PhotonView>().RPC("SendIds", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.id);
         GetComponent<PhotonView>().RPC("SendBalence", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.user_name, LoginScreenScript.userDetails.final_balance.ToString());
         GetComponent<PhotonView>().RPC("SendProfileLink", PhotonTargets.All, seatForThisPlayer, LoginScreenScript.userDetails.profile_picture.ToString());
-        CancelInvoke("DelayedCallOnOff");
-        Invoke("DelayedCallOnOff", 4);
+        if (!isGameRunning)
+        {
+            CancelInvoke("DelayedCallOnOff");
+            Invoke("DelayedCallOnOff", 4);
+        }
     }
     
     [PunRPC]
@@ -604,6 +612,25 @@ public class RummyGame : MonoBehaviour
         }
         playerTurnInGame = turnOfPlayerToStart;
         GetComponent<PhotonView>().RPC("TellUsersPlayerToStartWith", PhotonTargets.All, playerTurnInGame);
+    }
+
+    [PunRPC]
+    public void checkTurnInGame()
+    {
+        if (isSeatAssigned && isPlayedOnce)
+        {
+            GetComponent<PhotonView>().RPC("setCurrentTurn", PhotonTargets.All, PlayerPrefs.GetInt("LastTurn"));
+        }
+    }
+
+    [PunRPC]
+    public void setCurrentTurn(int turnNo)
+    {
+        if (!isSeatAssigned)
+        {
+            PlayerPrefs.SetInt("LastTurn", turnNo);
+            isPlayedOnce = true;
+        }
     }
 
     [PunRPC]
@@ -1236,6 +1263,10 @@ public class RummyGame : MonoBehaviour
         SoundManager.instance.PlaySingle(packBtnSound);
         isPacked[seatForThisPlayer] = true;
         GetComponent<PhotonView>().RPC("IsPacked", PhotonTargets.All, seatForThisPlayer);
+        if (seatsForPlayer.Count > playersPacked.Count + 1)
+        {
+            DecideNextPlayerTurn();
+        }
         betUiGO.SetActive(false);
         timer = 0;
         timeOver = true;
@@ -1249,22 +1280,29 @@ public class RummyGame : MonoBehaviour
         yield return new WaitForSeconds(3f);
         AssignCards();
         UnityEngine.Debug.Log("AssignToParticularPlayer Called");
-        switch(particularPlayer)
+        for (int place = 0; place < 4; place++)
         {
-            case 0:
-                AssignCardsToPlayer1();
-                break;
-            case 1:
-                AssignCardsToPlayer2();
-                break;
-            case 2:
-                AssignCardsToPlayer3();
-                break;
-            case 3:
-                AssignCardsToPlayer4();
-                break;
-            default:
-                break;
+            if (!playerDetailObj[place].activeInHierarchy)
+            {
+                continue;
+            }
+            switch (place)
+            {
+                case 0:
+                    AssignCardsToPlayer1();
+                    break;
+                case 1:
+                    AssignCardsToPlayer2();
+                    break;
+                case 2:
+                    AssignCardsToPlayer3();
+                    break;
+                case 3:
+                    AssignCardsToPlayer4();
+                    break;
+                default:
+                    break;
+            }
         }
         yield return new WaitForSeconds(2f);
         if (turnOfPlayerToStart == seatForThisPlayer)
@@ -2138,10 +2176,6 @@ public class RummyGame : MonoBehaviour
 
     public void CheckIfOnlyOnePlayerLeft()
     {
-        if (seatsForPlayer.Count > 2)
-        {
-            DecideNextPlayerTurn();
-        }
         if (seatsForPlayer.Count == playersPacked.Count + 1)
         {
             UnityEngine.Debug.Log("Player is packed");

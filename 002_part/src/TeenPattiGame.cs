@@ -937,20 +937,27 @@ public class TeenPattiGame : MonoBehaviour
         yield return new WaitForSeconds(3f);
 
         AssignCards();
-        switch (particularPlayer)
+        for (int place = 0; place < 4; place++)
         {
-            case 0:
-                AssignCardsToPlayer1();
-                break;
-            case 1:
-                AssignCardsToPlayer2();
-                break;
-            case 2:
-                AssignCardsToPlayer3();
-                break;
-            case 3:
-                AssignCardsToPlayer4();
-                break;
+            if (!playerDetailObj[place].activeInHierarchy)
+            {
+                continue;
+            }
+            switch (place)
+            {
+                case 0:
+                    AssignCardsToPlayer1();
+                    break;
+                case 1:
+                    AssignCardsToPlayer2();
+                    break;
+                case 2:
+                    AssignCardsToPlayer3();
+                    break;
+                case 3:
+                    AssignCardsToPlayer4();
+                    break;
+            }
         }
         
         yield return new WaitForSeconds(2f);
