@@ -913,7 +913,7 @@ public class PokerGame : MonoBehaviour
             }
             if ((!isGameRunning))
             {
-                StartCoroutine(AssignToParticularPlayer(localXForPlayersOnValue));
+                StartCoroutine(AssignToParticularPlayer());
             }
 
             Invoke("AssignValuesToPassOnLate", 2);
@@ -954,7 +954,7 @@ public class PokerGame : MonoBehaviour
 
     #endregion
 
-    IEnumerator AssignToParticularPlayer(int particularPlayer)
+    IEnumerator AssignToParticularPlayer()
     {
         yield return new WaitForSeconds(3);
 

@@ -784,7 +784,7 @@ public class RummyGame : MonoBehaviour
             }
             if (!isGameRunning)
             {
-                StartCoroutine(AssignToParticularPlayer(localXForPlayersOnValue));
+                StartCoroutine(AssignToParticularPlayer());
             }
 
             Invoke("AssignValuesToPassOnLate", 2);
@@ -1274,7 +1274,7 @@ public class RummyGame : MonoBehaviour
         timerFiller[0].fillAmount = 0f;
     }
 
-    IEnumerator AssignToParticularPlayer(int particularPlayer)
+    IEnumerator AssignToParticularPlayer()
     {
         isGameRunning = true;
         yield return new WaitForSeconds(3f);

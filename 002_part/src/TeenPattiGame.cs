@@ -95,7 +95,6 @@ public class TeenPattiGame : MonoBehaviour
     int gameRunningInt;
 
     public List<int> tableSeatToBeShown;
-    int localXForPlayersOnValue = new int();
     int valueX = new int();
     int otherPlayerShowAgainst = new int();
 
@@ -884,14 +883,13 @@ public class TeenPattiGame : MonoBehaviour
                     }
                 }
 				Debug.Log("Assign names and details");
-                localXForPlayersOnValue = localX;
                 AssignNamesOfPlayer(localX, namesOfPlayersJoined[tableSeatToBeShown[i]]);
                 playerDetailObj[localX].SetActive(true);
                 inviteFriendObj[localX].SetActive(false);
             }
             if (!isGameRunning)
             {
-                StartCoroutine(AssignToParticularPlayer(localXForPlayersOnValue));
+                StartCoroutine(AssignToParticularPlayer());
 				Debug.Log("game running is false");
             }
 
@@ -932,7 +930,7 @@ public class TeenPattiGame : MonoBehaviour
         StartCoroutine(fetchAllProfilePic(profilePicInfoPopUp[i], link));
     }
 
-    IEnumerator AssignToParticularPlayer(int particularPlayer)
+    IEnumerator AssignToParticularPlayer()
     {
         yield return new WaitForSeconds(3f);
 
