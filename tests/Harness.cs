@@ -151,6 +151,18 @@ public sealed class Table : IDisposable
         }
     }
 
+    /// <summary>The viewer opens each other player's info popup, at the place that shows his name: it names him.</summary>
+    public static void PopUpsNameTheOthers(Player viewer, Player[] players, string game)
+    {
+        foreach (Player y in players.Where(y => y != viewer))
+        {
+            string place = viewer.Show().Items.Single(i => i.Value == y.Name && i.Key.Contains("namesOfPlayersJoinedTxt[")).Key;
+            string popUp = "infoPopUpList[" + place[place.Length - 2] + "]";
+            viewer.Run("call " + game + " OpenInfoPopUp " + popUp);
+            viewer.WaitFor(s => s.Value(popUp + "/details/playerName") == "Name= " + y.Name);
+        }
+    }
+
     public PlayerRecord Record(string name)
     {
         return Web.FindPlayer(name);

@@ -219,7 +219,8 @@ public class PokerTests
 
 public class PokerTestsThree
 {
-    // Job 23 with three players seated a second or two apart: each sees the others' two cards.
+    // Job 23 with three players seated a second or two apart: each sees the others' two cards; the
+    // info popup at each other's place names him.
     [Fact]
     public void Job23_HandAmongThreePlayers()
     {
@@ -227,6 +228,7 @@ public class PokerTestsThree
         {
             Player[] seated = table.SeatedAt("Poker", 1000, "ann", "bob", "cat");
             Table.EachSeesTheOthersDealt(seated, (s, k) => s.Items.Count(i => i.Key.Contains("playerDetailObj[" + k + "]/cardsForPlayer") && i.Value == "deckBG") == 2);
+            Table.PopUpsNameTheOthers(seated[0], seated, "PokerGame");
         }
     }
 }

@@ -307,8 +307,9 @@ public class RummyTestsDrop
 
 public class RummyTestsThree
 {
-    // Job 25 with three players seated a second or two apart: each sees the others dealt; the player
-    // on turn drops, then the next on turn: the third wins, and the next game is dealt to all three.
+    // Job 25 with three players seated a second or two apart: each sees the others dealt, and the info
+    // popup at each other's place names him; the player on turn drops, then the next on turn: the
+    // third wins, and the next game is dealt to all three.
     [Fact]
     public void Job25_TwoOfThreeDrop()
     {
@@ -316,6 +317,7 @@ public class RummyTestsThree
         {
             Player[] p = table.SeatedAt("Rummy", 1000, "ann", "bob", "cat");
             Table.EachSeesTheOthersDealt(p, (s, k) => s.Shows("cardForPlayer" + (k + 1)));
+            Table.PopUpsNameTheOthers(p[0], p, "RummyGame");
             Rummy.AllDealt(p);
             Player first = Rummy.OnTurn(p)[0];
             first.Game("Drop");

@@ -111,7 +111,6 @@ public class PokerGame : MonoBehaviour
     public Sprite defaultPlayerImage;
 
     public List<int> tableSeatToBeShown;
-    int localXForPlayersOnValue;
     public int timerOnIs;
 
     int card1ForPlayer1, card2ForPlayer1;
@@ -906,7 +905,6 @@ public class PokerGame : MonoBehaviour
                     }
                 }
 
-                localXForPlayersOnValue = numberToSent;
                 AssignNamesOfPlayer(numberToSent, namesOfPlayersJoined[tableSeatToBeShown[i]]);
                 playerDetailObj[numberToSent].SetActive(true);
                 seatsAvailable[numberToSent].SetActive(false);
@@ -925,8 +923,9 @@ public class PokerGame : MonoBehaviour
         int seatsOccupiedCount = seatsForPlayer.Count;
         for (int i = 0; i < seatsOccupiedCount - 1; i++)
         {
-            AssignAllDetails(localXForPlayersOnValue, idOfPlayersJoined[tableSeatToBeShown[i]], namesOfPlayersJoined[tableSeatToBeShown[i]], finalBalenceOfPlayersJoined[tableSeatToBeShown[i]]);
-            AssignPictureOfPlayer(localXForPlayersOnValue, profilePicLink[tableSeatToBeShown[i]]);
+            int playerSlot = GetUserFourPlayerIndex(tableSeatToBeShown[i]);
+            AssignAllDetails(playerSlot, idOfPlayersJoined[tableSeatToBeShown[i]], namesOfPlayersJoined[tableSeatToBeShown[i]], finalBalenceOfPlayersJoined[tableSeatToBeShown[i]]);
+            AssignPictureOfPlayer(playerSlot, profilePicLink[tableSeatToBeShown[i]]);
         }
     }
 

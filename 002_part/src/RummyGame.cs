@@ -647,7 +647,6 @@ public class RummyGame : MonoBehaviour
     }
 
     public List<int> tableSeatToBeShown;
-    int localXForPlayersOnValue;
     int valueX;
 
     public void SetOnOffPlayerBg(int playerJoined)
@@ -776,7 +775,6 @@ public class RummyGame : MonoBehaviour
                         valueOfX = 2;
                     }
                 }
-                localXForPlayersOnValue = valueOfX;
                 AssignNamesOfPlayer(valueOfX, namesOfPlayersJoined[tableSeatToBeShown[i]]);
                 playerDetailObj[valueOfX].SetActive(true);
                 inviteFriendObj[valueOfX].SetActive(false);
@@ -797,8 +795,9 @@ public class RummyGame : MonoBehaviour
         for (int i = 0; i < seatsOccupiedCount - 1; i++)
         {
             
-                AssignAllDetails(localXForPlayersOnValue, idOfPlayersJoined[tableSeatToBeShown[i]], namesOfPlayersJoined[tableSeatToBeShown[i]], finalBalenceOfPlayersJoined[tableSeatToBeShown[i]]);
-                AssignPictureOfPlayer(localXForPlayersOnValue, profilePicLink[tableSeatToBeShown[i]]);
+                int playerSlot = GetUserFourPlayerIndex(tableSeatToBeShown[i]);
+                AssignAllDetails(playerSlot, idOfPlayersJoined[tableSeatToBeShown[i]], namesOfPlayersJoined[tableSeatToBeShown[i]], finalBalenceOfPlayersJoined[tableSeatToBeShown[i]]);
+                AssignPictureOfPlayer(playerSlot, profilePicLink[tableSeatToBeShown[i]]);
         }
     }
 
