@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 // The lobby's jobs (1-15), each played by example-player processes on the stand-in servers, and read
@@ -71,7 +77,7 @@ public class LobbyAccountTests
     {
         using (Table table = new Table(startChips: 2500))
         {
-            Player ann = table.SignedUp("ann");
+            Player ann = table.SignedUp("ann", "p#w"); // a '#' ends a URL unless escaped
             ann.Lobby("Logout");
             ann.Press("First");
             // Empty fields open the login popup.
@@ -88,12 +94,58 @@ public class LobbyAccountTests
             ann.Press("One");
 
             ann.Run("type usernameInputField ann@example.com");
-            ann.Run("type passwordInputField pw");
+            ann.Run("type passwordInputField p#w");
             ann.Lobby("LoginBtnClicked");
             screen = ann.WaitFor(s => s.Value("nameOfUser") == "ann");
             Assert.Equal("2500", screen.Value("balanceOfUser"));
             Assert.Equal("5", screen.Value("diamondsTxt"));
             Assert.False(screen.Shows("startUpScreen"));
+        }
+    }
+
+    // The service's host answers with a 502 page and the internet check gets no answer: the player
+    // keeps answering, and shows the connection message once the check gives up.
+    [Fact]
+    public void Job02_LogInWhileTheServiceFails()
+    {
+        using (Table table = new Table())
+        {
+            table.Web.Dispose();
+            TcpListener proxy = new TcpListener(IPAddress.Loopback, table.Web.Port);
+            proxy.Start();
+            List<TcpClient> unanswered = new List<TcpClient>();
+            new Thread(() =>
+            {
+                byte[] page = Encoding.ASCII.GetBytes("HTTP/1.1 502 Bad Gateway\r\nContent-Length: 24\r\nConnection: close\r\n\r\n<html>Bad Gateway</html>");
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient client = proxy.AcceptTcpClient();
+                        StreamReader request = new StreamReader(client.GetStream());
+                        string line = request.ReadLine() ?? "";
+                        while (request.ReadLine() is string header && header != "")
+                        {
+                        }
+                        if (line.Contains("www.google.com"))
+                        {
+                            unanswered.Add(client);
+                            continue;
+                        }
+                        client.GetStream().Write(page, 0, page.Length);
+                        client.Close();
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            Player ann = table.Start("ann");
+            ann.Run("type usernameInputField ann");
+            ann.Run("type passwordInputField pw");
+            ann.Lobby("LoginBtnClicked");
+            Assert.Equal("Please check your internet connection [Ok]", ann.WaitFor(s => s.Dialog != null, 40).Dialog);
+            proxy.Stop();
         }
     }
 

@@ -233,6 +233,8 @@ public class LoginScreenScript : MonoBehaviour
         }
     }
 
+    private Coroutine loadingRoutine;
+
     private IEnumerator ShowLoading()
     {
         loadingScreen.SetActive(true);
@@ -245,7 +247,11 @@ public class LoginScreenScript : MonoBehaviour
 
     public void StopLoadingScreen()
     {
-        StopCoroutine(ShowLoading());
+        if (loadingRoutine != null)
+        {
+            StopCoroutine(loadingRoutine);
+            loadingRoutine = null;
+        }
         loadingScreen.SetActive(false);
     }
 
@@ -281,12 +287,12 @@ public class LoginScreenScript : MonoBehaviour
         {
             Debug.Log("Get Login Details");
             StartCoroutine(WebServiceController.instance.WaitToCheckLoginCredentials(username, password, 0));
-            StartCoroutine(ShowLoading());
+            loadingRoutine = StartCoroutine(ShowLoading());
         }
         else if (!string.IsNullOrEmpty(username) && string.IsNullOrEmpty(password))
         {
             StartCoroutine(WebServiceController.instance.WaitToCheckLoginCredentials(username, string.Empty, 1));
-            StartCoroutine(ShowLoading());
+            loadingRoutine = StartCoroutine(ShowLoading());
         }
 
         PhotonNetwork.ConnectUsingSettings("1");
@@ -387,8 +393,8 @@ public class LoginScreenScript : MonoBehaviour
     public void CheckSignUpDetails()
     {
         string strURL = "http://casino-games.example/casino-game/ws/register.php?user_name="
-                        + userNameS + "&email=" + emailIdS + "&password="
-                        + passwordS + "&re_password=" + reEnterPassS + "&fb=" + 0;
+                        + Uri.EscapeDataString(userNameS) + "&email=" + Uri.EscapeDataString(emailIdS) + "&password="
+                        + Uri.EscapeDataString(passwordS) + "&re_password=" + Uri.EscapeDataString(reEnterPassS) + "&fb=" + 0;
 
         StartCoroutine(WebServiceController.instance.WaitToCheckSignUpCredentials(strURL, string.Empty));
     }
@@ -465,7 +471,7 @@ public class LoginScreenScript : MonoBehaviour
     {
         Chartboost.showRewardedVideo(CBLocation.Default);
 
-        StartCoroutine(ShowLoading());
+        loadingRoutine = StartCoroutine(ShowLoading());
     }
 
     public void BackToGameSelection()
@@ -893,7 +899,7 @@ public class LoginScreenScript : MonoBehaviour
         SoundManager.instance.PlaySingle(buttonClickSound);
         string strURl = "http://casino-games.example/casino-game/ws/time-spin.php?player_id=" + userDetails.id;
         StartCoroutine(WebServiceController.instance.WaitToCheck24Hours(strURl));
-        StartCoroutine(ShowLoading());
+        loadingRoutine = StartCoroutine(ShowLoading());
 
         Invoke("CheckResult", 2f);
     }
@@ -945,7 +951,7 @@ public class LoginScreenScript : MonoBehaviour
             }
             FB.API("me?fields=id,first_name,last_name,email", HttpMethod.GET, UserCallBack);
             GetFriendsListDetail();
-            StartCoroutine(ShowLoading());
+            loadingRoutine = StartCoroutine(ShowLoading());
         }
         else
         {
@@ -1015,7 +1021,7 @@ public class LoginScreenScript : MonoBehaviour
 
         print("photossss" + fbProfilePic);
         fbSignUp = "http://casino-games.example/casino-game/ws/register.php?user_name="
-                        + fbFirstName + string.Empty + fbLastName + "&email=" + fbEmail + "&password=" + "&re_password=" +
+                        + Uri.EscapeDataString(fbFirstName + string.Empty + fbLastName) + "&email=" + Uri.EscapeDataString(fbEmail) + "&password=" + "&re_password=" +
                         "&fb=" + 1 + "&profile_picture=" + fbProfilePic;
 
         CheckWhetherIDRegistered(fbEmail, fbSignUp);
@@ -1253,7 +1259,7 @@ public class LoginScreenScript : MonoBehaviour
     {
         string strURL = "http://casino-games.example/casino-game/ws/add_reward_balance.php?ref_code=" + refCodeEntered + "&user_id=" + userDetails.id;
         StartCoroutine(WebServiceController.instance.WaitToGetReferralCode(strURL));
-        StartCoroutine(ShowLoading());
+        loadingRoutine = StartCoroutine(ShowLoading());
     }
 
     public void CloseRefCodePopUp()

@@ -43,7 +43,16 @@ public class WebServiceController : MonoBehaviour
 
 		public static void ShowErrorMessage ()
 		{
-				if (CheckForInternetConnection ()) {
+				instance.StartCoroutine (instance.WaitToShowErrorMessage ());
+		}
+
+		IEnumerator WaitToShowErrorMessage ()
+		{
+				WWW googleUrl = new WWW ("http://www.google.com");
+
+				yield return googleUrl;
+				LoginScreenScript.instance.internetConnected = googleUrl.error == null;
+				if (googleUrl.error == null) {
 						ShowMessage ("Some Thing went wrong.");
 				} else {
 						ShowMessage ("Please check your internet connection");
@@ -121,11 +130,11 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToCheckLoginCredentials (string username1, string password1, int fbLogin)
 		{
 
-				WWW loginUrl = new WWW ("http://api.example/casino-game/ws/login.php?user_name=" + username1 + "&password=" + password1 + "&fb=" + fbLogin);
+				WWW loginUrl = new WWW ("http://api.example/casino-game/ws/login.php?user_name=" + Uri.EscapeDataString (username1) + "&password=" + Uri.EscapeDataString (password1) + "&fb=" + fbLogin);
 							
 				yield return loginUrl;
 				LoginClass myObject = new LoginClass ();
-				myObject = JsonUtility.FromJson<LoginClass> (loginUrl.text);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<LoginClass> (loginUrl.text) : myObject;
 				Debug.Log (loginUrl.data);
 
 				if (loginUrl.error == null) {
@@ -180,7 +189,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 
 				SignUpClass myObject = new SignUpClass ();
-				myObject = JsonUtility.FromJson<SignUpClass> (loginUrl.data);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<SignUpClass> (loginUrl.data) : myObject;
 
 				if (loginUrl.error == null) {
 
@@ -248,7 +257,7 @@ public class WebServiceController : MonoBehaviour
 						
 						UpdateBalanceClass myObject = new UpdateBalanceClass ();
 
-						myObject = JsonUtility.FromJson<UpdateBalanceClass> (loginUrl.data);
+						myObject = loginUrl.error == null ? JsonUtility.FromJson<UpdateBalanceClass> (loginUrl.data) : myObject;
 
 						if (loginUrl.error == null) {
 
@@ -301,7 +310,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 
 				Check24HoursClass myObject = new Check24HoursClass ();
-				myObject = JsonUtility.FromJson<Check24HoursClass> (loginUrl.data);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<Check24HoursClass> (loginUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
 				if (loginUrl.error == null) {
 						
@@ -335,7 +344,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 				
 				CheckTimerForVideoCall myObject = new CheckTimerForVideoCall ();
-				myObject = JsonUtility.FromJson<CheckTimerForVideoCall> (loginUrl.data);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<CheckTimerForVideoCall> (loginUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
 				if (loginUrl.error == null) {
 						
@@ -426,7 +435,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 
 				MainUserDataClass myObject = new MainUserDataClass ();
-				myObject = JsonUtility.FromJson<MainUserDataClass> (loginUrl.data);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<MainUserDataClass> (loginUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
 				if (loginUrl.error == null) {
 			
@@ -473,7 +482,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 			
 				FriendRequestAcceptReject myObject = new FriendRequestAcceptReject ();
-				myObject = JsonUtility.FromJson<FriendRequestAcceptReject> (loginUrl.data);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<FriendRequestAcceptReject> (loginUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
 				if (loginUrl.error == null) {
 					
@@ -504,7 +513,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 			
 				FriendsDetailsMainClass myObject = new FriendsDetailsMainClass ();
-				myObject = JsonUtility.FromJson<FriendsDetailsMainClass> (loginUrl.text);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<FriendsDetailsMainClass> (loginUrl.text) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
 				if (loginUrl.error == null) {
 						
@@ -544,7 +553,7 @@ public class WebServiceController : MonoBehaviour
 				yield return loginUrl;
 			
 				ReceivedRequestMainClass myObject = new ReceivedRequestMainClass ();
-				myObject = JsonUtility.FromJson<ReceivedRequestMainClass> (loginUrl.data);
+				myObject = loginUrl.error == null ? JsonUtility.FromJson<ReceivedRequestMainClass> (loginUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
 				if (loginUrl.error == null) {
 					
@@ -580,7 +589,7 @@ public class WebServiceController : MonoBehaviour
 				yield return diamondsUrl;
 
 				CheckForDiamonds myObject = new CheckForDiamonds ();
-				myObject = JsonUtility.FromJson<CheckForDiamonds> (diamondsUrl.text);
+				myObject = diamondsUrl.error == null ? JsonUtility.FromJson<CheckForDiamonds> (diamondsUrl.text) : myObject;
 
 				if (diamondsUrl.error == null) {
 						Debug.Log ("Url error is null");
@@ -632,7 +641,7 @@ public class WebServiceController : MonoBehaviour
 				yield return deviceTokenUrl;
 				
 				GetDeviceToken myObject = new GetDeviceToken ();
-				myObject = JsonUtility.FromJson<GetDeviceToken> (deviceTokenUrl.text);
+				myObject = deviceTokenUrl.error == null ? JsonUtility.FromJson<GetDeviceToken> (deviceTokenUrl.text) : myObject;
 
 				if (deviceTokenUrl.error == null) {
 						Debug.Log ("Url error is null");
@@ -658,7 +667,7 @@ public class WebServiceController : MonoBehaviour
 				yield return listOfRequestsUrl;
 
 				GetListOfRequests myObject = new GetListOfRequests ();
-				myObject = JsonUtility.FromJson<GetListOfRequests> (listOfRequestsUrl.text);
+				myObject = listOfRequestsUrl.error == null ? JsonUtility.FromJson<GetListOfRequests> (listOfRequestsUrl.text) : myObject;
 
 				if (listOfRequestsUrl.error == null) {
 						Debug.Log ("Url error is null");
@@ -714,7 +723,7 @@ public class WebServiceController : MonoBehaviour
 				yield return sendNotificationUrl;
 
 				SendNotificationClass myObject = new SendNotificationClass ();
-				myObject = JsonUtility.FromJson<SendNotificationClass> (sendNotificationUrl.text);
+				myObject = sendNotificationUrl.error == null ? JsonUtility.FromJson<SendNotificationClass> (sendNotificationUrl.text) : myObject;
 
 				if (sendNotificationUrl.error == null) {
 						Debug.Log ("Url error is null");
@@ -746,7 +755,7 @@ public class WebServiceController : MonoBehaviour
 				yield return getRefCodeUrl;
 
 				GetReferralCodeClass myObject = new GetReferralCodeClass ();
-				myObject = JsonUtility.FromJson<GetReferralCodeClass> (getRefCodeUrl.text);
+				myObject = getRefCodeUrl.error == null ? JsonUtility.FromJson<GetReferralCodeClass> (getRefCodeUrl.text) : myObject;
 
 				if (getRefCodeUrl.error == null) {
 						Debug.Log ("Url error is null");
@@ -782,7 +791,7 @@ public class WebServiceController : MonoBehaviour
 				yield return deleteReqUrl;
 				
 				SendNotificationClass myObject = new SendNotificationClass ();
-				myObject = JsonUtility.FromJson<SendNotificationClass> (deleteReqUrl.text);
+				myObject = deleteReqUrl.error == null ? JsonUtility.FromJson<SendNotificationClass> (deleteReqUrl.text) : myObject;
 				
 				if (deleteReqUrl.error == null) {
 						Debug.Log ("Url error is null");
