@@ -9,6 +9,7 @@ public static class LANParty {	//static class
 	public const string ipRequestString="IPRequest";	//class was designed to run only in LAN, here we will send strings to identify requests or reply
 	public const string ipReplyString="IPReply";		//this is reply string to signal it from server
 	public static string log = string.Empty;
+	static readonly object logLock = new object();		//the listener thread and the main thread both append to log
 	/// <summary>
 	/// Compared only against the exact lowercase strings "server" and "client".
 	/// </summary>
@@ -68,7 +69,7 @@ public static class LANParty {	//static class
 		receiveThread.IsBackground=true;						//as we need to transmit info, we cant afford it, lets listen in a separate thread
 
 		receiveThread.Start();
-		log+="\nLANParty initialized...";
+		lock (logLock) log+="\nLANParty initialized...";
 	}
 
 	public static void Listen()							//lets start listening, 
@@ -76,7 +77,7 @@ public static class LANParty {	//static class
 
 		while (true)
 		{
-			log+="\nListening "+ gameName;
+			lock (logLock) log+="\nListening "+ gameName;
 			try{
 				IPEndPoint anyIP = new IPEndPoint (IPAddress.Any, 0);
 				byte[] data = client.Receive (ref anyIP);
@@ -89,7 +90,7 @@ public static class LANParty {	//static class
 					// client from acting on its own request.
 					if(peerType=="server"&&numConnections<possibleConnections) 	//second if, we are receiving request from clients looking for server.. we must verify it is us, and we must able to accommodate a client && we will send the ip to that client if above condition were fulfilled
 					{
-						log+="\nIPReply"+ gameName;
+						lock (logLock) log+="\nIPReply"+ gameName;
 
 						// The reply goes to the broadcast address, not to the requester; clients
 						// learn the host address from the sender of this packet.
@@ -101,7 +102,7 @@ public static class LANParty {	//static class
 				// "IPReplyMyGame".
 				if(peerType=="client"&&text==ipReplyString+gameName) //third if, we are getting reply from server, also we are a peer client, lets store the ip in server address
 				{
-					log+="\nIPReply"+ gameName;
+					lock (logLock) log+="\nIPReply"+ gameName;
 					
 					serverIPAddress=string.Empty;
 					for(int i=0; i<(anyIP+string.Empty).Length; i++) //please ignore this hack, we dont need the port number that server is listening from which was Sent from Broadcast  :)
@@ -110,7 +111,7 @@ public static class LANParty {	//static class
 						if((anyIP+string.Empty).Substring(i,1)!=":") serverIPAddress+=(anyIP+string.Empty).Substring(i,1); else break;
 		
 					}
-					log+="\nTry to connect to this ip address "+ serverIPAddress;
+					lock (logLock) log+="\nTry to connect to this ip address "+ serverIPAddress;
 				}
 
 			}
@@ -126,7 +127,7 @@ public static class LANParty {	//static class
 	{
 		byte[] bytes = Encoding.UTF8.GetBytes(message);
 		client.Send(bytes, bytes.Length, remoteEndPoint);
-		log+="\nSent Data "+ message;
+		lock (logLock) log+="\nSent Data "+ message;
 
 	}
 

@@ -21,7 +21,7 @@ public class PlayerId : MonoBehaviour {
 		LoginScreenScript.requestedPlayerid = friendPlayerId;
 		LoginScreenScript.requestedPlayerName = friendName;
 		string URL = "http://casino.example/casino-game/ws/friend-request-send.php?player_id=" + LoginScreenScript.userDetails.id + "&recipient_id=" + friendPlayerId;
-		StartCoroutine(WebServiceController.instance.WaitToUserSendRequest(URL));
+		WebServiceController.instance.StartCoroutine(WebServiceController.instance.WaitToUserSendRequest(URL));
 		Invoke ("ClosePopUp", 3f);
 	}
 	public void ClosePopUp(){
