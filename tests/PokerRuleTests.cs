@@ -36,6 +36,7 @@ public class PokerRuleTests
     [InlineData("7C 7D", "KS 3H", "7S 7H KD KC 2S", 0)] // four of a kind over full house
     [InlineData("QH 2H", "4D 8C", "4H 8H JH 4C 9S", 1)] // full house over flush
     [InlineData("7C 8D", "KS 2C", "4C 5D 6S KH KD", 0)] // straight over three of a kind
+    [InlineData("AS KD", "3H 8C", "TC JH QS 3D 3S", 0)] // ten-to-ace straight over three of a kind
     [InlineData("4D 7S", "9S 2H", "9C 9D 4S 7H QC", 1)] // three of a kind over two pair
     [InlineData("8C JD", "KS 2D", "3S 8D JC KH 5H", 0)] // two pair over one pair
     [InlineData("3D 4H", "9H 5S", "2C 6D 9S JH KC", 1)] // one pair over high card

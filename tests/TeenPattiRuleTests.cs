@@ -63,6 +63,25 @@ public class TeenPattiRuleTests
         AssertBeats(better, worse);
     }
 
+    // Equal top ranks without aces: the top card of the lower suit number wins.
+    [Theory]
+    [InlineData("KS 7H 2C", "KD 7C 2H")] // high cards
+    [InlineData("4S 5H 6C", "4H 5C 6D")] // sequences
+    [InlineData("4S 5S 6S", "4H 5H 6H")] // pure sequences
+    public void EqualTopRanksGoToTheLowerSuit(string better, string worse)
+    {
+        AssertBeats(better, worse);
+    }
+
+    // Runs with an ace on both sides: A-K-Q beats A-2-3 of a lower suit.
+    [Theory]
+    [InlineData("AH KC QD", "AS 2H 3C")] // sequences
+    [InlineData("AH KH QH", "AS 2S 3S")] // pure sequences
+    public void AceHighRunBeatsAceLowRun(string better, string worse)
+    {
+        AssertBeats(better, worse);
+    }
+
     // Aces on both sides: the ace of the lower suit number wins.
     [Theory]
     [InlineData("AS KH QC", "AH KC QD")] // sequences

@@ -454,7 +454,9 @@ public class Logic3Patti : MonoBehaviour
         }
         else
         {
-            return card3;
+            // The top card's rank first; of equal ranks the lower suit number gives the larger
+            // value, so it wins (always above 4, the ace's range).
+            return ReturnValueOfCard(card3) * 4 + 1 - ReturnTypeOfCard(card3);
         }
 
     }
@@ -598,9 +600,15 @@ public class Logic3Patti : MonoBehaviour
             {
                 int firstCardsPlayerType = ReturnTypeOfCard(player[player1].cardsForPlayer[0]);
                 int secondCardsPlayerType = ReturnTypeOfCard(player[player2].cardsForPlayer[0]);
-                // On equal top cards, the lower suit number on the first card wins; with equal
-                // suits, player2 takes it.
-                if (firstCardsPlayerType < secondCardsPlayerType)
+                // Both runs hold an ace: A-K-Q (its highest card a King) beats A-2-3. Else the
+                // lower suit number on the first card wins; with equal suits, player2 takes it.
+                int firstHighestValue = ReturnValueOfCard(player[player1].cardsForPlayer.Max());
+                int secondHighestValue = ReturnValueOfCard(player[player2].cardsForPlayer.Max());
+                if (firstHighestValue != secondHighestValue)
+                {
+                    actualWinner = firstHighestValue > secondHighestValue ? player1 : player2;
+                }
+                else if (firstCardsPlayerType < secondCardsPlayerType)
                 {
                     actualWinner = player1;
                 }
@@ -660,7 +668,14 @@ public class Logic3Patti : MonoBehaviour
             {
                 int firstCardsPlayerType = ReturnTypeOfCard(player[player1].cardsForPlayer.Min());
                 int secondCardsPlayerType = ReturnTypeOfCard(player[player2].cardsForPlayer.Min());
-                if (firstCardsPlayerType < secondCardsPlayerType)
+                // Both runs hold an ace: A-K-Q (its highest card a King) beats A-2-3.
+                int firstHighestValue = ReturnValueOfCard(player[player1].cardsForPlayer.Max());
+                int secondHighestValue = ReturnValueOfCard(player[player2].cardsForPlayer.Max());
+                if (firstHighestValue != secondHighestValue)
+                {
+                    actualWinner = firstHighestValue > secondHighestValue ? player1 : player2;
+                }
+                else if (firstCardsPlayerType < secondCardsPlayerType)
                 {
                     actualWinner = player1;
                 }

@@ -466,12 +466,18 @@ public class LogicPoker : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This reads straightSortingCards as left by CheckIsStraightFlush, so it must run after that
-	/// check for the same player.
+	/// This reads straightSortingCards and checkForStraight as left by CheckIsStraightFlush, so it
+	/// must run after that check for the same player.
 	/// </summary>
 	public void CheckForStraightWithPairs(List<int> valueOfCards, int playerToBeChecked)
 	{
-		if (straightSortingCards.Count == 5)
+		// The ace (index 0) also sits above the King: Ten, Jack, Queen, King and Ace.
+		if (checkForStraight[0] > 0 && checkForStraight[9] > 0 && checkForStraight[10] > 0 && checkForStraight[11] > 0 && checkForStraight[12] > 0)
+		{
+			Debug.Log("Is Straight");
+			isStraight.Add(playerToBeChecked);
+		}
+		else if (straightSortingCards.Count == 5)
 		{
 			if (straightSortingCards[0] + 1 == straightSortingCards[1] && straightSortingCards[1] + 1 == straightSortingCards[2] && straightSortingCards[2] + 1 == straightSortingCards[3] &&
 				straightSortingCards[3] + 1 == straightSortingCards[4])

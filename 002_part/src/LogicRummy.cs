@@ -129,8 +129,8 @@ public class LogicRummy : MonoBehaviour
                 timesIncludedInList[52]++;
             }
         }
-        // Int Range excludes its upper bound, so this yields 1..51.
-        randomJokerFromCards = UnityEngine.Random.Range(1, 52);
+        // Int Range excludes its upper bound, so this yields 1..52.
+        randomJokerFromCards = UnityEngine.Random.Range(1, 53);
     }
 
     /// <summary>
@@ -165,9 +165,9 @@ public class LogicRummy : MonoBehaviour
             }
             else
             {
-                // Truncating the float gives the face value, 1 for A up to 13 for King, matching
-                // CardValue.
-                randomValue = (int)UnityEngine.Random.Range(1f, 14f);
+                // Int Range excludes its upper bound: the face value, 1 for A up to 13 for King,
+                // matching CardValue.
+                randomValue = UnityEngine.Random.Range(1, 14);
                 randomType = UnityEngine.Random.Range(1, 5);
                 // Example: Three (3) of Spade (1) gives (3 - 1) * 4 + 1 = 9.
                 cardRandomValue = ((randomValue - 1) * 4) + randomType;
