@@ -340,3 +340,27 @@ public class PokerTestsPaidRoom
         return text == null ? double.NaN : double.Parse(text.Substring("Time left for Video Calling: ".Length), System.Globalization.CultureInfo.InvariantCulture);
     }
 }
+
+public class PokerTestsTurns
+{
+    // Job 23: three hands of checks; the turn passes from the higher seat back to the lower one
+    // twelve times, and passes each time.
+    [Fact]
+    public void Job23_TurnsPassHandAfterHand()
+    {
+        using (Table table = new Table())
+        {
+            Player[] seated = table.SeatedAt("Poker", 1000, "ann", "bob");
+            for (int hand = 0; hand < 3; hand++)
+            {
+                Player[] order = PokerPlay.FirstToAct(seated[0], seated[1]);
+                for (int i = 0; i < 7; i++)
+                {
+                    PokerPlay.Act(order[i % 2], "CheckButton", order[1 - i % 2]);
+                }
+                PokerPlay.Poker(order[1], "CheckButton");
+                Assert.All(seated, p => p.WaitFor(s => (s.Value("description") ?? "").StartsWith("The winner is ")));
+            }
+        }
+    }
+}

@@ -270,7 +270,9 @@ public class PokerGame : MonoBehaviour
         Debug.Log("Room Name: " + roomName);
         if (!roomName.Contains("Poker"))
         {
-            PhotonNetwork.Disconnect();
+            PhotonNetwork.LeaveRoom();
+            LoginScreenScript.roomNameToBeJoined = null;
+            createdNewRoom = true;
             if (LoginScreenScript.isGameFree)
             {
                 Debug.Log("Is Game Free");
