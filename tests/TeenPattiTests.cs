@@ -85,7 +85,8 @@ public class TeenPattiTests
     public class Round
     {
         // Job 16: ann creates the table, bob joins it from the room list (so his limits come from the
-        // table); a round of Blind, Chaal and Show, the winner paid once, then a round lost by Pack.
+        // table); a round of Blind, Chaal and Show, the winner paid once, then a round of many turns
+        // lost by Pack.
         [Fact]
         public void Job16_RoundBetweenTwoPlayers()
         {
@@ -107,8 +108,11 @@ public class TeenPattiTests
                 Assert.Equal(99950, table.Balance(ann));
                 Assert.Equal(99950, table.Balance(bob));
 
-                // Each player's limits: the stake doubles and halves back, from 200 (1000 / 5).
+                // Each player's limits: the stake doubles and halves back, from 200 (1000 / 5); the other
+                // has seen his cards, so after a blind stake of 200 his stake is 400.
                 Player first = OnTurn(p), other = first == ann ? bob : ann;
+                other.Table("SeeCards");
+                int[] otherCards = OwnCards(other);
                 first.Table("IncreaseBet");
                 Assert.Equal("400", first.Show().Value("betAmountTxt"));
                 first.Table("DecreaseBet");
@@ -117,15 +121,12 @@ public class TeenPattiTests
                 All(s => s.Value("potAmountTxt") == "300", p);
 
                 Assert.Same(other, OnTurn(p));
-                other.Table("SeeCards");
-                int[] otherCards = OwnCards(other);
-                Screen screen = other.Show();
+                Screen screen = other.WaitFor(s => s.Value("betAmountTxt") == "400");
                 Assert.True(screen.Shows("chaalBtn") && screen.Shows("showBtn") && !screen.Shows("blindBtn"), screen.ToString());
                 other.Table("IncreaseBet");
-                Assert.Equal("400", other.Show().Value("betAmountTxt"));
+                Assert.Equal("800", other.Show().Value("betAmountTxt"));
                 other.Table("DecreaseBet");
-                Assert.Equal("200", other.Show().Value("betAmountTxt"));
-                other.Table("IncreaseBet");
+                Assert.Equal("400", other.Show().Value("betAmountTxt"));
                 other.Table("Chaal");
                 All(s => s.Value("potAmountTxt") == "700", p);
 
@@ -154,11 +155,17 @@ public class TeenPattiTests
                 Assert.Same(other, OnTurn(p));
                 Assert.Equal(firstBalance - 50, table.Balance(first));
                 Assert.Equal(otherBalance - 50, table.Balance(other));
+                // Eleven times round the table both stake 200 blind (Chaal), the turn passing each time.
+                for (int i = 0; i < 22; i++)
+                {
+                    Assert.Same(i % 2 == 0 ? other : first, OnTurn(p));
+                    (i % 2 == 0 ? other : first).Table("Chaal");
+                }
                 other.Table("Pack");
                 All(s => s.Value("description") == Winner(first), p);
                 All(s => s.Value("description") == "New Game Will Start Shortly..", p);
-                Assert.Equal(firstBalance - 50 + 100, table.Balance(first));
-                Assert.Equal(otherBalance - 50, table.Balance(other));
+                Assert.Equal(firstBalance - 50 - 2200 + 4500, table.Balance(first));
+                Assert.Equal(otherBalance - 50 - 2200, table.Balance(other));
             }
         }
     }
@@ -169,13 +176,14 @@ public class TeenPattiTests
         // boot and sees both others' three cards. All see their cards; the second on turn is offered
         // the side show with the first and is declined, the turn passes on; the third asks the second,
         // who accepts: the loser is packed and the turn passes on; the first packs and the side show's
-        // winner takes the pot, paid once. In the next round the first on turn packs and the next
-        // seated player has the turn.
+        // winner takes the pot, paid once. In the next round a fourth player sits down, the first on
+        // turn packs and the next seated player has the turn.
         [Fact]
         public void Job17_SideShowBetweenThreePlayers()
         {
             using (Table table = new Table())
             {
+                Player dan = table.SignedUp("dan");
                 Player[] p = table.SeatedAt("TeenPatti", 1000, "ann", "bob", "cat");
                 Table.EachSeesTheOthersDealt(p, (s, k) => s.Items.Count(i => i.Key.Contains("playerDetailObj[" + k + "]/cardsForPlayer") && i.Value == "deckBG") == 3);
                 Screen[] screens = p.Select(x => x.WaitFor(s => s.Value("potAmountTxt") == "150", 30)).ToArray();
@@ -218,6 +226,11 @@ public class TeenPattiTests
                 Assert.All(p, x => x.WaitFor(s => s.Value("potAmountTxt") == "150"));
                 Player starter = OnTurn(p);
                 Assert.All(p, x => Assert.Equal(balance(x) - 50, table.Balance(x)));
+                // dan sits down (his seat comes about 7 s later) and is packed: with three still in play
+                // there is no Show.
+                Assert.Equal(p[0].Show().Value("roomNameTxt"), dan.SitAt("TeenPatti", 1000));
+                dan.Wait(10);
+                Assert.False(starter.Show().Shows("showBtn"));
                 starter.Table("Pack");
                 TurnOf(seated(starter, 1), p, place);
             }
@@ -242,23 +255,27 @@ public class TeenPattiTests
 
     public class TurnTimer
     {
-        // Job 18: the first player stakes blind; the second lets its turn run out (about 30 s) and is packed.
+        // Job 18: the first player stakes blind; the second lets its turn run out (about 30 s) and is
+        // packed, though a third player sits down meanwhile (he pays no boot in this round).
         [Fact]
         public void Job18_TurnTimerPacksThePlayerOnTurn()
         {
             using (Table table = new Table())
             {
+                Player dan = table.SignedUp("dan");
                 Player[] p = table.SeatedAt("TeenPatti", 1000, "ann", "bob");
                 All(s => s.Value("potAmountTxt") == "100", p);
                 Player first = OnTurn(p), other = first == p[0] ? p[1] : p[0];
                 first.Table("Blind");
                 Assert.Same(other, OnTurn(p));
+                Assert.Equal(p[0].Show().Value("roomNameTxt"), dan.SitAt("TeenPatti", 1000));
                 first.WaitFor(s => s.Value("description") == Winner(first), 45);
                 other.WaitFor(s => s.Value("description") == Winner(first));
                 // Packed, the second loses its boot; the first wins 100 + 200 after staking 50 + 200.
                 first.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..");
                 Assert.Equal(100000 + 50, table.Balance(first));
                 Assert.Equal(100000 - 50, table.Balance(other));
+                Assert.Equal(100000, table.Balance(dan));
             }
         }
     }

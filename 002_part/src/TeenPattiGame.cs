@@ -353,6 +353,8 @@ public class TeenPattiGame : MonoBehaviour
             {
 				Debug.Log("Player was already playing and assign the same seat to this");
                 checkIfWasPlaying = true;
+                seatForThisPlayer = i;
+                isSeatAssigned = true;
             }
         }
         if (!checkIfWasPlaying)
@@ -636,6 +638,10 @@ public class TeenPattiGame : MonoBehaviour
     public void setCurrentTurn(int turnNo)
     {
 		Debug.Log("setTurn No " + turnNo);
+        if (isSeatAssigned)
+        {
+            return;
+        }
         PlayerPrefs.SetInt("LastTurn", turnNo);
         turnOfPlayerToStart = turnNo;
         playerTurnInGame = turnNo;
@@ -645,6 +651,10 @@ public class TeenPattiGame : MonoBehaviour
     public void TellUsersPlayerToStartWith(int turnOfPlayerToStartWith)
     {
 		Debug.Log("called in all with this turn " + turnOfPlayerToStartWith);
+        if (!isSeatAssigned)
+        {
+            PlayerPrefs.SetInt("LastTurn", turnOfPlayerToStartWith);
+        }
         turnOfPlayerToStart = turnOfPlayerToStartWith;
         playerTurnInGame = turnOfPlayerToStartWith;
         OffRightSign();
@@ -1883,7 +1893,7 @@ public class TeenPattiGame : MonoBehaviour
     public void CheckIfOnlyOnePlayerLeft()
     {
 		Debug.Log ("check Only player left");
-        if (seatsForPlayer.Count > 2)
+        if (seatsForPlayer.Count > 2 && seatsForPlayer.Count - playersPacked.Count == 2)
         {
 			Debug.Log ("SEAT PLAYER COUNT " + seatsForPlayer.Count);
             showBtn.SetActive(true);
@@ -2056,7 +2066,7 @@ public class TeenPattiGame : MonoBehaviour
     [PunRPC]
     public void UpdatePotAmountAndBetAmount(long betAmountSent, long potAmountSent, long lastBetValueSent, bool isBlind)
     {
-        if (isBlind)
+        if (isBlind || cardsSeen[seatForThisPlayer])
         {
             if (cardsSeen[seatForThisPlayer])
             {
