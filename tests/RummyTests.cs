@@ -309,7 +309,8 @@ public class RummyTestsThree
 {
     // Job 25 with three players seated a second or two apart: each sees the others dealt, and the info
     // popup at each other's place names him; the player on turn drops, then the next on turn: the
-    // third wins, and the next game is dealt to all three.
+    // third wins, and the next game is dealt to all three; there the player on turn stands up: the
+    // turn passes to one of the two others.
     [Fact]
     public void Job25_TwoOfThreeDrop()
     {
@@ -326,6 +327,9 @@ public class RummyTestsThree
             Assert.All(p, x => x.WaitFor(s => s.Shows("finishScreen")));
             Assert.All(p, x => x.WaitFor(s => s.Value("description") == "New Game Will Start Shortly..", 80));
             Rummy.AllDealt(p);
+            first = Rummy.OnTurn(p)[0];
+            first.Game("StandUp");
+            Rummy.OnTurn(p.Where(x => x != first).ToArray());
         }
     }
 }
@@ -455,5 +459,29 @@ public class RummyTestsPaidRoom
         player.Run("call LoginScreenScript PlayRummy");
         player.Run("call LoginScreenScript PlayRummyFree");
         player.Run("call ShowPopUp SecondButtonPressed");
+    }
+}
+
+[Collection("Engine")] // the engine stand-in is driven from one thread at a time
+public class RummyTestsTap
+{
+    // Job 25: a hand card pressed and let go after a move of under 10 units (a tap, as when it is
+    // selected for discarding) keeps its place in the hand and its position.
+    [Fact]
+    public void Job25_ATappedCardKeepsItsPlace()
+    {
+        UnityEngine.Transform hand = new UnityEngine.GameObject("cardDeckMain").transform;
+        for (int i = 0; i < 3; i++)
+        {
+            new UnityEngine.GameObject("card").transform.SetParent(hand);
+        }
+        UnityEngine.Transform card = hand.GetChild(1);
+        DragCard drag = card.gameObject.AddComponent<DragCard>();
+        card.localPosition = new UnityEngine.Vector3(50f, -174f, 0f);
+        drag.OnPointerDown(null);
+        card.localPosition = new UnityEngine.Vector3(55f, -170f, 0f);
+        drag.OnPointerUp(null);
+        Assert.Equal(1, card.GetSiblingIndex());
+        Assert.Equal(new UnityEngine.Vector3(50f, -174f, 0f), card.localPosition);
     }
 }

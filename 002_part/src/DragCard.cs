@@ -56,6 +56,7 @@ public class DragCard : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
             if (getSiblingNo==0)
             {
+                transform.SetSiblingIndex(getSiblingNo);
                 transform.GetComponent<RectTransform>().anchoredPosition = startPos;
                 return;
             }
@@ -94,6 +95,7 @@ public class DragCard : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
             if (getSiblingNo== 12 || getSiblingNo==13)
             {
+                transform.SetSiblingIndex(getSiblingNo);
                 transform.GetComponent<RectTransform>().anchoredPosition = startPos;
                 return;
             }
@@ -132,6 +134,11 @@ public class DragCard : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
             
         }
+        else
+        {
+            transform.SetSiblingIndex(getSiblingNo);
+            transform.GetComponent<RectTransform>().anchoredPosition = startPos;
+        }
     }
 
     void Update()
@@ -150,7 +157,7 @@ public class DragCard : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         
 
         if (transform.localPosition.x < (0 - ((parentRT.rect.width / 2) - myWidth)) ||
-        transform.localPosition.x > ((parentRT.rect.width / 2) + myWidth))
+        transform.localPosition.x > ((parentRT.rect.width / 2) - myWidth))
         {
             restrictX = true;
         }
@@ -160,7 +167,7 @@ public class DragCard : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
 
         if (transform.localPosition.y < (0 - ((parentRT.rect.height / 2) - myHeight)) ||
-        transform.localPosition.y > ((parentRT.rect.height / 2) + myHeight))
+        transform.localPosition.y > ((parentRT.rect.height / 2) - myHeight))
         {
             restrictY = true;
         }

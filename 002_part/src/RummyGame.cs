@@ -248,7 +248,9 @@ public class RummyGame : MonoBehaviour
         }
         else
         {
-            PhotonNetwork.Disconnect();
+            PhotonNetwork.LeaveRoom();
+            LoginScreenScript.roomNameToBeJoined = null;
+            createdNewRoom = true;
             if (LoginScreenScript.isGameFree)
             {
                 UnityEngine.Debug.Log("Is Game Free");
@@ -471,7 +473,7 @@ public class RummyGame : MonoBehaviour
             {
                 GetComponent<PhotonView>().RPC("AssignRemainingCardsFromDeck", PhotonTargets.All, LogicRummy.instance.remainingCardsFromDecks.Count, LogicRummy.instance.remainingCardsFromDecks[i]);
             }
-            int randomNumber = UnityEngine.Random.Range(0, LogicRummy.instance.remainingCardsFromDecks.Count - 1);
+            int randomNumber = UnityEngine.Random.Range(0, LogicRummy.instance.remainingCardsFromDecks.Count);
             UnityEngine.Debug.Log("Assign open card");
             UnityEngine.Debug.Log("Open card No: " + LogicRummy.instance.openCardNo);
             LogicRummy.instance.openCardNo = LogicRummy.instance.remainingCardsFromDecks[randomNumber];
@@ -664,7 +666,10 @@ public class RummyGame : MonoBehaviour
         {
             int seatsOccupiedCount = seatsForPlayer.Count;
             UnityEngine.Debug.Log("seatsOccupiedCount: " + seatsOccupiedCount);
-            DecidePlayerToStartWith();
+            if (!isGameRunning)
+            {
+                DecidePlayerToStartWith();
+            }
             for (int i = 0; i < seatsOccupiedCount; i++)
             {
                 if (seatsForPlayer[i] != seatForThisPlayer && !tableSeatToBeShown.Contains(seatsForPlayer[i]))
@@ -967,6 +972,10 @@ public class RummyGame : MonoBehaviour
         
         UnityEngine.Debug.Log("Leave Room");
         GetComponent<PhotonView>().RPC("RemovePlayerIndex", PhotonTargets.All, seatForThisPlayer);
+        if (betUiGO.activeSelf && seatsForPlayer.Count > playersPacked.Count + 1)
+        {
+            DecideNextPlayerTurn();
+        }
         betUiGO.SetActive(false);
         LoginScreenScript.maxBetLimitInt = 0;
         LoginScreenScript.roomNameToBeJoined = null;
@@ -1615,7 +1624,7 @@ public class RummyGame : MonoBehaviour
                 iTween.Hash("x", (cardsParent.GetChild(12).transform.localPosition.x + 50), "y", 0, "islocal", true, "time", 0.7f));
         }
         hiddenDeckCard.GetComponent<RectTransform>().sizeDelta = new Vector2(69.0f, 106f);
-        int randomNumber = UnityEngine.Random.Range(0, LogicRummy.instance.remainingCardsFromDecks.Count - 1);
+        int randomNumber = UnityEngine.Random.Range(0, LogicRummy.instance.remainingCardsFromDecks.Count);
         UnityEngine.Debug.Log(LogicRummy.instance.remainingCardsFromDecks[randomNumber]);
         cardToBeAssignedInArray = LogicRummy.instance.remainingCardsFromDecks[randomNumber];
 
