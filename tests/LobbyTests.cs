@@ -446,6 +446,7 @@ public class LobbyWalletTests
             OpenTransfer(ann);
             ann.Run("type chipsInputBox 2500");
             ann.Lobby("TransferChips");
+            ann.WaitFor(s => table.Record("bob").FinalBalance == 102500); // the credit has landed (its request runs beside the list's)
             ann.Run("call FriendsDetailManager OpenCloseFriendsPanel true");
             screen = ann.WaitFor(s => s.Value("friendsListDetailsItem(Clone)/friendBalance") == "102500");
             Assert.Equal("97500", screen.Value("balanceOfUser"));
