@@ -40,11 +40,11 @@ public class FriendDetails : MonoBehaviour {
 	}
 	public void AcceptFriend(){
 		
-		FriendsDetailManager.instance.AcceptFriendRequest (friendPlayerId);
+		FriendsDetailManager.instance.StartCoroutine (FriendsDetailManager.instance.AcceptFriendRequest (friendPlayerId));
 		Invoke ("OffListItem", 2f);
 	}
 	public void RejectFriend(){
-		FriendsDetailManager.instance.RejectFriendRequest (friendPlayerId);
+		FriendsDetailManager.instance.StartCoroutine (FriendsDetailManager.instance.RejectFriendRequest (friendPlayerId));
 		Invoke ("OffListItem", 2f);
 	}
 	public void ClosePopUp(){

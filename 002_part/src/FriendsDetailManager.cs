@@ -43,18 +43,18 @@ public class FriendsDetailManager : MonoBehaviour
 	}
 
 	#region Friend Request Accept Reject
-	public void AcceptFriendRequest (int requestedFriendid)
+	public IEnumerator AcceptFriendRequest (int requestedFriendid)
 	{
 		string URL = "http://casino.example/casino-game/ws/friend-request-action.php?player_id=" + LoginScreenScript.userDetails.id + "&recipient_id=" + requestedFriendid + "&action=" + 1;
-		StartCoroutine(WebServiceController.instance.WaitToUserAcceptRejectFriend(URL));
+		yield return StartCoroutine(WebServiceController.instance.WaitToUserAcceptRejectFriend(URL));
 		gameObject.GetComponent<PhotonView> ().RPC ("GetFriendsListDetails", PhotonTargets.All);
 		gameObject.GetComponent<PhotonView> ().RPC ("GetRequestListDetails", PhotonTargets.All);
 	}
 
-	public void RejectFriendRequest (int requestedFriendid)
+	public IEnumerator RejectFriendRequest (int requestedFriendid)
 	{
 		string URL = "http://casino.example/casino-game/ws/friend-request-action.php?player_id=" + LoginScreenScript.userDetails.id + "&recipient_id=" + requestedFriendid + "&action=" + 0;
-		StartCoroutine(WebServiceController.instance.WaitToUserAcceptRejectFriend(URL));
+		yield return StartCoroutine(WebServiceController.instance.WaitToUserAcceptRejectFriend(URL));
 		gameObject.GetComponent<PhotonView> ().RPC ("GetRequestListDetails", PhotonTargets.All);
 	}
 	#endregion
