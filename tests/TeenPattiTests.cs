@@ -356,7 +356,6 @@ public class TeenPattiTests
             sender.Table("OpenInfoPopUp", popUp);
             sender.WaitFor(s => s.Value(popUp + "/details/playerName") == "Name: " + receiver.Name);
             sender.Run("call " + popUp + " SendFriendRequest");
-            sender.Table("SendFriendRequest");
             receiver.WaitFor(s => s.Value("requestPopUp/requestBox/requestText") == sender.Name + " Send you a Friend Request ?");
         }
     }
