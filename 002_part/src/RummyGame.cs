@@ -2442,6 +2442,7 @@ public class RummyGame : MonoBehaviour
         description.text = "New Game Will Start Shortly..";
         CardsStartingPosition();
         DecidePlayerToStartWith();
+        CancelInvoke("DelayedCallOnOff");
         Invoke("DelayedCallOnOff", 10);
     }
 
