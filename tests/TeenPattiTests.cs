@@ -150,7 +150,7 @@ public class TeenPattiTests
                 Assert.Equal(firstBalance, table.Balance(first));
                 Assert.Equal(otherBalance, table.Balance(other));
 
-                // The next round: one boot of 50 each, the other player starts; its Pack gives the pot to first.
+                // The next round: one boot of 50 each, the other player starts.
                 All(s => s.Value("potAmountTxt") == "100" && s.Shows("cardsForMainPlayer[0]"), p);
                 Assert.Same(other, OnTurn(p));
                 Assert.Equal(firstBalance - 50, table.Balance(first));
@@ -161,11 +161,16 @@ public class TeenPattiTests
                     Assert.Same(i % 2 == 0 ? other : first, OnTurn(p));
                     (i % 2 == 0 ? other : first).Table("Chaal");
                 }
-                other.Table("Pack");
-                All(s => s.Value("description") == Winner(first), p);
+                // Still blind, first takes other's blind stake of 200 doubled; his Pack gives other the pot.
+                Assert.Same(other, OnTurn(p));
+                other.Table("Blind");
+                Assert.Same(first, OnTurn(p));
+                first.WaitFor(s => s.Value("betAmountTxt") == "400");
+                first.Table("Pack");
+                All(s => s.Value("description") == Winner(other), p);
                 All(s => s.Value("description") == "New Game Will Start Shortly..", p);
-                Assert.Equal(firstBalance - 50 - 2200 + 4500, table.Balance(first));
-                Assert.Equal(otherBalance - 50 - 2200, table.Balance(other));
+                Assert.Equal(firstBalance - 50 - 2200, table.Balance(first));
+                Assert.Equal(otherBalance - 50 - 2400 + 4700, table.Balance(other));
             }
         }
     }
