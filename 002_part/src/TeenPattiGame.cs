@@ -2066,16 +2066,8 @@ public class TeenPattiGame : MonoBehaviour
     [PunRPC]
     public void UpdatePotAmountAndBetAmount(long betAmountSent, long potAmountSent, long lastBetValueSent, bool isBlind)
     {
-        if (cardsSeen[seatForThisPlayer])
-        {
-            betAmount = betAmountSent;
-            lastBetValue = lastBetValueSent;
-        }
-        else
-        {
-            betAmount = betAmountSent;
-            lastBetValue = lastBetValueSent;
-        }
+        betAmount = betAmountSent;
+        lastBetValue = lastBetValueSent;
         totalPotValue = potAmountSent;
         Invoke("AssignAmountsToText", 0.5f);
     }
