@@ -801,25 +801,25 @@ public class PokerGame : MonoBehaviour
 
             for (int i = 0; i < seatsOccupiedCount - 1; i++)
             {
-                int numberToSent = 0;
+                int playerSlot = 0;
 
                 if (seatForThisPlayer == 0)
                 {
                     if (tableSeatToBeShown[i] == 1)
                     {
-                        numberToSent = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        numberToSent = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        numberToSent = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        numberToSent = 2;
+                        playerSlot = 2;
                     }
                 }
 
@@ -827,20 +827,20 @@ public class PokerGame : MonoBehaviour
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        numberToSent = 2;
+                        playerSlot = 2;
                     }
 
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        numberToSent = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        numberToSent = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        numberToSent = 1;
+                        playerSlot = 1;
                     }
                 }
 
@@ -848,20 +848,20 @@ public class PokerGame : MonoBehaviour
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        numberToSent = 1;
+                        playerSlot = 1;
                     }
 
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        numberToSent = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        numberToSent = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        numberToSent = 0;
+                        playerSlot = 0;
                     }
                 }
 
@@ -869,20 +869,20 @@ public class PokerGame : MonoBehaviour
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        numberToSent = 0;
+                        playerSlot = 0;
                     }
 
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        numberToSent = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        numberToSent = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        numberToSent = 3;
+                        playerSlot = 3;
                     }
                 }
 
@@ -890,26 +890,26 @@ public class PokerGame : MonoBehaviour
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        numberToSent = 3;
+                        playerSlot = 3;
                     }
 
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        numberToSent = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        numberToSent = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        numberToSent = 2;
+                        playerSlot = 2;
                     }
                 }
 
-                AssignNamesOfPlayer(numberToSent, namesOfPlayersJoined[tableSeatToBeShown[i]]);
-                playerDetailObj[numberToSent].SetActive(true);
-                seatsAvailable[numberToSent].SetActive(false);
+                AssignNamesOfPlayer(playerSlot, namesOfPlayersJoined[tableSeatToBeShown[i]]);
+                playerDetailObj[playerSlot].SetActive(true);
+                seatsAvailable[playerSlot].SetActive(false);
             }
             if ((!isGameRunning))
             {
@@ -1245,25 +1245,25 @@ public class PokerGame : MonoBehaviour
         centerCards[4].sprite = spritesForCards[card1TypeRiver - 1].valueOfCards[card1ValueRiver - 1];
     }
 
-    int isInfinateCount = 0;
+    int turnWrapCount = 0;
     public void DecideNextPlayerTurn()
     {
         playerTurnInGame++;
         if (playerTurnInGame > 4)
         {
             playerTurnInGame = 0;
-            isInfinateCount++;
-            if (isInfinateCount > 10)
+            turnWrapCount++;
+            if (turnWrapCount > 10)
             {
                 Debug.Log("return from infinate");
-                isInfinateCount = 0;
+                turnWrapCount = 0;
                 return;
             }
         }
 
         if (seatsForPlayer.Contains(playerTurnInGame) && !(isPacked[playerTurnInGame]) && !(isAllIn[playerTurnInGame]))
         {
-            isInfinateCount = 0;
+            turnWrapCount = 0;
             if (playerTurnInGame == seatForThisPlayer && allInCount > 0)
             {
                 // The turn came back: the others are all in, so this call closes the betting.
@@ -1322,8 +1322,8 @@ public class PokerGame : MonoBehaviour
         {
             timerFiller[i].fillAmount = 1;
         }
-        dummyInt++;
-        if (dummyInt == seatsForPlayer.Count)
+        turnsPassedCount++;
+        if (turnsPassedCount == seatsForPlayer.Count)
         {
             roundReachedByUsers++;
         }
@@ -1631,9 +1631,7 @@ public class PokerGame : MonoBehaviour
     [PunRPC]
     public void BetAppliedBy(int playerNoWhoBet)
     {
-        int numberToTransfer = ShowUserTurn(playerNoWhoBet);
-
-        textNoToBeOffed = numberToTransfer;
+        textNoToBeOffed = ShowUserTurn(playerNoWhoBet);
         ResetPositionsOfBootAmount();
         potOrBootValue[textNoToBeOffed].text = betAmount.ToString();
         potOrBootValue[textNoToBeOffed].transform.parent.gameObject.SetActive(true);
@@ -1808,26 +1806,26 @@ public class PokerGame : MonoBehaviour
         }
     }
 
-    int valueX;
+    int slotOfSeat;
     public int GetUserFourPlayerIndex(int playerNo)
     {
         if (seatForThisPlayer == 0)
         {
             if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
 
@@ -1835,19 +1833,19 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
 
@@ -1855,19 +1853,19 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
         }
 
@@ -1875,19 +1873,19 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
 
@@ -1895,28 +1893,28 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 1)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
 
         Debug.Log("Seat of player: " + seatForThisPlayer);
         Debug.Log("Seat of player to show: " + playerNo);
-        Debug.Log("Value of valueX: " + valueX);
+        Debug.Log("Value of slotOfSeat: " + slotOfSeat);
 
 
-        return valueX;
+        return slotOfSeat;
     }
 
 
@@ -2011,7 +2009,7 @@ public class PokerGame : MonoBehaviour
         SceneManager.LoadScene("LoginScene");
     }
 
-    int dummyInt = 0;
+    int turnsPassedCount = 0;
     bool isMaxLimitGotFromOthers = false;
 
     [PunRPC]
@@ -2065,7 +2063,7 @@ public class PokerGame : MonoBehaviour
         cardsForPlayer4[1].SetActive(false);
 
         roundReachedByUsers = 0;
-        dummyInt = 0;
+        turnsPassedCount = 0;
 
 
         for (int i = 0; i < 5; i++)
@@ -2162,23 +2160,23 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 1)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 2)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
 
@@ -2186,23 +2184,23 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 3)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
 
@@ -2210,23 +2208,23 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 4)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
         }
 
@@ -2234,23 +2232,23 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
         }
 
@@ -2258,32 +2256,32 @@ public class PokerGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 1)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
 
         Debug.Log("Seat of player: " + seatForThisPlayer);
         Debug.Log("Seat of player to show: " + playerNo);
-        Debug.Log("Value of valueX: " + valueX);
+        Debug.Log("Value of slotOfSeat: " + slotOfSeat);
 
 
-        return valueX;
+        return slotOfSeat;
     }
 
     public void OffWinAnimation()

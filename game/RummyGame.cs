@@ -649,7 +649,7 @@ public class RummyGame : MonoBehaviour
     }
 
     public List<int> tableSeatToBeShown;
-    int valueX;
+    int slotOfSeat;
 
     public void SetOnOffPlayerBg(int playerJoined)
     {
@@ -684,105 +684,105 @@ public class RummyGame : MonoBehaviour
             }
             for (int i = 0; i < seatsOccupiedCount - 1; i++)
             {
-                int valueOfX = 0;
+                int playerSlot = 0;
                 if (seatForThisPlayer == 0)
                 {
                     if (tableSeatToBeShown[i] == 1)
                     {
-                        valueOfX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        valueOfX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        valueOfX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        valueOfX = 2;
+                        playerSlot = 2;
                     }
                 }
                 if (seatForThisPlayer == 1)
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        valueOfX = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        valueOfX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        valueOfX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        valueOfX = 1;
+                        playerSlot = 1;
                     }
                 }
                 if (seatForThisPlayer == 2)
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        valueOfX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        valueOfX = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        valueOfX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        valueOfX = 0;
+                        playerSlot = 0;
                     }
                 }
                 if (seatForThisPlayer == 3)
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        valueOfX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        valueOfX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        valueOfX = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        valueOfX = 3;
+                        playerSlot = 3;
                     }
                 }
                 if (seatForThisPlayer == 4)
                 {
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        valueOfX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        valueOfX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        valueOfX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        valueOfX = 2;
+                        playerSlot = 2;
                     }
                 }
-                AssignNamesOfPlayer(valueOfX, namesOfPlayersJoined[tableSeatToBeShown[i]]);
-                playerDetailObj[valueOfX].SetActive(true);
-                inviteFriendObj[valueOfX].SetActive(false);
+                AssignNamesOfPlayer(playerSlot, namesOfPlayersJoined[tableSeatToBeShown[i]]);
+                playerDetailObj[playerSlot].SetActive(true);
+                inviteFriendObj[playerSlot].SetActive(false);
                  
             }
             if (!isGameRunning)
@@ -830,101 +830,101 @@ public class RummyGame : MonoBehaviour
         {
             if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
         else if (seatForThisPlayer == 1)
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
         else if (seatForThisPlayer == 2)
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
         }
         else if (seatForThisPlayer == 3)
         {
             if (playerNo == 0)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
         else if (seatForThisPlayer == 4)
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 1)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
         UnityEngine.Debug.Log("Seat of player: " + seatForThisPlayer);
         UnityEngine.Debug.Log("Seat of player to show: " + playerNo);
-        UnityEngine.Debug.Log("Value of valueX: " + valueX);
-        return valueX;
+        UnityEngine.Debug.Log("Value of slotOfSeat: " + slotOfSeat);
+        return slotOfSeat;
     }
 
     [PunRPC]
@@ -988,121 +988,121 @@ public class RummyGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 1)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 2)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
         else if (seatForThisPlayer == 1)
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 3)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
         else if (seatForThisPlayer == 2)
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 4)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
         }
         else if (seatForThisPlayer == 3)
         {
             if (playerNo == 0)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
         }
         else if (seatForThisPlayer == 4)
         {
             if (playerNo == 0)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 1)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
         UnityEngine.Debug.Log("Seat of player: " + seatForThisPlayer);
         UnityEngine.Debug.Log("Seat of player to show: " + playerNo);
-        UnityEngine.Debug.Log("Value of valueX: " + valueX);
-        return valueX;
+        UnityEngine.Debug.Log("Value of slotOfSeat: " + slotOfSeat);
+        return slotOfSeat;
     }
 
     public void OffWinAnimation()
@@ -2771,7 +2771,7 @@ public class RummyGame : MonoBehaviour
                                                                    GTOC(set1Values[0]),
                                                                    GTOC(set1Values[1]),
                                                                    GTOC(set1Values[2]),
-                                                                   seatForThisPlayer,100,5);
+                                                                   seatForThisPlayer);
         }
         if(set2Values.Count > 3)
         {
@@ -2793,7 +2793,7 @@ public class RummyGame : MonoBehaviour
                                                                  GTOC(set2Values[0]),
                                                                  GTOC(set2Values[1]),
                                                                  GTOC(set2Values[2]),
-                                                                 seatForThisPlayer,100,5);
+                                                                 seatForThisPlayer);
         }
         if (set3Values.Count > 3)
         {
@@ -2815,7 +2815,7 @@ public class RummyGame : MonoBehaviour
                                                                  GTOC(set3Values[0]),
                                                                  GTOC(set3Values[1]),
                                                                  GTOC(set3Values[2]),
-                                                                 seatForThisPlayer,100,5);
+                                                                 seatForThisPlayer);
         }
         if (set4Values.Count > 3)
         {
@@ -2837,7 +2837,7 @@ public class RummyGame : MonoBehaviour
                                                                  GTOC(set4Values[0]),
                                                                  GTOC(set4Values[1]),
                                                                  GTOC(set4Values[2]),
-                                                                 seatForThisPlayer,100,5);
+                                                                 seatForThisPlayer);
         }
         if (isFinishedCorrectly)
         {
@@ -2848,13 +2848,11 @@ public class RummyGame : MonoBehaviour
 
     public int GVOC(int cardValueGot)
     {
-        int valueOfCard = LogicRummy.instance.ReturnValueOfCard(cardValueGot);
-        return valueOfCard;
+        return LogicRummy.instance.ReturnValueOfCard(cardValueGot);
     }
-    public int GTOC(int cardTypeGot)
+    public int GTOC(int cardValueGot)
     {
-        int typeOfCard = LogicRummy.instance.ReturnTypeOfCard(cardTypeGot);
-        return typeOfCard;
+        return LogicRummy.instance.ReturnTypeOfCard(cardValueGot);
     }
 
     public GameObject friendsListInviteObj;

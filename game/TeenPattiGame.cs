@@ -95,13 +95,13 @@ public class TeenPattiGame : MonoBehaviour
     int gameRunningInt;
 
     public List<int> tableSeatToBeShown;
-    int valueX = new int();
+    int slotOfSeat = new int();
     int otherPlayerShowAgainst = new int();
 
     public int seatToBeSideShownWith = new int();
     public bool isAskedForSideShow;
 
-    int sideShow1, sideShow2;
+    int sideShowRequesterSeat, sideShowTargetSeat;
 
     int card1ForMainPlayer = new int();
     int card2ForMainPlayer = new int();
@@ -111,7 +111,7 @@ public class TeenPattiGame : MonoBehaviour
 
     public GameObject[] cardsForMainPlayer, cardsForPlayer1, cardsForPlayer2, cardsForPlayer3, cardsForPlayer4;
 
-    int isInfinateCount;
+    int turnWrapCount;
 
     int previousPlayer = new int();
 
@@ -785,26 +785,26 @@ public class TeenPattiGame : MonoBehaviour
 
             for (int i = 0; i < totalSeats - 1; i++)
             {
-                int localX = 0;
+                int playerSlot = 0;
 
                 if (seatForThisPlayer == 0)
                 {
 
                     if (tableSeatToBeShown[i] == 1)
                     {
-                        localX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        localX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        localX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        localX = 2;
+                        playerSlot = 2;
                     }
                 }
 
@@ -813,19 +813,19 @@ public class TeenPattiGame : MonoBehaviour
 
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        localX = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        localX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        localX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        localX = 1;
+                        playerSlot = 1;
                     }
                 }
 
@@ -835,19 +835,19 @@ public class TeenPattiGame : MonoBehaviour
 
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        localX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        localX = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        localX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        localX = 0;
+                        playerSlot = 0;
                     }
                 }
 
@@ -856,19 +856,19 @@ public class TeenPattiGame : MonoBehaviour
 
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        localX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        localX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        localX = 2;
+                        playerSlot = 2;
                     }
                     else if (tableSeatToBeShown[i] == 4)
                     {
-                        localX = 3;
+                        playerSlot = 3;
                     }
                 }
 
@@ -877,25 +877,25 @@ public class TeenPattiGame : MonoBehaviour
 
                     if (tableSeatToBeShown[i] == 0)
                     {
-                        localX = 3;
+                        playerSlot = 3;
                     }
                     else if (tableSeatToBeShown[i] == 1)
                     {
-                        localX = 0;
+                        playerSlot = 0;
                     }
                     else if (tableSeatToBeShown[i] == 2)
                     {
-                        localX = 1;
+                        playerSlot = 1;
                     }
                     else if (tableSeatToBeShown[i] == 3)
                     {
-                        localX = 2;
+                        playerSlot = 2;
                     }
                 }
 				Debug.Log("Assign names and details");
-                AssignNamesOfPlayer(localX, namesOfPlayersJoined[tableSeatToBeShown[i]]);
-                playerDetailObj[localX].SetActive(true);
-                inviteFriendObj[localX].SetActive(false);
+                AssignNamesOfPlayer(playerSlot, namesOfPlayersJoined[tableSeatToBeShown[i]]);
+                playerDetailObj[playerSlot].SetActive(true);
+                inviteFriendObj[playerSlot].SetActive(false);
             }
             if (!isGameRunning)
             {
@@ -1221,95 +1221,95 @@ public class TeenPattiGame : MonoBehaviour
         {
             if (playerNo == 1)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
         else if (seatForThisPlayer == 1)
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
         else if (seatForThisPlayer == 2)
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
         else if (seatForThisPlayer == 3)
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
         }
         else if (seatForThisPlayer == 4)
         {
             if (playerNo == 0)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
 
@@ -1322,25 +1322,25 @@ public class TeenPattiGame : MonoBehaviour
         int valueOfCard1 = Logic3Patti.instance.ReturnValueOfCard(card1);
         int valueOfCard2 = Logic3Patti.instance.ReturnValueOfCard(card2);
         int valueOfCard3 = Logic3Patti.instance.ReturnValueOfCard(card3);
-        if (valueX == 1)
+        if (slotOfSeat == 1)
         {
             cardsForPlayer1[0].GetComponent<Image>().sprite = spritesForCards[typeOfCard1 - 1].valueOfCards[valueOfCard1 - 1];
             cardsForPlayer1[1].GetComponent<Image>().sprite = spritesForCards[typeOfCard2 - 1].valueOfCards[valueOfCard2 - 1];
             cardsForPlayer1[2].GetComponent<Image>().sprite = spritesForCards[typeOfCard3 - 1].valueOfCards[valueOfCard3 - 1];
         }
-        else if (valueX == 2)
+        else if (slotOfSeat == 2)
         {
             cardsForPlayer2[0].GetComponent<Image>().sprite = spritesForCards[typeOfCard1 - 1].valueOfCards[valueOfCard1 - 1];
             cardsForPlayer2[1].GetComponent<Image>().sprite = spritesForCards[typeOfCard2 - 1].valueOfCards[valueOfCard2 - 1];
             cardsForPlayer2[2].GetComponent<Image>().sprite = spritesForCards[typeOfCard3 - 1].valueOfCards[valueOfCard3 - 1];
         }
-        else if (valueX == 3)
+        else if (slotOfSeat == 3)
         {
             cardsForPlayer3[0].GetComponent<Image>().sprite = spritesForCards[typeOfCard1 - 1].valueOfCards[valueOfCard1 - 1];
             cardsForPlayer3[1].GetComponent<Image>().sprite = spritesForCards[typeOfCard2 - 1].valueOfCards[valueOfCard2 - 1];
             cardsForPlayer3[2].GetComponent<Image>().sprite = spritesForCards[typeOfCard3 - 1].valueOfCards[valueOfCard3 - 1];
         }
-        else if (valueX == 4)
+        else if (slotOfSeat == 4)
         {
             cardsForPlayer4[0].GetComponent<Image>().sprite = spritesForCards[typeOfCard1 - 1].valueOfCards[valueOfCard1 - 1];
             cardsForPlayer4[1].GetComponent<Image>().sprite = spritesForCards[typeOfCard2 - 1].valueOfCards[valueOfCard2 - 1];
@@ -1354,119 +1354,119 @@ public class TeenPattiGame : MonoBehaviour
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 1)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 2)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
         else if (seatForThisPlayer == 1)
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 3)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
         else if (seatForThisPlayer == 2)
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 4)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
         }
         else if (seatForThisPlayer == 3)
         {
             if (playerNo == 0)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
         }
         else if (seatForThisPlayer == 4)
         {
             if (playerNo == 0)
             {
-                valueX = 4;
+                slotOfSeat = 4;
             }
             else if (playerNo == 1)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
 
-        return valueX;
+        return slotOfSeat;
     }
 
     public int GetUserFourPlayerIndex(int playerNo)
@@ -1475,102 +1475,102 @@ public class TeenPattiGame : MonoBehaviour
         {
             if (playerNo == 1)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 2)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 3)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 4)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
         else if (seatForThisPlayer == 1)
         {
             if (playerNo == 0)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 2)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 3)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 4)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
         }
         else if (seatForThisPlayer == 2)
         {
             if (playerNo == 0)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 1)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 3)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 4)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
         }
         else if (seatForThisPlayer == 3)
         {
             if (playerNo == 0)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 1)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 2)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
             else if (playerNo == 4)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
         }
         else if (seatForThisPlayer == 4)
         {
             if (playerNo == 0)
             {
-                valueX = 3;
+                slotOfSeat = 3;
             }
             else if (playerNo == 1)
             {
-                valueX = 0;
+                slotOfSeat = 0;
             }
             else if (playerNo == 2)
             {
-                valueX = 1;
+                slotOfSeat = 1;
             }
             else if (playerNo == 3)
             {
-                valueX = 2;
+                slotOfSeat = 2;
             }
         }
 		Debug.Log("Seat of player: " + seatForThisPlayer);
 		Debug.Log("Seat of player to show: " + playerNo);
-		Debug.Log("Value of valueX: " + valueX);
+		Debug.Log("Value of slotOfSeat: " + slotOfSeat);
 
-        return valueX;
+        return slotOfSeat;
     }
 
     public void OffRightSign()
@@ -1649,8 +1649,8 @@ public class TeenPattiGame : MonoBehaviour
     [PunRPC]
     public void SideShowApproveDecline(int playerWhoAskedForSideShow, int playerWhoIsAskedToShow)
     {
-        sideShow1 = playerWhoAskedForSideShow;
-        sideShow2 = playerWhoIsAskedToShow;
+        sideShowRequesterSeat = playerWhoAskedForSideShow;
+        sideShowTargetSeat = playerWhoIsAskedToShow;
 
         if (playerWhoIsAskedToShow == seatForThisPlayer)
         {
@@ -1668,7 +1668,7 @@ public class TeenPattiGame : MonoBehaviour
 
     public void AcceptSideShow()
     {
-        Logic3Patti.instance.CheckTwoPlayers(sideShow1, sideShow2);
+        Logic3Patti.instance.CheckTwoPlayers(sideShowRequesterSeat, sideShowTargetSeat);
         Invoke("DelayAcceptSideShow", 2f);
     }
 
@@ -1979,11 +1979,11 @@ public class TeenPattiGame : MonoBehaviour
         {
             playerTurnInGame = 0;
             Debug.Log("set it 0" + playerTurnInGame);
-            isInfinateCount++;
-            if (isInfinateCount > 10)
+            turnWrapCount++;
+            if (turnWrapCount > 10)
             {
                 Debug.Log("return from infinate");
-                isInfinateCount = 0;
+                turnWrapCount = 0;
                 return;
             }
         }
@@ -1999,7 +1999,7 @@ public class TeenPattiGame : MonoBehaviour
         if (seatsForPlayer.Contains(playerTurnInGame) && !isPacked[playerTurnInGame])
         {
 			Debug.Log("player turn in game and is turn false");
-            isInfinateCount = 0;
+            turnWrapCount = 0;
             GetComponent<PhotonView>().RPC("TellUsersNextPlayer", PhotonTargets.All, playerTurnInGame);
         }
         else
