@@ -123,10 +123,10 @@ public class FriendsDetailManager : MonoBehaviour
 			contentObjectInvite.transform.GetChild (i).GetComponent<FriendDetails> ().friendPlayerId = friendId [i];
 			contentObjectInvite.transform.GetChild (i).GetComponent<FriendDetails> ().friendName = friendUesrName [i];
 			contentObjectInvite.transform.GetChild (i).GetComponent<FriendDetails> ().friendBal = friendFinalBalance [i];
-			RawImage img2 = contentObjectInvite.transform.GetChild (i).GetChild (0).transform.GetChild (0).GetComponent<RawImage> ();
+			RawImage inviteImg = contentObjectInvite.transform.GetChild (i).GetChild (0).transform.GetChild (0).GetComponent<RawImage> ();
 
 
-			StartCoroutine(fetchAllProfilePic(img2, friendProfilePic [i]));
+			StartCoroutine(fetchAllProfilePic(inviteImg, friendProfilePic [i]));
 			contentObjectInvite.transform.GetChild (i).GetChild (1).GetComponent<Text> ().text = string.Empty + friendUesrName [i];
 			contentObjectInvite.transform.GetChild (i).GetChild (2).GetComponent<Text> ().text = string.Empty + friendFinalBalance [i];
 		}

@@ -140,7 +140,7 @@ public class LoginScreenScript : MonoBehaviour
 
     public Transform groupScrollParent;
 
-    private int roomList;
+    private int listedRoomCount;
 
     public bool canSpin = false;
 
@@ -743,10 +743,10 @@ public class LoginScreenScript : MonoBehaviour
         hostData = PhotonNetwork.GetRoomList();
         Debug.Log(hostData.Length);
 
-        int i = hostData.Length;
-        if (i != 0)
+        int roomCount = hostData.Length;
+        if (roomCount != 0)
         {
-            for (int k = 0; k < i; k++)
+            for (int k = 0; k < roomCount; k++)
             {
                 Debug.Log("is Game free: " + isGameFree + " name contains paid " + hostData[k].Name.Contains("Paid"));
                 if (!isGameFree && !hostData[k].Name.Contains("Paid"))
@@ -764,20 +764,20 @@ public class LoginScreenScript : MonoBehaviour
                         listOfRoomsPopUp.SetActive(true);
 
                         Debug.Log("Rooms Available: " + k);
-                        roomList += 1;
+                        listedRoomCount += 1;
                         groupScrollParent.GetComponent<RectTransform>().offsetMin = new Vector2(groupScrollParent.GetComponent<RectTransform>().offsetMin.x, 0);
                         groupScrollParent.GetComponent<RectTransform>().offsetMax = new Vector2(groupScrollParent.GetComponent<RectTransform>().offsetMax.x, 0);
                         GameObject go = Instantiate(roomNamePrefab) as GameObject;
                         go.GetComponent<RectTransform>().SetParent(groupScrollParent);
                         go.transform.GetChild(0).GetComponent<Text>().text = hostData[k].name;
                         string textName = go.transform.GetChild(0).GetComponent<Text>().text;
-                        go.GetComponent<RectTransform>().anchoredPosition = new Vector3(40f, -100 * roomList, 0f);
+                        go.GetComponent<RectTransform>().anchoredPosition = new Vector3(40f, -100 * listedRoomCount, 0f);
                         go.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
                         go.GetComponent<Button>().onClick.AddListener(() => { GetRoomName(textName); });
                     }
                 }
             }
-            if (roomList == 0)
+            if (listedRoomCount == 0)
                 ShowPopUp.instance.ShowOneButtonDialogue("No rooms available, try creating one..!", "Ok", null);
         }
         else
@@ -807,7 +807,7 @@ public class LoginScreenScript : MonoBehaviour
     {
         SoundManager.instance.PlaySingle(buttonClickSound);
         listOfRoomsPopUp.SetActive(false);
-        roomList = 0;
+        listedRoomCount = 0;
         for (int i = 0; i < groupScrollParent.transform.childCount; i++)
         {
             Destroy(groupScrollParent.GetChild(i).gameObject);
@@ -818,10 +818,10 @@ public class LoginScreenScript : MonoBehaviour
     {
         hostData = PhotonNetwork.GetRoomList();
         Debug.Log(hostData.Length);
-        int i = hostData.Length;
-        if (i != 0)
+        int roomCount = hostData.Length;
+        if (roomCount != 0)
         {
-            for (int k = 0; k < i; k++)
+            for (int k = 0; k < roomCount; k++)
             {
                 if (GLOBALS.gameNoSelected == 1)
                 {
@@ -1021,7 +1021,7 @@ public class LoginScreenScript : MonoBehaviour
 
         print("photossss" + fbProfilePic);
         fbSignUp = "http://casino-games.example/casino-game/ws/register.php?user_name="
-                        + Uri.EscapeDataString(fbFirstName + string.Empty + fbLastName) + "&email=" + Uri.EscapeDataString(fbEmail) + "&password=" + "&re_password=" +
+                        + Uri.EscapeDataString(fbFirstName + fbLastName) + "&email=" + Uri.EscapeDataString(fbEmail) + "&password=" + "&re_password=" +
                         "&fb=" + 1 + "&profile_picture=" + fbProfilePic;
 
         CheckWhetherIDRegistered(fbEmail, fbSignUp);

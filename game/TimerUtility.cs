@@ -119,18 +119,15 @@ public class TimerUtility : MonoBehaviour
 
   public int GetSeconds(float timer)
   {
-    float fTime = timer;
-    float min = Mathf.Floor(fTime);
-    int sec = (int)((fTime - min) * 100);
+    float min = Mathf.Floor(timer);
+    int sec = (int)((timer - min) * 100);
     print("sec"+sec);
     return sec;
   }
   
   public int GetMinutes(float timer)
   {
-    float fTime = timer;
-    int min = (int)Mathf.Floor(fTime);
-    return min;
+    return (int)Mathf.Floor(timer);
   }
 
   public void AssignTimerData(int min, int sec)

@@ -153,8 +153,7 @@ public class WebServiceController : MonoBehaviour
 								LoginScreenScript.userDetails.timerForVideoCall = N ["result"] ["spin_before_time"].AsFloat;
 								LoginScreenScript.userDetails.profile_picture = N ["result"] ["profile_picture"].AsString;
 								LoginScreenScript.userDetails.ref_Code = N ["result"] ["ref_code"].AsString;
-								string temp = N ["result"] ["final_balance"].AsString;
-								LoginScreenScript.userDetails.final_balance = long.Parse (temp);
+								LoginScreenScript.userDetails.final_balance = long.Parse (N ["result"] ["final_balance"].AsString);
 								Debug.Log ("coin" + LoginScreenScript.userDetails.final_balance);
 								LoginScreenScript.instance.AssignPlayerDetailText ();
 								LoginScreenScript.instance.LoginSuccessful ();
@@ -184,14 +183,14 @@ public class WebServiceController : MonoBehaviour
 		{
 				Debug.Log(url);
 		
-				WWW loginUrl = new WWW (url);
+				WWW signUpUrl = new WWW (url);
 							
-				yield return loginUrl;
+				yield return signUpUrl;
 
 				SignUpClass myObject = new SignUpClass ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<SignUpClass> (loginUrl.data) : myObject;
+				myObject = signUpUrl.error == null ? JsonUtility.FromJson<SignUpClass> (signUpUrl.data) : myObject;
 
-				if (loginUrl.error == null) {
+				if (signUpUrl.error == null) {
 
 						if (myObject.error_code == 0) {
 								Debug.Log ("******* Sign Up");
@@ -249,17 +248,17 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToUpdateBalance (string url, bool isOwnBalance = true)
 		{
 					
-				WWW loginUrl = new WWW (url);
+				WWW updateBalanceUrl = new WWW (url);
 
 				
-				yield return loginUrl;
+				yield return updateBalanceUrl;
 				try {
 						
 						UpdateBalanceClass myObject = new UpdateBalanceClass ();
 
-						myObject = loginUrl.error == null ? JsonUtility.FromJson<UpdateBalanceClass> (loginUrl.data) : myObject;
+						myObject = updateBalanceUrl.error == null ? JsonUtility.FromJson<UpdateBalanceClass> (updateBalanceUrl.data) : myObject;
 
-						if (loginUrl.error == null) {
+						if (updateBalanceUrl.error == null) {
 
 								if (myObject.error_code == 0) {
 
@@ -267,10 +266,9 @@ public class WebServiceController : MonoBehaviour
 												yield break;
 										}
 
-										JSONNode N = JSONNode.Parse (loginUrl.text);
+										JSONNode N = JSONNode.Parse (updateBalanceUrl.text);
 
-										string temp = N ["result"] ["final_balance"].AsString;
-										LoginScreenScript.userDetails.final_balance = long.Parse (temp);
+										LoginScreenScript.userDetails.final_balance = long.Parse (N ["result"] ["final_balance"].AsString);
 
 										if (LoginScreenScript.instance) {
 												LoginScreenScript.instance.balanceOfUser.text = LoginScreenScript.userDetails.final_balance.ToString ();										
@@ -305,14 +303,14 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToCheck24Hours (string url)
 		{
 				Debug.Log(url);
-				WWW loginUrl = new WWW (url);
+				WWW check24HoursUrl = new WWW (url);
 
-				yield return loginUrl;
+				yield return check24HoursUrl;
 
 				Check24HoursClass myObject = new Check24HoursClass ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<Check24HoursClass> (loginUrl.data) : myObject;
+				myObject = check24HoursUrl.error == null ? JsonUtility.FromJson<Check24HoursClass> (check24HoursUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
-				if (loginUrl.error == null) {
+				if (check24HoursUrl.error == null) {
 						
 						if (myObject.error_code == 0) {
 
@@ -339,14 +337,14 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToCheckTimerForVideoCall (string url)
 		{
 				Debug.Log (url);
-				WWW loginUrl = new WWW (url);
+				WWW videoCallTimerUrl = new WWW (url);
 				
-				yield return loginUrl;
+				yield return videoCallTimerUrl;
 				
 				CheckTimerForVideoCall myObject = new CheckTimerForVideoCall ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<CheckTimerForVideoCall> (loginUrl.data) : myObject;
+				myObject = videoCallTimerUrl.error == null ? JsonUtility.FromJson<CheckTimerForVideoCall> (videoCallTimerUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
-				if (loginUrl.error == null) {
+				if (videoCallTimerUrl.error == null) {
 						
 						if (myObject.error_code == 0) {
 
@@ -373,14 +371,14 @@ public class WebServiceController : MonoBehaviour
 
 		public IEnumerator WaitToCheckIfIDIsRegistered (string url, string emailID, string socialSignUp)
 		{
-				WWW loginUrl = new WWW (url);
+				WWW checkIdUrl = new WWW (url);
 
-				yield return loginUrl;
-				Debug.Log (loginUrl.data);
+				yield return checkIdUrl;
+				Debug.Log (checkIdUrl.data);
 				Debug.Log ("Email Id Entered: " + emailID);
 				if (!string.IsNullOrEmpty (emailID)) {
 
-						if (loginUrl.data.Contains (emailID)) {
+						if (checkIdUrl.data.Contains (emailID)) {
 
 								LoginScreenScript.idAlreadyRegistered = true;
 								Debug.Log ("Email ID Registered: " + LoginScreenScript.idAlreadyRegistered);
@@ -412,12 +410,12 @@ public class WebServiceController : MonoBehaviour
 
 		public IEnumerator WaitToUploadProfilePic (string url)
 		{
-				WWW loginUrl = new WWW (url);
+				WWW uploadPicUrl = new WWW (url);
 
-				yield return loginUrl;
-				Debug.Log (loginUrl.data);
+				yield return uploadPicUrl;
+				Debug.Log (uploadPicUrl.data);
 				Debug.Log ("imageUrl" + url);
-				if (loginUrl.error == null) {
+				if (uploadPicUrl.error == null) {
 
 				}
 		}
@@ -430,14 +428,14 @@ public class WebServiceController : MonoBehaviour
 		{
 
 				Debug.Log(url);
-				WWW loginUrl = new WWW (url);
+				WWW sendRequestUrl = new WWW (url);
 
-				yield return loginUrl;
+				yield return sendRequestUrl;
 
 				MainUserDataClass myObject = new MainUserDataClass ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<MainUserDataClass> (loginUrl.data) : myObject;
+				myObject = sendRequestUrl.error == null ? JsonUtility.FromJson<MainUserDataClass> (sendRequestUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
-				if (loginUrl.error == null) {
+				if (sendRequestUrl.error == null) {
 			
 						if (myObject.error_code == 0) {
 
@@ -477,14 +475,14 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToUserAcceptRejectFriend (string url)
 		{
 				Debug.Log(url);
-				WWW loginUrl = new WWW (url);
+				WWW acceptRejectUrl = new WWW (url);
 			
-				yield return loginUrl;
+				yield return acceptRejectUrl;
 			
 				FriendRequestAcceptReject myObject = new FriendRequestAcceptReject ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<FriendRequestAcceptReject> (loginUrl.data) : myObject;
+				myObject = acceptRejectUrl.error == null ? JsonUtility.FromJson<FriendRequestAcceptReject> (acceptRejectUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
-				if (loginUrl.error == null) {
+				if (acceptRejectUrl.error == null) {
 					
 						if (myObject.error_code == 0) {
 
@@ -508,20 +506,20 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToGetFriendsDetails (string url)
 		{
 				Debug.Log(url);
-				WWW loginUrl = new WWW (url);
+				WWW friendsDetailsUrl = new WWW (url);
 			
-				yield return loginUrl;
+				yield return friendsDetailsUrl;
 			
 				FriendsDetailsMainClass myObject = new FriendsDetailsMainClass ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<FriendsDetailsMainClass> (loginUrl.text) : myObject;
+				myObject = friendsDetailsUrl.error == null ? JsonUtility.FromJson<FriendsDetailsMainClass> (friendsDetailsUrl.text) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
-				if (loginUrl.error == null) {
+				if (friendsDetailsUrl.error == null) {
 						
 						//WebService's returns no error.
 
 						if (myObject.error_code == 0) {
 
-								JSONNode N = JSONNode.Parse (loginUrl.text);
+								JSONNode N = JSONNode.Parse (friendsDetailsUrl.text);
 								FriendsDetailManager.instance.AssignDataToFriendList (N ["result"].Count);
 
 								for (int i = 0; i < N["result"].Count; i++) {
@@ -548,20 +546,20 @@ public class WebServiceController : MonoBehaviour
 		public IEnumerator WaitToGetFriendRequestDetails (string url)
 		{
 				Debug.Log(url);
-				WWW loginUrl = new WWW (url);
+				WWW friendRequestsUrl = new WWW (url);
 
-				yield return loginUrl;
+				yield return friendRequestsUrl;
 			
 				ReceivedRequestMainClass myObject = new ReceivedRequestMainClass ();
-				myObject = loginUrl.error == null ? JsonUtility.FromJson<ReceivedRequestMainClass> (loginUrl.data) : myObject;
+				myObject = friendRequestsUrl.error == null ? JsonUtility.FromJson<ReceivedRequestMainClass> (friendRequestsUrl.data) : myObject;
 				Debug.Log ("Error Code is: " + myObject.error_code);
-				if (loginUrl.error == null) {
+				if (friendRequestsUrl.error == null) {
 					
 						//WebService's returns no error.
 					
 						if (myObject.error_code == 0) {
 							
-								JSONNode N = JSONNode.Parse (loginUrl.text);
+								JSONNode N = JSONNode.Parse (friendRequestsUrl.text);
 								FriendsDetailManager.instance.AssignDataToRequestList (N ["result"] ["received_requests"].Count);
 
 								for (int i = 0; i < (N ["result"] ["received_requests"].Count); i++) {
