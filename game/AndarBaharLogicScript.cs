@@ -263,17 +263,17 @@ public class AndarBaharLogicScript : MonoBehaviour
 
     public int ReturnTypeOfCard(int val)
     {
-        int tempVal = 0;
+        int type = 0;
         if (val % 4 != 0)
         {
-            tempVal = val % 4;
+            type = val % 4;
         }
         else
         {
-            tempVal = 4;
+            type = 4;
         }
 
-        return tempVal;
+        return type;
     }
 
     public void SliderBetValue()
@@ -496,7 +496,7 @@ public class AndarBaharLogicScript : MonoBehaviour
                        "&flag=3&diamonds=3";
         StartCoroutine(WebServiceController.instance.WaitToCheckDiamondsDetails(url));
 
-        diamondsTxt.text = (LoginScreenScript.instance.diamondsForAndarBahar).ToString();
+        diamondsTxt.text = LoginScreenScript.instance.diamondsForAndarBahar.ToString();
         StopLoadingScreen();
     }
 

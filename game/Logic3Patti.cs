@@ -86,14 +86,13 @@ public class Logic3Patti : MonoBehaviour
     /// </summary>
     void Start()
     {
-        int t = player.Length;
-        if(t > 10)
+        int playerCount = player.Length;
+        if(playerCount > 10)
         {
-            t = 10;
+            playerCount = 10;
         }
-        for (int i = 0; i < t; i++)
+        for (int i = 0; i < playerCount; i++)
         {
-            int k = 0;
             // Each pass reallocates the array, so only the last pass counts: length equals
             // min(player.Length, 10). highestCard is indexed by player number, so player numbers
             // must stay below that length.
@@ -471,34 +470,34 @@ public class Logic3Patti : MonoBehaviour
     public void CheckTwoPlayers(int player1, int player2)
     {
         Debug.Log("Player 1: " + player1 + " Player 2: " + player2);
-        int[] cardsOfPlayer1Value_ = new int[3];
-        int[] cardsOfPlayer1Type_ = new int[3];
+        int[] cardsOfPlayer1Value = new int[3];
+        int[] cardsOfPlayer1Type = new int[3];
         for (int i = 0; i < 3; i++)
         {
           
-            cardsOfPlayer1Value_[i] = ReturnValueOfCard(player[player1].cardsForPlayer[i]);
-            cardsOfPlayer1Type_[i] = ReturnTypeOfCard(player[player1].cardsForPlayer[i]);
+            cardsOfPlayer1Value[i] = ReturnValueOfCard(player[player1].cardsForPlayer[i]);
+            cardsOfPlayer1Type[i] = ReturnTypeOfCard(player[player1].cardsForPlayer[i]);
         }
   
-        Debug.Log("Card1: " + cardsOfPlayer1Value_[0] + " Card2: " + cardsOfPlayer1Value_[1] + " Card3: " + cardsOfPlayer1Value_[2] + " Player No: " +player1
-          + "\nCard 1 Type: " + cardsOfPlayer1Type_[0] + " Card 2 Type: " + cardsOfPlayer1Type_[1] + " Card 3 Type: " + cardsOfPlayer1Type_[2]);
-        CheckWinningConditions(cardsOfPlayer1Value_[0], cardsOfPlayer1Value_[1], cardsOfPlayer1Value_[2], player1, cardsOfPlayer1Type_[0], cardsOfPlayer1Type_[1], cardsOfPlayer1Type_[2]);
+        Debug.Log("Card1: " + cardsOfPlayer1Value[0] + " Card2: " + cardsOfPlayer1Value[1] + " Card3: " + cardsOfPlayer1Value[2] + " Player No: " +player1
+          + "\nCard 1 Type: " + cardsOfPlayer1Type[0] + " Card 2 Type: " + cardsOfPlayer1Type[1] + " Card 3 Type: " + cardsOfPlayer1Type[2]);
+        CheckWinningConditions(cardsOfPlayer1Value[0], cardsOfPlayer1Value[1], cardsOfPlayer1Value[2], player1, cardsOfPlayer1Type[0], cardsOfPlayer1Type[1], cardsOfPlayer1Type[2]);
 
 
 
-        int[] cardsOfPlayerValue_ = new int[3];
-        int[] cardsOfPlayerType_ = new int[3];
+        int[] cardsOfPlayer2Value = new int[3];
+        int[] cardsOfPlayer2Type = new int[3];
 
         for (int i = 0; i < 3; i++)
         {
-            cardsOfPlayerValue_[i] = ReturnValueOfCard(player[player2].cardsForPlayer[i]);
-            cardsOfPlayerType_[i] = ReturnTypeOfCard(player[player2].cardsForPlayer[i]);
+            cardsOfPlayer2Value[i] = ReturnValueOfCard(player[player2].cardsForPlayer[i]);
+            cardsOfPlayer2Type[i] = ReturnTypeOfCard(player[player2].cardsForPlayer[i]);
         }
 
-        Debug.Log("Card1: " + cardsOfPlayerValue_[0] + " Card2: " + cardsOfPlayerValue_[1] + " Card3: " + cardsOfPlayerValue_[2] + " Player No: " + player2
-            + "\nCard 1 Type: " + cardsOfPlayerType_[0] + " Card 2 Type: " + cardsOfPlayerType_[1] + " Card 3 Type: " + cardsOfPlayerType_[2]);
+        Debug.Log("Card1: " + cardsOfPlayer2Value[0] + " Card2: " + cardsOfPlayer2Value[1] + " Card3: " + cardsOfPlayer2Value[2] + " Player No: " + player2
+            + "\nCard 1 Type: " + cardsOfPlayer2Type[0] + " Card 2 Type: " + cardsOfPlayer2Type[1] + " Card 3 Type: " + cardsOfPlayer2Type[2]);
 
-        CheckWinningConditions(cardsOfPlayerValue_[0], cardsOfPlayerValue_[1], cardsOfPlayerValue_[2], player2, cardsOfPlayerType_[0], cardsOfPlayerType_[1], cardsOfPlayerType_[2]);
+        CheckWinningConditions(cardsOfPlayer2Value[0], cardsOfPlayer2Value[1], cardsOfPlayer2Value[2], player2, cardsOfPlayer2Type[0], cardsOfPlayer2Type[1], cardsOfPlayer2Type[2]);
 
         CheckFinalWinner(player1, player2);
     }
@@ -526,12 +525,12 @@ public class Logic3Patti : MonoBehaviour
         {
 
             // Only the first card is compared, since all three cards of a trio share a rank.
-            int value = player[player1].cardsForPlayer[0];
-            int value_ = player[player2].cardsForPlayer[0];
+            int player1FirstCard = player[player1].cardsForPlayer[0];
+            int player2FirstCard = player[player2].cardsForPlayer[0];
         
-            if (value > value_)
+            if (player1FirstCard > player2FirstCard)
             {
-                if (value_ == 1 || value_ == 2 || value_ == 3 || value_ == 4)
+                if (player2FirstCard == 1 || player2FirstCard == 2 || player2FirstCard == 3 || player2FirstCard == 4)
                 {
                     actualWinner = player2;
                 }
@@ -543,7 +542,7 @@ public class Logic3Patti : MonoBehaviour
             }
             else
             {
-                if (value == 1 || value == 2 || value == 3 || value == 4)
+                if (player1FirstCard == 1 || player1FirstCard == 2 || player1FirstCard == 3 || player1FirstCard == 4)
                 {
                     actualWinner = player1;
                 }
@@ -711,7 +710,7 @@ public class Logic3Patti : MonoBehaviour
                 Debug.Log("Nothing is color");
                 return;
             }
-            int playerMax = CheckForHighCardValue(player[player1].cardsForPlayer[0], player[player1].cardsForPlayer[1], player[player1].cardsForPlayer[2]);
+            int player1Max = CheckForHighCardValue(player[player1].cardsForPlayer[0], player[player1].cardsForPlayer[1], player[player1].cardsForPlayer[2]);
             int player2Max = CheckForHighCardValue(player[player2].cardsForPlayer[0], player[player2].cardsForPlayer[1], player[player2].cardsForPlayer[2]);
 
             int firstPlayersCard = player[player1].cardsForPlayer[0];
@@ -732,7 +731,7 @@ public class Logic3Patti : MonoBehaviour
             }
             else if (firstPlayersCardType == secondPlayersCardType)
             {
-                if (playerMax > player2Max)
+                if (player1Max > player2Max)
                 {
                     if(player2Max == 1 || player2Max == 2 || player2Max == 3 || player2Max == 4)
                     {
@@ -746,9 +745,9 @@ public class Logic3Patti : MonoBehaviour
                     }
                     
                 }
-                else if (playerMax < player2Max)
+                else if (player1Max < player2Max)
                 {
-                    if(playerMax == 1 || playerMax == 2 || playerMax == 3 || playerMax == 4)
+                    if(player1Max == 1 || player1Max == 2 || player1Max == 3 || player1Max == 4)
                     {
                         actualWinner = player1;
                         Debug.Log(actualWinner);
@@ -962,9 +961,9 @@ public class Logic3Patti : MonoBehaviour
         }
         else if (firstPlayerToCompare == secondPlayerToCompare)
         {
-            int firstStepTypeOfCard = ReturnTypeOfCard(player[player1].cardsForPlayer.Where(c => ReturnValueOfCard(c) == firstPlayerToCompare).Min());
-            int secondStepTypeOfCard = ReturnTypeOfCard(player[player2].cardsForPlayer.Where(c => ReturnValueOfCard(c) == secondPlayerToCompare).Min());
-            if (firstStepTypeOfCard < secondStepTypeOfCard)
+            int firstPairCardType = ReturnTypeOfCard(player[player1].cardsForPlayer.Where(c => ReturnValueOfCard(c) == firstPlayerToCompare).Min());
+            int secondPairCardType = ReturnTypeOfCard(player[player2].cardsForPlayer.Where(c => ReturnValueOfCard(c) == secondPlayerToCompare).Min());
+            if (firstPairCardType < secondPairCardType)
             {
                 return 1;
             }

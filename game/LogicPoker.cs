@@ -85,13 +85,13 @@ public class LogicPoker : MonoBehaviour {
 			{
 				//INSTANTIATED THE CARDS FOR THE PLAYER
 				int valueOfCard = UnityEngine.Random.Range(1, 14);
-				int typesOfCard = UnityEngine.Random.Range(1, 5);
+				int typeOfCard = UnityEngine.Random.Range(1, 5);
 				// Cards are numbered 1 to 52 as (value - 1) * 4 + suit, so each value owns four
 				// numbers in a row. Ace of Spade is 1 and King of Diamond is (13 - 1) * 4 + 4 =
 				// 52.
-				int cardNo = (((valueOfCard - 1) * 4) + typesOfCard);
+				int cardNo = (((valueOfCard - 1) * 4) + typeOfCard);
 				this.cardValue = (CardValue)valueOfCard;
-				this.typesOfCard = (TypesOfCard)typesOfCard;
+				this.typesOfCard = (TypesOfCard)typeOfCard;
 
 				// Redraw until an unused number comes up. The loop only ends while some of the 52
 				// cards are still free.
@@ -173,10 +173,10 @@ public class LogicPoker : MonoBehaviour {
 			{
 				//FLOP 
 				int valueOfCard = UnityEngine.Random.Range(1, 14);
-				int typesOfCard = UnityEngine.Random.Range(1, 5);
-				int cardNo = (((valueOfCard - 1) * 4) + typesOfCard);
+				int typeOfCard = UnityEngine.Random.Range(1, 5);
+				int cardNo = (((valueOfCard - 1) * 4) + typeOfCard);
 				this.cardValue = (CardValue)valueOfCard;
-				this.typesOfCard = (TypesOfCard)typesOfCard;
+				this.typesOfCard = (TypesOfCard)typeOfCard;
 
 				if (!listOfCardsDistributed.Contains(cardNo))
 				{
@@ -228,10 +228,10 @@ public class LogicPoker : MonoBehaviour {
 		while (true)
 		{
 			int valueOfCard = UnityEngine.Random.Range(1, 14);
-			int typesOfCard = UnityEngine.Random.Range(1, 5);
-			int cardNo = (((valueOfCard - 1) * 4) + typesOfCard);
+			int typeOfCard = UnityEngine.Random.Range(1, 5);
+			int cardNo = (((valueOfCard - 1) * 4) + typeOfCard);
 			cardValue = (CardValue)valueOfCard;
-			this.typesOfCard = (TypesOfCard)typesOfCard;
+			this.typesOfCard = (TypesOfCard)typeOfCard;
 			if (!listOfCardsDistributed.Contains(cardNo))
 			{
 				listOfCardsDistributed.Add(cardNo);
@@ -674,27 +674,27 @@ public class LogicPoker : MonoBehaviour {
 	{
 		int[] cardvalue = { card1Value, card2Value };
 		int counter = 0;
-		int number1 = 0, number2 = 0;
+		int lowerCard = 0, higherCard = 0;
 		foreach (int sorted in cardvalue.OrderBy(sorted => sorted))
 		{
 			counter++;
 			if (counter == 1)
 			{
-				number1 = sorted;
+				lowerCard = sorted;
 			}
 			else
 			{
-					number2 = sorted;
+					higherCard = sorted;
 			}
 			if (sorted == 1)
-				number2 = sorted;
+				higherCard = sorted;
 		}
 		if (cardvalue.Contains(1) || cardvalue.Contains(2) || cardvalue.Contains(3) || cardvalue.Contains(4))
 		{
 			return 1;
 		}
 		else
-		return number2;
+		return higherCard;
 	}
 
 	/// <summary>

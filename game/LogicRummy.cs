@@ -83,8 +83,7 @@ public class LogicRummy : MonoBehaviour
    
     private void OnEnable()
     {
-        int playersNumberer = player.Length;
-        for (int i = 0; i < playersNumberer; i++)
+        for (int i = 0; i < player.Length; i++)
         {
         }
     }
@@ -145,9 +144,9 @@ public class LogicRummy : MonoBehaviour
         {
             // A last digit of 3 happens for about one roll in ten, and only those rolls try the
             // joker.
-            int gotRandJoker = UnityEngine.Random.Range(0, 1000);
-            int ss = gotRandJoker % 10;
-            if(ss==3 )
+            int jokerRoll = UnityEngine.Random.Range(0, 1000);
+            int lastDigit = jokerRoll % 10;
+            if(lastDigit==3 )
             {
                 cardRandomValue = 53;
                 if (timesIncludedInList[52] < 1)
@@ -246,17 +245,17 @@ public class LogicRummy : MonoBehaviour
         {
             return 0;
         }
-        int z = 0;
+        int type = 0;
         
         if (val % 4 != 0)
         {
-            z = val % 4;
+            type = val % 4;
         }
         else
         {
-            z = 4;
+            type = 4;
         }
-        return z;
+        return type;
     }
 
     /// <summary>
@@ -407,92 +406,90 @@ public class LogicRummy : MonoBehaviour
     /// <summary>
     /// Checks if For the cards given as parameters a sequence is achieved or not...
     /// </summary>
-    public void CheckForSequence(int card1Value, int card2Value, int card3Value,int card4Value,int card1Type,int card2Type,int card3Type,int card4Type,int seatToBeChecked)
+    public void CheckForSequence(int card1Value, int card2Value, int card3Value,int card4Value,int card1Type,int card2Type,int card3Type,int card4Type,int setToBeChecked)
     {
-        isPureSequenceAchieved.Remove(seatToBeChecked);
+        isPureSequenceAchieved.Remove(setToBeChecked);
         if(card4Value==100)
         {
             var values = new[] { card1Value,card2Value,card3Value };
-            int numeratorForOrderingValues=0;
-            int bigVal=0;
-            int mediumVal=0;
-            int smallVal=0;
-            // The ordering is ascending, so bigVal receives the smallest value and smallVal the
-            // largest.
+            int sortedPosition=0;
+            int lowVal=0;
+            int midVal=0;
+            int highVal=0;
             foreach (var sorted in values.OrderBy((sorted) => sorted))
             {
-                numeratorForOrderingValues++;
-                if(numeratorForOrderingValues==1)
+                sortedPosition++;
+                if(sortedPosition==1)
                 {
-                    bigVal = sorted;
+                    lowVal = sorted;
                 }
-                else if(numeratorForOrderingValues==2)
+                else if(sortedPosition==2)
                 {
-                    mediumVal = sorted;
+                    midVal = sorted;
                 }
                 else
                 {
-                    smallVal = sorted;
+                    highVal = sorted;
                 }
             }
             // Sorted as 1, 12, 13, this is Q-K-A.
-            if (bigVal==1&&mediumVal==12&&smallVal==13)
+            if (lowVal==1&&midVal==12&&highVal==13)
             {
                 Debug.Log("Main Sequence is achieved");
                 if(card1Type==card2Type && card2Type==card3Type )
                 {
-                    isPureSequenceAchieved.Add(seatToBeChecked);
+                    isPureSequenceAchieved.Add(setToBeChecked);
                 }
                 
             }
-            else if (smallVal==mediumVal+1 && mediumVal==bigVal+1 && card1Type == card2Type && card2Type == card3Type)
+            else if (highVal==midVal+1 && midVal==lowVal+1 && card1Type == card2Type && card2Type == card3Type)
             {
-                isPureSequenceAchieved.Add(seatToBeChecked);
-                Debug.Log("Pure Sequence Is Achieved for player "+seatToBeChecked);
+                isPureSequenceAchieved.Add(setToBeChecked);
+                Debug.Log("Pure Sequence Is Achieved for player "+setToBeChecked);
             }
         }
         else
         {
             var values = new[] { card1Value, card2Value, card3Value,card4Value };
-            int numeratorForOrderingValues = 0;
-            int biggestVal = 0;
-            int bigVal = 0;
-            int mediumVal = 0;
-            int smallVal = 0;
+            int sortedPosition = 0;
+            int lowestVal = 0;
+            int lowVal = 0;
+            int highVal = 0;
+            int highestVal = 0;
             foreach (var sorted in values.OrderBy((sorted) => sorted))
             {
-                numeratorForOrderingValues++;
-                if (numeratorForOrderingValues == 1)
+                sortedPosition++;
+                if (sortedPosition == 1)
                 {
-                    biggestVal = sorted;
+                    lowestVal = sorted;
                 }
-                else if (numeratorForOrderingValues == 2)
+                else if (sortedPosition == 2)
                 {
-                    bigVal = sorted;
+                    lowVal = sorted;
                 }
-                else if(numeratorForOrderingValues==3)
+                else if(sortedPosition==3)
                 {
-                    mediumVal = sorted;
+                    highVal = sorted;
                 }
                 else
                 {
-                    smallVal = sorted;
+                    highestVal = sorted;
                 }
             }
             // Sorted as 1, 11, 12, 13, this is J-Q-K-A.
-            if (biggestVal==1 && bigVal == 11 && mediumVal == 12 && smallVal == 13)
+            if (lowestVal==1 && lowVal == 11 && highVal == 12 && highestVal == 13)
             {
                 Debug.Log("Main Sequence is achieved");
                 if (card1Type == card2Type && card2Type == card3Type && card3Type==card4Type)
                 {
-                    isPureSequenceAchieved.Add(seatToBeChecked);
+                    isPureSequenceAchieved.Add(setToBeChecked);
                 }
 
             }
-            else if (smallVal == mediumVal + 1 && mediumVal == bigVal + 1 && bigVal== biggestVal + 1 && card1Type == card2Type && card2Type == card3Type && card3Type==card4Type)
+            else if (highestVal == highVal + 1 && highVal == lowVal + 1 && lowVal== lowestVal + 1 && card1Type == card2Type && card2Type == card3Type && card3Type==card4Type)
             {
-                isPureSequenceAchieved.Add(seatToBeChecked);
-                Debug.Log("Pure Sequence Is Achieved for player " + seatToBeChecked);
+                isPureSequenceAchieved.Add(setToBeChecked);
+                Debug.Log("Pure Sequence Is Achieved for player " + setToBeChecked);
             }
         }
         
